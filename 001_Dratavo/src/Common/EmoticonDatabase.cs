@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+using Newtonsoft.Json;
+using Dratavo.Logging;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using System.Net.Http;
+using Android.Content.Res;
+using System.IO;
+using Dalvoza.Android;
+
+namespace Common
+{
+    public class EmoticonDatabase
+    {
+        private const string DBStorageKey = "radium-emoticonmanager";
+        private const string CacheStorageKey = "radium-emoticonmanager-cachedate";
+
+        public EmoticonDatabase()
+        {
+        }
+
+        private static readonly EmoticonDatabase _Instance = new EmoticonDatabase();
+        public static EmoticonDatabase Instance
+        {
+            get
+            {
+                return _Instance;
+            }
+        }
+
+        /// <summary>
+        /// Deserialization classes
+        /// </summary>
+        [Preserve(AllMembers = true)]
+        class Package
+        {
+            public string Name;
+            public List<Emoticon> Emoticons;
+        }
+
+        [Preserve(AllMembers = true)]
+        class Emoticon
+        {
+            public string Name;
+            public List<string> Tokens;
+        }
+
+        public class EmojiOnePayload
+        {
+            public string unicode;
+            public string unicode_alternates;
+            public string name;
+            public string shortname;
+            public string emoji_order;
+            public List<string> aliases; 
+            public List<string> aliases_ascii;
+            public List<string> keywords;
+        }
+
+        private List<Package> _Packages = new List<Package>();
+        private Dictionary<string, string> _Matches = new Dictionary<string, string>();
+        public Dictionary<string, string> Matches
+        {
+            get
+            {
+                return _Matches;
+            }
+        }
+
+        private readonly object emoteBuildLock = new object();
+
+        private static object _IsIntializingLock = new object();
+        private static bool _IsInitializing;
+
+        public static void Initialize()
+        {
+            Task.Factory.StartNew(() =>
+            {
+                try
+                {
+                    DatabaseHelper.InitializeLock(_IsIntializingLock, ref _IsInitializing, "EmoticonManager");
+
+                    using(new SimpleTimer("EmoticonManager->Initialize()"))
+                    { 
+                        string json;       
+                        if(DatabaseHelper.ShouldUseStoredCache(DBStorageKey, CacheStorageKey, out json))
+                        {
+                            Instance.LoadFromJson(json);
+                        }
+                        else
+                        {
+                            using (var client = new HttpClient())
+                            {
+                                client.Timeout = new TimeSpan(0, 0, 7);
+
+                                var response = client.GetStringAsync(ConfigurationManager.CurrentConfiguration.EmoticonPackagesUrl).Result;
+                                if(Instance.LoadFromJson(response))
+                                    DatabaseHelper.WriteNewCache(response, DBStorageKey, CacheStorageKey);
+                            }
+                        }
+                    }
+                }
+                catch(Exception e)
+                {
+                    Dratavo.Logging.Logger.Warn("EmoticonManager->Initialize() raised an exception.", e);
+                }
+                finally
+                {
+                    _IsInitializing = false;
+                }
+            });
+        }
+
+        private bool LoadFromJson(string emoticonPackagesJson)
+        {
+            bool success = true;
+            return success;
+        }
+
+        private Regex _emoticonRegex;
+        public Regex EmoticonRegex
+        {
+            get
+            {
+                if (_emoticonRegex == null)
+                    BuildEmoticonRegex();
+
+                return _emoticonRegex;
+            }
+        }
+
+        private void BuildEmoticonRegex()
+        {
+            MobileLogger.Info("Building emoticon regex. This should only happen once per app session");
+            try
+            {
+                lock (emoteBuildLock)
+                {
+                    if (_emoticonRegex != null)
+                        return;
+
+                    var sb = "";
+                    Matches.Clear();
+
+                    AssetManager assets = BaseApp.CurrentActivity.Assets;
+
+                    string emojiString;
+                    using (var reader = new StreamReader(assets.Open("EmojiOne/emoji.json")))
+                    {
+                        emojiString = reader.ReadToEnd();
+                    }
+                    Dictionary<string, EmojiOnePayload> emojis = JsonConvert.DeserializeObject<Dictionary<string, EmojiOnePayload>>(emojiString);
+
+                    foreach (var key in emojis.Keys)
+                    {
+                        EmojiOnePayload emojiObj;
+                        if (emojis.TryGetValue(key, out emojiObj))
+                        {
+                            Matches.Add(emojiObj.shortname, emojiObj.unicode);
+                            sb += "(" + Regex.Escape(emojiObj.shortname) + ")|";
+                            foreach (var ascii in emojiObj.aliases_ascii)
+                            {
+                                Matches.Add(ascii, emojiObj.unicode);
+                                sb += "(" + Regex.Escape(ascii) + ")|";
+                            }
+                        }
+                    }
+
+                    var replaceEmojiDict = new Dictionary<string, string>
+                    {
+                        { ":punch:", "(fistbump)" },
+                        { ":+1:", "(thumbsup)" },
+                        { ":-1:", "(thumbsdown)" },
+                        { ":smile:", "(smile)" },
+                        { ":cry:", "(sad)" },
+                        { ":grin:", "(bigsmile)" },
+                        { ":wink:", "(wink)" },
+                        { ":angry:", "(angry)" },
+                        { ":sunglasses:", "(cool)" },
+                        { ":sob:", "(crying)" },
+                        { ":smiling_imp:", "(evil)" },
+                        { ":heart:", "(heart)" },
+                        { ":joy:", "(joy)" },
+                        { ":heart_eyes:", "(love)" },
+                        { ":anguished:", "(pain)" },
+                        { ":neutral_face:", "(speechless)" },
+                        { ":open_mouth:", "(surprised)" },
+                        { ":confused:", "(undecided)" },
+                        { ":frowning:", "(worried)" },
+                        { ":laughing:", "(XD)" },
+                        { ":game_die:", "(dice)" },
+                        { ":stuck_out_tongue_winking_eye:", "(silly)" },
+                        { ":thumbsup:", "(Y)" },
+                        { ":thumbsdown:", "(N)" }
+                    };
+
+                    foreach (var key in replaceEmojiDict.Keys)
+                    {
+                        string value;
+                        if (Matches.TryGetValue(key, out value))
+                        {
+                            string dratavoReplaceKey;
+                            replaceEmojiDict.TryGetValue(key, out dratavoReplaceKey);
+                            Matches.Add(dratavoReplaceKey, value);
+                            sb += "(" + Regex.Escape(dratavoReplaceKey) + ")|";
+                        }
+                    }
+
+                    sb += "(" + Regex.Escape(":dratavo:") + ")|";
+                    sb += "(" + Regex.Escape("(dratavo)") + ")|";
+                    Matches.Add(":dratavo:", "curseflame");
+                    Matches.Add("(dratavo)", "curseflame");
+
+                    sb += "(" + Regex.Escape(":cv:") + ")|";
+                    sb += "(" + Regex.Escape("(cv)") + ")|";
+                    Matches.Add(":cv:", "cursevoice");
+                    Matches.Add("(cv)", "cursevoice");
+
+                    if (sb[sb.Length - 1] == '|')
+                        sb = sb.Substring(0, sb.Length - 1);
+
+                    _emoticonRegex = new Regex(sb, RegexOptions.IgnoreCase);
+                }
+            }
+            catch (Exception)
+            {
+                _emoticonRegex = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common
+{
+    public enum ImgurLinkType
+    {
+        Image,
+        Album,
+        Gallery
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Net.Http;
+using System.Security.Cryptography;
+using Common.Net.Http;
+
+namespace Dratavo.ServiceClients
+{
+    public interface IServicesLogProvider
+    {
+        void Info(string message);
+        void Error(Exception ex, string message = null);
+        void Warn(string message = null);
+        void Warn(Exception ex, string message = null);
+    }
+
+    public interface IServicesTokenProvider
+    {
+        string GetToken();
+    }
+}
