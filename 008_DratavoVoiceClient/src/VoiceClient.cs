@@ -481,7 +481,7 @@ namespace Dratavo.Voice.Client
         /// <param name="millisecondsTimeout">Timeout (in ms) to connect to the voice server. -1 means no connection timeout.</param>
         public JoinSessionResponse TryConnect(int millisecondsTimeout = 2000)
         {
-            JoinSessionResponse response = new JoinSessionResponse { Status = JoinSessionStatus.TimedOut };
+            JoinSessionResponse response = new JoinSessionResponse { Status = JoinSessionStatus.Timeout };
             
             try
             {
@@ -521,7 +521,7 @@ namespace Dratavo.Voice.Client
         /// <returns>VoiceClient object for port connection</returns>
         public static VoiceClient Connect(int[] ports, VoiceConnectionInfo connectionInfo, bool loopbackEnabled, string clientVersion, out JoinSessionResponse joinSessionResponse)
         {
-            joinSessionResponse = new JoinSessionResponse { Status = JoinSessionStatus.InvalidSessionId };
+            joinSessionResponse = new JoinSessionResponse { Status = JoinSessionStatus.SessionNotFound };
 
             // Attempt any leftover ports
             foreach (int target in ports)
@@ -532,8 +532,8 @@ namespace Dratavo.Voice.Client
 
                 joinSessionResponse = client.TryConnect();
 
-                if (joinSessionResponse.Status == JoinSessionStatus.TimedOut ||
-                    joinSessionResponse.Status == JoinSessionStatus.InvalidSessionId)
+                if (joinSessionResponse.Status == JoinSessionStatus.Timeout ||
+                    joinSessionResponse.Status == JoinSessionStatus.SessionNotFound)
                 {
                     Logger.Info("Attempt on port " + target + " failed");
                     continue;
@@ -612,7 +612,7 @@ namespace Dratavo.Voice.Client
                 {
                     Logger.Warn("Join session request timed out.");
 
-                    return new JoinSessionResponse { Status = JoinSessionStatus.TimedOut };
+                    return new JoinSessionResponse { Status = JoinSessionStatus.Timeout };
                 }
 
                 if (_joinResponse.Status != JoinSessionStatus.Successful)
@@ -652,7 +652,7 @@ namespace Dratavo.Voice.Client
                 {
                     Logger.Warn("Handshake timed out!");
 
-                    return new JoinSessionResponse { Status = JoinSessionStatus.TimedOut };
+                    return new JoinSessionResponse { Status = JoinSessionStatus.Timeout };
                 }
 
                 return _joinResponse;
@@ -670,7 +670,7 @@ namespace Dratavo.Voice.Client
                 }
             }
 
-            return _joinResponse ?? new JoinSessionResponse { Status = JoinSessionStatus.TimedOut };
+            return _joinResponse ?? new JoinSessionResponse { Status = JoinSessionStatus.Timeout };
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Dratavo.Voice.Contracts
                 sessionID,
                 messageBody,
                 MessageType,
-                encryptionState: false);
+                isSerialized: false);
         }
         
         public override void ParseMessage(Message message)

@@ -4,6 +4,8 @@ namespace Dratavo.LoginService.RestClient
 {
 	public class LoginServiceRestClient : CeriumRestClient<LoginServiceRestClient>
 	{
+		public readonly static LoginServiceRestClient Instance;
+
 		/// <summary>
 		/// Initializes a new instance of the LoginServiceRestClient class
 		/// </summary>

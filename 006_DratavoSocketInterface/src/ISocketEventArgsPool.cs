@@ -1,0 +1,9 @@
+using System.Net.Sockets;
+
+namespace Dratavo.SocketInterface
+{
+    public interface ISocketEventArgsPool
+    {
+        void Return(SocketAsyncEventArgs e);
+    }
+}
