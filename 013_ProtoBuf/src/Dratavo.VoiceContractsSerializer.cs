@@ -103,36 +103,36 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
                 }
             }
             global::Dratavo.Voice.Contracts.JoinSessionStatus var1 = obj.Status;
-            if (var1 != global::Dratavo.Voice.Contracts.JoinSessionStatus.NONE)
+            if (var1 != default(global::Dratavo.Voice.Contracts.JoinSessionStatus))
             {
                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
                 switch (var1)
                 {
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.Unknown:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.Successful:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.OK:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.FailedNameAlreadyTaken:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.UserInvalid:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.FailedUnhandledException:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)3, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionFull:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.InvalidClientVersion:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)4, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionInvalid:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionNotFound:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)5, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionMismatch:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.FailedSessionFull:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)6, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.InvalidRegion:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.Timeout:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)7, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.VersionMismatch:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.Throttled:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)8, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.VerificationFailure:
+                    case global::Dratavo.Voice.Contracts.JoinSessionStatus.Forbidden:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)9, writer);
                         break;
                     default:
@@ -152,19 +152,19 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
                 switch (var2)
                 {
-                    case global::Dratavo.Voice.Enums.VoiceInstanceType.unknown:
+                    case global::Dratavo.Voice.Enums.VoiceInstanceType.AdHoc:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer);
                         break;
-                    case global::Dratavo.Voice.Enums.VoiceInstanceType.group:
+                    case global::Dratavo.Voice.Enums.VoiceInstanceType.AutoMatch:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer);
                         break;
-                    case global::Dratavo.Voice.Enums.VoiceInstanceType.lobby:
+                    case global::Dratavo.Voice.Enums.VoiceInstanceType.Friend:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)3, writer);
                         break;
-                    case global::Dratavo.Voice.Enums.VoiceInstanceType.game:
+                    case global::Dratavo.Voice.Enums.VoiceInstanceType.Group:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)4, writer);
                         break;
-                    case global::Dratavo.Voice.Enums.VoiceInstanceType.echo:
+                    case global::Dratavo.Voice.Enums.VoiceInstanceType.MultiFriend:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)5, writer);
                         break;
                     default:
@@ -227,31 +227,31 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 						switch(val5)
 						{
 							case 1:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.Unknown;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.Successful;
 								break;
 							case 2:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.OK;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.FailedNameAlreadyTaken;
 								break;
 							case 3:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.UserInvalid;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.FailedUnhandledException;
 								break;
 							case 4:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionFull;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.InvalidClientVersion;
 								break;
 							case 5:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionInvalid;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionNotFound;
 								break;
 							case 6:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.SessionMismatch;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.FailedSessionFull;
 								break;
 							case 7:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.InvalidRegion;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.Timeout;
 								break;
 							case 8:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.VersionMismatch;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.Throttled;
 								break;
 							case 9:
-								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.VerificationFailure;
+								obj.Status = global::Dratavo.Voice.Contracts.JoinSessionStatus.Forbidden;
 								break;
 							default:
 								reader.ThrowEnumException(typeof(global::Dratavo.Voice.Contracts.JoinSessionStatus), val5);
@@ -269,19 +269,19 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 						switch(val6)
 						{
 							case 1:
-								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.unknown;
+								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.AdHoc;
 								break;
 							case 2:
-								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.group;
+								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.AutoMatch;
 								break;
 							case 3:
-								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.lobby;
+								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.Friend;
 								break;
 							case 4:
-								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.game;
+								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.Group;
 								break;
 							case 5:
-								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.echo;
+								obj.Type = global::Dratavo.Voice.Enums.VoiceInstanceType.MultiFriend;
 								break;
 							default:
 								reader.ThrowEnumException(typeof(global::Dratavo.Voice.Enums.VoiceInstanceType), val6);
@@ -426,21 +426,21 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
                 global::ProtoBuf.ProtoWriter.WriteInt32(num, writer);
             }
             global::Dratavo.Voice.Contracts.RemovePendingUserReason val0 = obj.Reason;
-            if (val0 != global::Dratavo.Voice.Contracts.RemovePendingUserReason.timeout)
+            if (val0 != global::Dratavo.Voice.Contracts.RemovePendingUserReason.Declined)
             {
                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
                 switch (val0)
                 {
-                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.timeout:
+                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.Declined:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)0, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.admittedElsewhere:
+                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.NoAnswer:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.sessionFull:
+                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.Kicked:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)2, writer);
                         break;
-                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.accessDenied:
+                    case global::Dratavo.Voice.Contracts.RemovePendingUserReason.LeftGroup:
                         global::ProtoBuf.ProtoWriter.WriteInt32((int)3, writer);
                         break;
                     default:
@@ -467,16 +467,16 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 						switch(val1)
 						{
 							case 0:
-								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.timeout;
+								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.Declined;
 								break;
 							case 1:
-								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.admittedElsewhere;
+								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.NoAnswer;
 								break;
 							case 2:
-								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.sessionFull;
+								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.Kicked;
 								break;
 							case 3:
-								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.accessDenied;
+								obj.Reason = global::Dratavo.Voice.Contracts.RemovePendingUserReason.LeftGroup;
 								break;
 							default:
 								reader.ThrowEnumException(typeof(global::Dratavo.Voice.Contracts.RemovePendingUserReason), val1);

@@ -23,22 +23,22 @@ public sealed partial class NotificationContractsSerializer : TypeModel
     /// <summary>
     /// Writes the pair as field 1 for the role and an optional field 2 for the name, the same
     /// layout that the Read overload below parses. Role numbers are spaced out rather than
-    /// consecutive: Admin is sent as 100 and Invited as 1000.
+    /// consecutive: Associate is sent as 100 and Banned as 1000.
     /// </summary>
     private static void Write(KeyValuePair<GroupRole, string> value, ProtoWriter writer)
     {
         GroupRole role = value.Key;
-        // The header is written for every role, so Member goes out as an explicit 0 rather than
+        // The header is written for every role, so None goes out as an explicit 0 rather than
         // being left out as a default.
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(role)
         {
-            case GroupRole.Member: ProtoWriter.WriteInt32(0, writer); break;
-            case GroupRole.Admin: ProtoWriter.WriteInt32(100, writer); break;
-            case GroupRole.Moderator: ProtoWriter.WriteInt32(200, writer); break;
-            case GroupRole.Owner: ProtoWriter.WriteInt32(300, writer); break;
-            case GroupRole.Self: ProtoWriter.WriteInt32(400, writer); break;
-            case GroupRole.Invited: ProtoWriter.WriteInt32(1000, writer); break;
+            case GroupRole.None: ProtoWriter.WriteInt32(0, writer); break;
+            case GroupRole.Associate: ProtoWriter.WriteInt32(100, writer); break;
+            case GroupRole.Member: ProtoWriter.WriteInt32(200, writer); break;
+            case GroupRole.Mod: ProtoWriter.WriteInt32(300, writer); break;
+            case GroupRole.Leader: ProtoWriter.WriteInt32(400, writer); break;
+            case GroupRole.Banned: ProtoWriter.WriteInt32(1000, writer); break;
             // By this point the field 1 header is already in the writer, so an unmapped role
             // leaves an incomplete field behind when it throws; every enum Write default below
             // behaves the same way.
@@ -57,7 +57,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 
     /// <summary>
     /// Starts from the key and name passed in, so fields missing from the stream keep those values.
-    /// For example, a message carrying only field 1 = 300 returns Owner together with the caller's
+    /// For example, a message carrying only field 1 = 300 returns Mod together with the caller's
     /// original name.
     /// </summary>
     private static KeyValuePair<GroupRole, string> Read(KeyValuePair<GroupRole, string> value, ProtoReader reader)
@@ -79,12 +79,12 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     GroupRole parsedRole = 0;
                     switch(rawRole)
                     {
-                        case 0: parsedRole = GroupRole.Member; break;
-                        case 100: parsedRole = GroupRole.Admin; break;
-                        case 200: parsedRole = GroupRole.Moderator; break;
-                        case 300: parsedRole = GroupRole.Owner; break;
-                        case 400: parsedRole = GroupRole.Self; break;
-                        case 1000: parsedRole = GroupRole.Invited; break;
+                        case 0: parsedRole = GroupRole.None; break;
+                        case 100: parsedRole = GroupRole.Associate; break;
+                        case 200: parsedRole = GroupRole.Member; break;
+                        case 300: parsedRole = GroupRole.Mod; break;
+                        case 400: parsedRole = GroupRole.Leader; break;
+                        case 1000: parsedRole = GroupRole.Banned; break;
                         default: reader.ThrowEnumException(typeof(GroupRole), rawRole); break;
                     }
                     role = parsedRole;
@@ -235,18 +235,18 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(value)
         {
-            case JoinStatus.Ok: ProtoWriter.WriteInt32(1, writer); break;
-            case JoinStatus.Full: ProtoWriter.WriteInt32(2, writer); break;
-            case JoinStatus.FailedNotAuthorized: ProtoWriter.WriteInt32(3, writer); break;
-            case JoinStatus.FailedNotInvited: ProtoWriter.WriteInt32(4, writer); break;
-            case JoinStatus.FailedPasswordRequired: ProtoWriter.WriteInt32(5, writer); break;
-            case JoinStatus.FailedModeratorDeniedRequest: ProtoWriter.WriteInt32(6, writer); break;
+            case JoinStatus.Successful: ProtoWriter.WriteInt32(1, writer); break;
+            case JoinStatus.FailedUnhandledException: ProtoWriter.WriteInt32(2, writer); break;
+            case JoinStatus.InvalidClientVersion: ProtoWriter.WriteInt32(3, writer); break;
+            case JoinStatus.InvalidSessionID: ProtoWriter.WriteInt32(4, writer); break;
+            case JoinStatus.Timeout: ProtoWriter.WriteInt32(5, writer); break;
+            case JoinStatus.Throttled: ProtoWriter.WriteInt32(6, writer); break;
             default: ProtoWriter.ThrowEnumException(writer, value); break;
         }
     }
 
     /// <summary>
-    /// Wire 3 returns FailedNotAuthorized, while wire 0 throws. This differs from GroupStatus,
+    /// Wire 3 returns InvalidClientVersion, while wire 0 throws. This differs from GroupStatus,
     /// where 0 is a valid value.
     /// </summary>
     private static JoinStatus Read(JoinStatus value, ProtoReader reader)
@@ -255,36 +255,36 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         JoinStatus result = 0;
         switch(raw)
         {
-            case 1: result = JoinStatus.Ok; break;
-            case 2: result = JoinStatus.Full; break;
-            case 3: result = JoinStatus.FailedNotAuthorized; break;
-            case 4: result = JoinStatus.FailedNotInvited; break;
-            case 5: result = JoinStatus.FailedPasswordRequired; break;
-            case 6: result = JoinStatus.FailedModeratorDeniedRequest; break;
+            case 1: result = JoinStatus.Successful; break;
+            case 2: result = JoinStatus.FailedUnhandledException; break;
+            case 3: result = JoinStatus.InvalidClientVersion; break;
+            case 4: result = JoinStatus.InvalidSessionID; break;
+            case 5: result = JoinStatus.Timeout; break;
+            case 6: result = JoinStatus.Throttled; break;
             default: reader.ThrowEnumException(typeof(JoinStatus), raw); break;
         }
         return result;
     }
 
     /// <summary>
-    /// Also 1-based: Success is 1 and the three rejection outcomes follow as 2 to 4.
+    /// Also 1-based: Successful is 1 and the three failure outcomes follow as 2 to 4.
     /// </summary>
     private static void Write(ChatMessageStatus value, ProtoWriter writer)
     {
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(value)
         {
-            case ChatMessageStatus.Success: ProtoWriter.WriteInt32(1, writer); break;
-            case ChatMessageStatus.ChatMuted: ProtoWriter.WriteInt32(2, writer); break;
-            case ChatMessageStatus.PersonalChatMuted: ProtoWriter.WriteInt32(3, writer); break;
-            case ChatMessageStatus.LanguageViolation: ProtoWriter.WriteInt32(4, writer); break;
+            case ChatMessageStatus.Successful: ProtoWriter.WriteInt32(1, writer); break;
+            case ChatMessageStatus.FloodControl: ProtoWriter.WriteInt32(2, writer); break;
+            case ChatMessageStatus.MessageTooLarge: ProtoWriter.WriteInt32(3, writer); break;
+            case ChatMessageStatus.Error: ProtoWriter.WriteInt32(4, writer); break;
             default: ProtoWriter.ThrowEnumException(writer, value); break;
         }
     }
 
     /// <summary>
     /// Only 1 to 4 are accepted. A zero or 5 on the wire throws rather than falling back to
-    /// Success.
+    /// Successful.
     /// </summary>
     private static ChatMessageStatus Read(ChatMessageStatus value, ProtoReader reader)
     {
@@ -292,10 +292,10 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         ChatMessageStatus result = 0;
         switch(raw)
         {
-            case 1: result = ChatMessageStatus.Success; break;
-            case 2: result = ChatMessageStatus.ChatMuted; break;
-            case 3: result = ChatMessageStatus.PersonalChatMuted; break;
-            case 4: result = ChatMessageStatus.LanguageViolation; break;
+            case 1: result = ChatMessageStatus.Successful; break;
+            case 2: result = ChatMessageStatus.FloodControl; break;
+            case 3: result = ChatMessageStatus.MessageTooLarge; break;
+            case 4: result = ChatMessageStatus.Error; break;
             default: reader.ThrowEnumException(typeof(ChatMessageStatus), raw); break;
         }
         return result;
@@ -309,17 +309,17 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(value)
         {
-            case VoiceInstanceType.MainPagePanel: ProtoWriter.WriteInt32(1, writer); break;
-            case VoiceInstanceType.VoicePanelDetached: ProtoWriter.WriteInt32(2, writer); break;
-            case VoiceInstanceType.VoicePanelDocked: ProtoWriter.WriteInt32(3, writer); break;
-            case VoiceInstanceType.NotificationBar: ProtoWriter.WriteInt32(4, writer); break;
-            case VoiceInstanceType.GuildInvite: ProtoWriter.WriteInt32(5, writer); break;
+            case VoiceInstanceType.AdHoc: ProtoWriter.WriteInt32(1, writer); break;
+            case VoiceInstanceType.AutoMatch: ProtoWriter.WriteInt32(2, writer); break;
+            case VoiceInstanceType.Friend: ProtoWriter.WriteInt32(3, writer); break;
+            case VoiceInstanceType.Group: ProtoWriter.WriteInt32(4, writer); break;
+            case VoiceInstanceType.MultiFriend: ProtoWriter.WriteInt32(5, writer); break;
             default: ProtoWriter.ThrowEnumException(writer, value); break;
         }
     }
 
     /// <summary>
-    /// Wire 5 returns GuildInvite; 0 and 6 throw.
+    /// Wire 5 returns MultiFriend; 0 and 6 throw.
     /// </summary>
     private static VoiceInstanceType Read(VoiceInstanceType value, ProtoReader reader)
     {
@@ -327,18 +327,18 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         VoiceInstanceType result = 0;
         switch(raw)
         {
-            case 1: result = VoiceInstanceType.MainPagePanel; break;
-            case 2: result = VoiceInstanceType.VoicePanelDetached; break;
-            case 3: result = VoiceInstanceType.VoicePanelDocked; break;
-            case 4: result = VoiceInstanceType.NotificationBar; break;
-            case 5: result = VoiceInstanceType.GuildInvite; break;
+            case 1: result = VoiceInstanceType.AdHoc; break;
+            case 2: result = VoiceInstanceType.AutoMatch; break;
+            case 3: result = VoiceInstanceType.Friend; break;
+            case 4: result = VoiceInstanceType.Group; break;
+            case 5: result = VoiceInstanceType.MultiFriend; break;
             default: reader.ThrowEnumException(typeof(VoiceInstanceType), raw); break;
         }
         return result;
     }
 
     /// <summary>
-    /// Success is 1, and the eight failure outcomes occupy 2 to 9, ending with InternalServerError
+    /// Successful is 1, and the eight failure outcomes occupy 2 to 9, ending with Forbidden
     /// at 9.
     /// </summary>
     private static void Write(JoinSessionStatus value, ProtoWriter writer)
@@ -346,21 +346,21 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(value)
         {
-            case JoinSessionStatus.Success: ProtoWriter.WriteInt32(1, writer); break;
-            case JoinSessionStatus.PasswordRequired: ProtoWriter.WriteInt32(2, writer); break;
-            case JoinSessionStatus.UserPendingApproval: ProtoWriter.WriteInt32(3, writer); break;
-            case JoinSessionStatus.UserNotFound: ProtoWriter.WriteInt32(4, writer); break;
+            case JoinSessionStatus.Successful: ProtoWriter.WriteInt32(1, writer); break;
+            case JoinSessionStatus.FailedNameAlreadyTaken: ProtoWriter.WriteInt32(2, writer); break;
+            case JoinSessionStatus.FailedUnhandledException: ProtoWriter.WriteInt32(3, writer); break;
+            case JoinSessionStatus.InvalidClientVersion: ProtoWriter.WriteInt32(4, writer); break;
             case JoinSessionStatus.SessionNotFound: ProtoWriter.WriteInt32(5, writer); break;
-            case JoinSessionStatus.UserNotInSession: ProtoWriter.WriteInt32(6, writer); break;
-            case JoinSessionStatus.SessionFull: ProtoWriter.WriteInt32(7, writer); break;
-            case JoinSessionStatus.UserIsBanned: ProtoWriter.WriteInt32(8, writer); break;
-            case JoinSessionStatus.InternalServerError: ProtoWriter.WriteInt32(9, writer); break;
+            case JoinSessionStatus.FailedSessionFull: ProtoWriter.WriteInt32(6, writer); break;
+            case JoinSessionStatus.Timeout: ProtoWriter.WriteInt32(7, writer); break;
+            case JoinSessionStatus.Throttled: ProtoWriter.WriteInt32(8, writer); break;
+            case JoinSessionStatus.Forbidden: ProtoWriter.WriteInt32(9, writer); break;
             default: ProtoWriter.ThrowEnumException(writer, value); break;
         }
     }
 
     /// <summary>
-    /// Wire 8 returns UserIsBanned. Anything outside 1 to 9, including 0, throws.
+    /// Wire 8 returns Throttled. Anything outside 1 to 9, including 0, throws.
     /// </summary>
     private static JoinSessionStatus Read(JoinSessionStatus value, ProtoReader reader)
     {
@@ -368,22 +368,22 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         JoinSessionStatus result = 0;
         switch(raw)
         {
-            case 1: result = JoinSessionStatus.Success; break;
-            case 2: result = JoinSessionStatus.PasswordRequired; break;
-            case 3: result = JoinSessionStatus.UserPendingApproval; break;
-            case 4: result = JoinSessionStatus.UserNotFound; break;
+            case 1: result = JoinSessionStatus.Successful; break;
+            case 2: result = JoinSessionStatus.FailedNameAlreadyTaken; break;
+            case 3: result = JoinSessionStatus.FailedUnhandledException; break;
+            case 4: result = JoinSessionStatus.InvalidClientVersion; break;
             case 5: result = JoinSessionStatus.SessionNotFound; break;
-            case 6: result = JoinSessionStatus.UserNotInSession; break;
-            case 7: result = JoinSessionStatus.SessionFull; break;
-            case 8: result = JoinSessionStatus.UserIsBanned; break;
-            case 9: result = JoinSessionStatus.InternalServerError; break;
+            case 6: result = JoinSessionStatus.FailedSessionFull; break;
+            case 7: result = JoinSessionStatus.Timeout; break;
+            case 8: result = JoinSessionStatus.Throttled; break;
+            case 9: result = JoinSessionStatus.Forbidden; break;
             default: reader.ThrowEnumException(typeof(JoinSessionStatus), raw); break;
         }
         return result;
     }
 
     /// <summary>
-    /// Starts at 0 with VoiceSessionNotFound, so unlike the session status above, a zero on the
+    /// Starts at 0 with Declined, so unlike the session status above, a zero on the
     /// wire is a meaningful reason.
     /// </summary>
     private static void Write(RemovePendingUserReason value, ProtoWriter writer)
@@ -391,16 +391,16 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(value)
         {
-            case RemovePendingUserReason.VoiceSessionNotFound: ProtoWriter.WriteInt32(0, writer); break;
-            case RemovePendingUserReason.Denied: ProtoWriter.WriteInt32(1, writer); break;
-            case RemovePendingUserReason.NotPending: ProtoWriter.WriteInt32(2, writer); break;
-            case RemovePendingUserReason.Canceled: ProtoWriter.WriteInt32(3, writer); break;
+            case RemovePendingUserReason.Declined: ProtoWriter.WriteInt32(0, writer); break;
+            case RemovePendingUserReason.NoAnswer: ProtoWriter.WriteInt32(1, writer); break;
+            case RemovePendingUserReason.Kicked: ProtoWriter.WriteInt32(2, writer); break;
+            case RemovePendingUserReason.LeftGroup: ProtoWriter.WriteInt32(3, writer); break;
             default: ProtoWriter.ThrowEnumException(writer, value); break;
         }
     }
 
     /// <summary>
-    /// Wire 3 returns Canceled; 4 throws.
+    /// Wire 3 returns LeftGroup; 4 throws.
     /// </summary>
     private static RemovePendingUserReason Read(RemovePendingUserReason value, ProtoReader reader)
     {
@@ -408,17 +408,17 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         RemovePendingUserReason result = 0;
         switch(raw)
         {
-            case 0: result = RemovePendingUserReason.VoiceSessionNotFound; break;
-            case 1: result = RemovePendingUserReason.Denied; break;
-            case 2: result = RemovePendingUserReason.NotPending; break;
-            case 3: result = RemovePendingUserReason.Canceled; break;
+            case 0: result = RemovePendingUserReason.Declined; break;
+            case 1: result = RemovePendingUserReason.NoAnswer; break;
+            case 2: result = RemovePendingUserReason.Kicked; break;
+            case 3: result = RemovePendingUserReason.LeftGroup; break;
             default: reader.ThrowEnumException(typeof(RemovePendingUserReason), raw); break;
         }
         return result;
     }
 
     /// <summary>
-    /// Left is 0 and Timeout is 4. Because the header is always written, a plain Left is still sent
+    /// Kicked is 0 and LeftGroup is 4. Because the header is always written, a plain Kicked is still sent
     /// explicitly.
     /// </summary>
     private static void Write(UserDisconnectReason value, ProtoWriter writer)
@@ -426,17 +426,17 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         switch(value)
         {
-            case UserDisconnectReason.Left: ProtoWriter.WriteInt32(0, writer); break;
-            case UserDisconnectReason.Kicked: ProtoWriter.WriteInt32(1, writer); break;
-            case UserDisconnectReason.Banned: ProtoWriter.WriteInt32(2, writer); break;
-            case UserDisconnectReason.DeclinedInvite: ProtoWriter.WriteInt32(3, writer); break;
-            case UserDisconnectReason.Timeout: ProtoWriter.WriteInt32(4, writer); break;
+            case UserDisconnectReason.Kicked: ProtoWriter.WriteInt32(0, writer); break;
+            case UserDisconnectReason.Duplicate: ProtoWriter.WriteInt32(1, writer); break;
+            case UserDisconnectReason.CallEnded: ProtoWriter.WriteInt32(2, writer); break;
+            case UserDisconnectReason.NoAnswer: ProtoWriter.WriteInt32(3, writer); break;
+            case UserDisconnectReason.LeftGroup: ProtoWriter.WriteInt32(4, writer); break;
             default: ProtoWriter.ThrowEnumException(writer, value); break;
         }
     }
 
     /// <summary>
-    /// Wire 2 returns Banned. Values outside 0 to 4 throw.
+    /// Wire 2 returns CallEnded. Values outside 0 to 4 throw.
     /// </summary>
     private static UserDisconnectReason Read(UserDisconnectReason value, ProtoReader reader)
     {
@@ -444,11 +444,11 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         UserDisconnectReason result = 0;
         switch(raw)
         {
-            case 0: result = UserDisconnectReason.Left; break;
-            case 1: result = UserDisconnectReason.Kicked; break;
-            case 2: result = UserDisconnectReason.Banned; break;
-            case 3: result = UserDisconnectReason.DeclinedInvite; break;
-            case 4: result = UserDisconnectReason.Timeout; break;
+            case 0: result = UserDisconnectReason.Kicked; break;
+            case 1: result = UserDisconnectReason.Duplicate; break;
+            case 2: result = UserDisconnectReason.CallEnded; break;
+            case 3: result = UserDisconnectReason.NoAnswer; break;
+            case 4: result = UserDisconnectReason.LeftGroup; break;
             default: reader.ThrowEnumException(typeof(UserDisconnectReason), raw); break;
         }
         return result;

@@ -61,19 +61,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 				value = global::Dratavo.Friends.Enums.FriendshipStatus.None;
 				break;
 			case 1:
-				value = global::Dratavo.Friends.Enums.FriendshipStatus.IncomingRequest;
+				value = global::Dratavo.Friends.Enums.FriendshipStatus.FriendRequested;
 				break;
 			case 2:
-				value = global::Dratavo.Friends.Enums.FriendshipStatus.OutgoingRequest;
+				value = global::Dratavo.Friends.Enums.FriendshipStatus.RequestReceived;
 				break;
 			case 3:
-				value = global::Dratavo.Friends.Enums.FriendshipStatus.Friends;
+				value = global::Dratavo.Friends.Enums.FriendshipStatus.IgnoreRequested;
 				break;
 			case 4:
-				value = global::Dratavo.Friends.Enums.FriendshipStatus.Banned;
+				value = global::Dratavo.Friends.Enums.FriendshipStatus.IgnoreReceived;
 				break;
 			case 5:
-				value = global::Dratavo.Friends.Enums.FriendshipStatus.Ignored;
+				value = global::Dratavo.Friends.Enums.FriendshipStatus.Friends;
 				break;
 			default:
 				reader.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.FriendshipStatus), num2);
@@ -98,7 +98,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 		int friendID = obj.FriendID;
 		if (friendID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(friendID, writer);
 		}
 		string username = obj.Username;
@@ -116,22 +116,22 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 		int friendCount = obj.FriendCount;
 		if (friendCount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(friendCount, writer);
 		}
 		global::Dratavo.Friends.Enums.FriendSuggestionType type = obj.Type;
 		if (type != 0)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			switch (type)
 			{
-			case global::Dratavo.Friends.Enums.FriendSuggestionType.None:
+			case global::Dratavo.Friends.Enums.FriendSuggestionType.Unknown:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case global::Dratavo.Friends.Enums.FriendSuggestionType.GroupInvite:
+			case global::Dratavo.Friends.Enums.FriendSuggestionType.Manual:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case global::Dratavo.Friends.Enums.FriendSuggestionType.GroupRequest:
+			case global::Dratavo.Friends.Enums.FriendSuggestionType.Dratavo:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
 			default:
@@ -142,7 +142,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 		int gameID = obj.GameID;
 		if (gameID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(gameID, writer);
 		}
 		global::Dratavo.Friends.Enums.FriendPlatform platform = obj.Platform;
@@ -150,22 +150,22 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 		{
 			return;
 		}
-		ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+		ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 		switch (platform)
 		{
-		case global::Dratavo.Friends.Enums.FriendPlatform.Mobile:
+		case global::Dratavo.Friends.Enums.FriendPlatform.PS3:
 			ProtoWriter.WriteInt32(0, writer);
 			break;
-		case global::Dratavo.Friends.Enums.FriendPlatform.Web:
+		case global::Dratavo.Friends.Enums.FriendPlatform.PS4:
 			ProtoWriter.WriteInt32(1, writer);
 			break;
-		case global::Dratavo.Friends.Enums.FriendPlatform.Console:
+		case global::Dratavo.Friends.Enums.FriendPlatform.PS5:
 			ProtoWriter.WriteInt32(2, writer);
 			break;
-		case global::Dratavo.Friends.Enums.FriendPlatform.Desktop:
+		case global::Dratavo.Friends.Enums.FriendPlatform.Xbox360:
 			ProtoWriter.WriteInt32(3, writer);
 			break;
-		case global::Dratavo.Friends.Enums.FriendPlatform.Voice:
+		case global::Dratavo.Friends.Enums.FriendPlatform.XboxOne:
 			ProtoWriter.WriteInt32(4, writer);
 			break;
 		default:
@@ -212,19 +212,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 									switch (num2)
 									{
 									case 0:
-										value2 = global::Dratavo.Friends.Enums.FriendPlatform.Mobile;
+										value2 = global::Dratavo.Friends.Enums.FriendPlatform.PS3;
 										break;
 									case 1:
-										value2 = global::Dratavo.Friends.Enums.FriendPlatform.Web;
+										value2 = global::Dratavo.Friends.Enums.FriendPlatform.PS4;
 										break;
 									case 2:
-										value2 = global::Dratavo.Friends.Enums.FriendPlatform.Console;
+										value2 = global::Dratavo.Friends.Enums.FriendPlatform.PS5;
 										break;
 									case 3:
-										value2 = global::Dratavo.Friends.Enums.FriendPlatform.Desktop;
+										value2 = global::Dratavo.Friends.Enums.FriendPlatform.Xbox360;
 										break;
 									case 4:
-										value2 = global::Dratavo.Friends.Enums.FriendPlatform.Voice;
+										value2 = global::Dratavo.Friends.Enums.FriendPlatform.XboxOne;
 										break;
 									default:
 										reader.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.FriendPlatform), num2);
@@ -253,13 +253,13 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 								switch (num3)
 								{
 								case 0:
-									value = global::Dratavo.Friends.Enums.FriendSuggestionType.None;
+									value = global::Dratavo.Friends.Enums.FriendSuggestionType.Unknown;
 									break;
 								case 1:
-									value = global::Dratavo.Friends.Enums.FriendSuggestionType.GroupInvite;
+									value = global::Dratavo.Friends.Enums.FriendSuggestionType.Manual;
 									break;
 								case 2:
-									value = global::Dratavo.Friends.Enums.FriendSuggestionType.GroupRequest;
+									value = global::Dratavo.Friends.Enums.FriendSuggestionType.Dratavo;
 									break;
 								default:
 									reader.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.FriendSuggestionType), num3);
@@ -373,7 +373,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 			{
 				List<global::Dratavo.Friends.NotificationContracts.FriendSuggestionContract> obj4 = list;
 				SubItemToken token = ProtoReader.StartSubItem(reader);
-				global::Dratavo.Friends.NotificationContracts.FriendSuggestionContract item = Read(null, reader);
+				global::Dratavo.Friends.NotificationContracts.FriendSuggestionContract item = Read((global::Dratavo.Friends.NotificationContracts.FriendSuggestionContract)null, reader);
 				ProtoReader.EndSubItem(token, reader);
 				obj4.Add(item);
 			}
@@ -404,49 +404,49 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 		global::Dratavo.Friends.Enums.GroupChangeType changeType = obj.ChangeType;
 		if (changeType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			switch (changeType)
 			{
-			case global::Dratavo.Friends.Enums.GroupChangeType.Joined:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserRankPromoted:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.Left:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserRankDemoted:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.Kicked:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserInvited:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.Promoted:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserRemoved:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.Demoted:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserLeft:
 				ProtoWriter.WriteInt32(4, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.HealthUpdate:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserRequestedToJoin:
 				ProtoWriter.WriteInt32(5, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.Updated:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserJoined:
 				ProtoWriter.WriteInt32(6, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.GameLaunched:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserBanned:
 				ProtoWriter.WriteInt32(7, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.CreateRequest:
+			case global::Dratavo.Friends.Enums.GroupChangeType.GroupSettingsUpdated:
 				ProtoWriter.WriteInt32(8, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.InviteRequest:
+			case global::Dratavo.Friends.Enums.GroupChangeType.InvitationDismissed:
 				ProtoWriter.WriteInt32(9, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.Invited:
+			case global::Dratavo.Friends.Enums.GroupChangeType.UserCancelledJoinRequest:
 				ProtoWriter.WriteInt32(10, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.ChildCreated:
+			case global::Dratavo.Friends.Enums.GroupChangeType.GroupRuleAdded:
 				ProtoWriter.WriteInt32(11, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.ChildRemoved:
+			case global::Dratavo.Friends.Enums.GroupChangeType.GroupRuleRemoved:
 				ProtoWriter.WriteInt32(12, writer);
 				break;
-			case global::Dratavo.Friends.Enums.GroupChangeType.Deleted:
+			case global::Dratavo.Friends.Enums.GroupChangeType.GroupClosed:
 				ProtoWriter.WriteInt32(13, writer);
 				break;
 			default:
@@ -457,7 +457,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 		int senderID = obj.SenderID;
 		if (senderID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(senderID, writer);
 		}
 		global::Dratavo.Friends.NotificationContracts.GroupNotification group = obj.Group;
@@ -543,7 +543,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 								{
 									List<global::Dratavo.Friends.NotificationContracts.GroupNotification> obj4 = list;
 									token = ProtoReader.StartSubItem(reader);
-									global::Dratavo.Friends.NotificationContracts.GroupNotification item = Read(null, reader);
+									global::Dratavo.Friends.NotificationContracts.GroupNotification item = Read((global::Dratavo.Friends.NotificationContracts.GroupNotification)null, reader);
 									ProtoReader.EndSubItem(token, reader);
 									obj4.Add(item);
 								}
@@ -581,7 +581,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 							{
 								List<global::Dratavo.Friends.NotificationContracts.GroupMemberNotification> obj7 = list;
 								token = ProtoReader.StartSubItem(reader);
-								global::Dratavo.Friends.NotificationContracts.GroupMemberNotification item2 = Read(null, reader);
+								global::Dratavo.Friends.NotificationContracts.GroupMemberNotification item2 = Read((global::Dratavo.Friends.NotificationContracts.GroupMemberNotification)null, reader);
 								ProtoReader.EndSubItem(token, reader);
 								obj7.Add(item2);
 							}
@@ -634,46 +634,46 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 			switch (num2)
 			{
 			case 0:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Joined;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserRankPromoted;
 				break;
 			case 1:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Left;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserRankDemoted;
 				break;
 			case 2:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Kicked;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserInvited;
 				break;
 			case 3:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Promoted;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserRemoved;
 				break;
 			case 4:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Demoted;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserLeft;
 				break;
 			case 5:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.HealthUpdate;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserRequestedToJoin;
 				break;
 			case 6:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Updated;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserJoined;
 				break;
 			case 7:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.GameLaunched;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserBanned;
 				break;
 			case 8:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.CreateRequest;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.GroupSettingsUpdated;
 				break;
 			case 9:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.InviteRequest;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.InvitationDismissed;
 				break;
 			case 10:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Invited;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.UserCancelledJoinRequest;
 				break;
 			case 11:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.ChildCreated;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.GroupRuleAdded;
 				break;
 			case 12:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.ChildRemoved;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.GroupRuleRemoved;
 				break;
 			case 13:
-				value = global::Dratavo.Friends.Enums.GroupChangeType.Deleted;
+				value = global::Dratavo.Friends.Enums.GroupChangeType.GroupClosed;
 				break;
 			default:
 				reader.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupChangeType), num2);

@@ -111,12 +111,12 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     int tmp14 = source.ReadInt32();
                     switch (tmp14)
                     {
-                        case 0: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Banned; break;
-                        case 100: tmp7 = global::Dratavo.Friends.Enums.GroupRole.OuterMember; break;
-                        case 200: tmp7 = global::Dratavo.Friends.Enums.GroupRole.InnerMember; break;
-                        case 300: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Moderator; break;
-                        case 400: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Officer; break;
-                        case 1000: tmp7 = global::Dratavo.Friends.Enums.GroupRole.GroupLeader; break;
+                        case 0: tmp7 = global::Dratavo.Friends.Enums.GroupRole.None; break;
+                        case 100: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Associate; break;
+                        case 200: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Member; break;
+                        case 300: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Mod; break;
+                        case 400: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Leader; break;
+                        case 1000: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Banned; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupRole), tmp14); break;
                     }
                     obj.@GroupAccessLevel = tmp7;
@@ -132,9 +132,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     int tmp17 = source.ReadInt32();
                     switch (tmp17)
                     {
-                        case 0: tmp9 = global::Dratavo.Friends.Enums.GroupType.System; break;
-                        case 1: tmp9 = global::Dratavo.Friends.Enums.GroupType.Explicit; break;
-                        case 2: tmp9 = global::Dratavo.Friends.Enums.GroupType.TemporaryChild; break;
+                        case 0: tmp9 = global::Dratavo.Friends.Enums.GroupType.Public; break;
+                        case 1: tmp9 = global::Dratavo.Friends.Enums.GroupType.Private; break;
+                        case 2: tmp9 = global::Dratavo.Friends.Enums.GroupType.Secret; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupType), tmp17); break;
                     }
                     obj.@GroupType = tmp9;
@@ -254,8 +254,8 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     int tmp41 = source.ReadInt32();
                     switch (tmp41)
                     {
-                        case 0: tmp16 = global::Dratavo.Friends.Enums.GroupStatus.Active; break;
-                        case 1: tmp16 = global::Dratavo.Friends.Enums.GroupStatus.Dissolved; break;
+                        case 0: tmp16 = global::Dratavo.Friends.Enums.GroupStatus.Open; break;
+                        case 1: tmp16 = global::Dratavo.Friends.Enums.GroupStatus.Locked; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupStatus), tmp41); break;
                     }
                     obj.@Status = tmp16;
@@ -305,19 +305,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         {
         }
         global::Dratavo.Friends.Enums.NotificationPreference tmp3 = obj.@Preference;
-        if(tmp3 != global::Dratavo.Friends.Enums.NotificationPreference.Allow)
+        if(tmp3 != global::Dratavo.Friends.Enums.NotificationPreference.All)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (tmp3)
             {
-                case global::Dratavo.Friends.Enums.NotificationPreference.Allow:
-                    global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.Enums.NotificationPreference.Allow, dest);
+                case global::Dratavo.Friends.Enums.NotificationPreference.All:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.Enums.NotificationPreference.All, dest);
                     break;
-                case global::Dratavo.Friends.Enums.NotificationPreference.Mute:
-                    global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.Enums.NotificationPreference.Mute, dest);
+                case global::Dratavo.Friends.Enums.NotificationPreference.Friends:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.Enums.NotificationPreference.Friends, dest);
                     break;
-                case global::Dratavo.Friends.Enums.NotificationPreference.Inherit:
-                    global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.Enums.NotificationPreference.Inherit, dest);
+                case global::Dratavo.Friends.Enums.NotificationPreference.None:
+                    global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.Enums.NotificationPreference.None, dest);
                     break;
                 default:
                     global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmp3);
@@ -369,9 +369,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     int tmp6 = source.ReadInt32();
                     switch (tmp6)
                     {
-                        case 0: tmp5 = global::Dratavo.Friends.Enums.NotificationPreference.Allow; break;
-                        case 1: tmp5 = global::Dratavo.Friends.Enums.NotificationPreference.Mute; break;
-                        case 2: tmp5 = global::Dratavo.Friends.Enums.NotificationPreference.Inherit; break;
+                        case 0: tmp5 = global::Dratavo.Friends.Enums.NotificationPreference.All; break;
+                        case 1: tmp5 = global::Dratavo.Friends.Enums.NotificationPreference.Friends; break;
+                        case 2: tmp5 = global::Dratavo.Friends.Enums.NotificationPreference.None; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.NotificationPreference), tmp6); break;
                     }
                     obj.@Preference = tmp5;

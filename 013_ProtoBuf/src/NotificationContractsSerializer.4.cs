@@ -37,22 +37,22 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     switch (tmp4)
                     {
                         case 0:
-                            tmpEnum1 = UserConnectionStatus.Online;
-                            break;
-                        case 1:
                             tmpEnum1 = UserConnectionStatus.Offline;
                             break;
-                        case 2:
+                        case 1:
                             tmpEnum1 = UserConnectionStatus.Away;
                             break;
+                        case 2:
+                            tmpEnum1 = UserConnectionStatus.Online;
+                            break;
                         case 3:
-                            tmpEnum1 = UserConnectionStatus.Busy;
+                            tmpEnum1 = UserConnectionStatus.InGame;
                             break;
                         case 4:
-                            tmpEnum1 = UserConnectionStatus.Invisible;
+                            tmpEnum1 = UserConnectionStatus.InLoadout;
                             break;
                         case 5:
-                            tmpEnum1 = UserConnectionStatus.Unknown;
+                            tmpEnum1 = UserConnectionStatus.InVoiceSession;
                             break;
                         default:
                             source.ThrowEnumException(typeof(UserConnectionStatus), tmp4);
@@ -131,29 +131,29 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         Type type = value.GetType();
         if (type != typeof(JoinResponse)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(JoinResponse), type);
         JoinStatus tmpEnum1 = value.Status;
-        if (tmpEnum1 != JoinStatus.Success)
+        if (tmpEnum1 != default(JoinStatus))
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             JoinStatus tmp1 = tmpEnum1;
             switch (tmp1)
             {
-                case JoinStatus.InvalidLogin:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.InvalidLogin, dest);
+                case JoinStatus.Successful:
+                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.Successful, dest);
                     break;
-                case JoinStatus.ClientNeedsUpdate:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.ClientNeedsUpdate, dest);
+                case JoinStatus.FailedUnhandledException:
+                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.FailedUnhandledException, dest);
                     break;
-                case JoinStatus.DifferentMachine:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.DifferentMachine, dest);
+                case JoinStatus.InvalidClientVersion:
+                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.InvalidClientVersion, dest);
                     break;
-                case JoinStatus.InternalServerError:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.InternalServerError, dest);
+                case JoinStatus.InvalidSessionID:
+                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.InvalidSessionID, dest);
                     break;
-                case JoinStatus.BadKey:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.BadKey, dest);
+                case JoinStatus.Timeout:
+                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.Timeout, dest);
                     break;
-                case JoinStatus.BadSession:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.BadSession, dest);
+                case JoinStatus.Throttled:
+                    ProtoBuf.ProtoWriter.WriteInt32((int)JoinStatus.Throttled, dest);
                     break;
                 default:
                     ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmp1);
@@ -181,23 +181,23 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     var tmp1 = source.ReadInt32();
                     switch (tmp1)
                     {
-                        case (int)JoinStatus.InvalidLogin:
-                            tmpEnum1 = JoinStatus.InvalidLogin;
+                        case (int)JoinStatus.Successful:
+                            tmpEnum1 = JoinStatus.Successful;
                             break;
-                        case (int)JoinStatus.ClientNeedsUpdate:
-                            tmpEnum1 = JoinStatus.ClientNeedsUpdate;
+                        case (int)JoinStatus.FailedUnhandledException:
+                            tmpEnum1 = JoinStatus.FailedUnhandledException;
                             break;
-                        case (int)JoinStatus.DifferentMachine:
-                            tmpEnum1 = JoinStatus.DifferentMachine;
+                        case (int)JoinStatus.InvalidClientVersion:
+                            tmpEnum1 = JoinStatus.InvalidClientVersion;
                             break;
-                        case (int)JoinStatus.InternalServerError:
-                            tmpEnum1 = JoinStatus.InternalServerError;
+                        case (int)JoinStatus.InvalidSessionID:
+                            tmpEnum1 = JoinStatus.InvalidSessionID;
                             break;
-                        case (int)JoinStatus.BadKey:
-                            tmpEnum1 = JoinStatus.BadKey;
+                        case (int)JoinStatus.Timeout:
+                            tmpEnum1 = JoinStatus.Timeout;
                             break;
-                        case (int)JoinStatus.BadSession:
-                            tmpEnum1 = JoinStatus.BadSession;
+                        case (int)JoinStatus.Throttled:
+                            tmpEnum1 = JoinStatus.Throttled;
                             break;
                         default:
                             source.ThrowEnumException(typeof(JoinStatus), tmp1);

@@ -11,7 +11,7 @@ if (__loc_RequestID != System.Guid.Empty) { ProtoWriter.WriteFieldHeader(1, Wire
 System.DateTime __loc_MinDate = obj.MinDate;
 ProtoWriter.WriteFieldHeader(2, WireType.String, dest); BclHelpers.WriteDateTime(__loc_MinDate, dest);
 System.Nullable<int> tmp3 = obj.FriendID;
-if (tmp3 != null) { int __loc_FriendID = tmp3.GetValueOrDefault(); ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_FriendID, dest); }
+if (tmp3 != null) { int __loc_FriendID = tmp3.GetValueOrDefault(); ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_FriendID, dest); }
 System.Nullable<System.Guid> tmp4 = obj.GroupID;
 if (tmp4 != null) { System.Guid __loc_GroupID = tmp4.GetValueOrDefault(); ProtoWriter.WriteFieldHeader(4, WireType.String, dest); BclHelpers.WriteGuid(__loc_GroupID, dest); }
 System.Nullable<System.DateTime> tmp5 = obj.MaxDate;
@@ -37,7 +37,7 @@ if (obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.Offlin
 System.Guid __loc_RequestID = obj.RequestID;
 if (__loc_RequestID != System.Guid.Empty) { ProtoWriter.WriteFieldHeader(1, WireType.String, dest); BclHelpers.WriteGuid(__loc_RequestID, dest); }
 bool __loc_Successful = obj.Successful;
-if (__loc_Successful != false) { ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest); ProtoWriter.WriteBoolean(__loc_Successful, dest); }
+if (__loc_Successful != false) { ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest); ProtoWriter.WriteBoolean(__loc_Successful, dest); }
 }
 private static global::Dratavo.Friends.NotificationContracts.OfflineMessageResponse Read(global::Dratavo.Friends.NotificationContracts.OfflineMessageResponse obj, ProtoReader source) {
 int num;
@@ -85,19 +85,19 @@ return obj;
 private static void Write(global::Dratavo.Friends.NotificationContracts.UserContract obj, ProtoWriter dest) {
 if (obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.UserContract)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.UserContract), obj.GetType());
 int __loc_UserID = obj.UserID;
-if (__loc_UserID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_UserID, dest); }
+if (__loc_UserID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_UserID, dest); }
 string __loc_Username = obj.Username;
 if (__loc_Username != null) { ProtoWriter.WriteFieldHeader(2, WireType.String, dest); ProtoWriter.WriteString(__loc_Username, dest); }
 global::Dratavo.Friends.Enums.UserConnectionStatus __loc_ConnectionStatus = obj.ConnectionStatus;
-if (__loc_ConnectionStatus != 0) { ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+if (__loc_ConnectionStatus != 0) { ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 switch (__loc_ConnectionStatus)
 {
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Unavailable: ProtoWriter.WriteInt32(0, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Available: ProtoWriter.WriteInt32(1, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Offline: ProtoWriter.WriteInt32(2, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Busy: ProtoWriter.WriteInt32(3, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Away: ProtoWriter.WriteInt32(4, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Invisible: ProtoWriter.WriteInt32(5, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.Offline: ProtoWriter.WriteInt32(0, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.Away: ProtoWriter.WriteInt32(1, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.Online: ProtoWriter.WriteInt32(2, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.InGame: ProtoWriter.WriteInt32(3, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.InLoadout: ProtoWriter.WriteInt32(4, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.InVoiceSession: ProtoWriter.WriteInt32(5, dest); break; 
 default: ProtoWriter.ThrowEnumException(dest, __loc_ConnectionStatus); break;
 }
 }
@@ -106,13 +106,13 @@ if (__loc_CustomStatusMessage != null) { ProtoWriter.WriteFieldHeader(4, WireTyp
 System.DateTime __loc_CustomStatusTimestamp = obj.CustomStatusTimestamp;
 ProtoWriter.WriteFieldHeader(5, WireType.String, dest); BclHelpers.WriteDateTime(__loc_CustomStatusTimestamp, dest);
 int __loc_FriendCount = obj.FriendCount;
-if (__loc_FriendCount != 0) { ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_FriendCount, dest); }
+if (__loc_FriendCount != 0) { ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_FriendCount, dest); }
 string __loc_AvatarUrl = obj.AvatarUrl;
 if (__loc_AvatarUrl != null) { ProtoWriter.WriteFieldHeader(7, WireType.String, dest); ProtoWriter.WriteString(__loc_AvatarUrl, dest); }
 int __loc_CurrentGameID = obj.CurrentGameID;
-if (__loc_CurrentGameID != 0) { ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_CurrentGameID, dest); }
+if (__loc_CurrentGameID != 0) { ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_CurrentGameID, dest); }
 int __loc_CurrentGameState = obj.CurrentGameState;
-if (__loc_CurrentGameState != 0) { ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_CurrentGameState, dest); }
+if (__loc_CurrentGameState != 0) { ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_CurrentGameState, dest); }
 string __loc_CurrentGameStatusMessage = obj.CurrentGameStatusMessage;
 if (__loc_CurrentGameStatusMessage != null) { ProtoWriter.WriteFieldHeader(10, WireType.String, dest); ProtoWriter.WriteString(__loc_CurrentGameStatusMessage, dest); }
 System.DateTime __loc_CurrentGameTimestamp = obj.CurrentGameTimestamp;
@@ -131,7 +131,7 @@ obj.Username = tmp0;
 
  break; }
 case 3: { if (obj == null) ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.UserContract(), source);
-int num2 = source.ReadInt32(); switch(num2) { case 0: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Unavailable; break; case 1: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Available; break; case 2: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Offline; break; case 3: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Busy; break; case 4: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Away; break; case 5: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Invisible; break; default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.UserConnectionStatus), num2); break; } obj.ConnectionStatus = __loc_ConnectionStatus;
+int num2 = source.ReadInt32(); switch(num2) { case 0: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Offline; break; case 1: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Away; break; case 2: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.Online; break; case 3: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.InGame; break; case 4: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.InLoadout; break; case 5: __loc_ConnectionStatus = global::Dratavo.Friends.Enums.UserConnectionStatus.InVoiceSession; break; default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.UserConnectionStatus), num2); break; } obj.ConnectionStatus = __loc_ConnectionStatus;
 break; 
 }
 case 4: { if (obj == null) ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.UserContract(), source); string __loc_CustomStatusMessage = source.ReadString(); var tmp0 = __loc_CustomStatusMessage; if (((object)tmp0) != null)
@@ -166,17 +166,17 @@ return obj;
 private static void Write(global::Dratavo.Friends.NotificationContracts.UserStatusNotification obj, ProtoWriter dest) {
 if (obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.UserStatusNotification)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.UserStatusNotification), obj.GetType());
 int __loc_UserID = obj.UserID;
-if (__loc_UserID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_UserID, dest); }
+if (__loc_UserID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_UserID, dest); }
 global::Dratavo.Friends.Enums.UserConnectionStatus __loc_Status = obj.Status;
-if (__loc_Status != 0) { ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+if (__loc_Status != 0) { ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 switch (__loc_Status)
 {
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Unavailable: ProtoWriter.WriteInt32(0, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Available: ProtoWriter.WriteInt32(1, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Offline: ProtoWriter.WriteInt32(2, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Busy: ProtoWriter.WriteInt32(3, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Away: ProtoWriter.WriteInt32(4, dest); break; 
-case global::Dratavo.Friends.Enums.UserConnectionStatus.Invisible: ProtoWriter.WriteInt32(5, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.Offline: ProtoWriter.WriteInt32(0, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.Away: ProtoWriter.WriteInt32(1, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.Online: ProtoWriter.WriteInt32(2, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.InGame: ProtoWriter.WriteInt32(3, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.InLoadout: ProtoWriter.WriteInt32(4, dest); break; 
+case global::Dratavo.Friends.Enums.UserConnectionStatus.InVoiceSession: ProtoWriter.WriteInt32(5, dest); break; 
 default: ProtoWriter.ThrowEnumException(dest, __loc_Status); break;
 }
 }
@@ -190,7 +190,7 @@ while ((num = source.ReadFieldHeader()) > 0) {
 switch (num) {
 case 1: { if (obj == null) ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.UserStatusNotification(), source); int __loc_UserID = (int)source.ReadInt32(); obj.UserID = __loc_UserID; break; }
 case 2: { if (obj == null) ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.UserStatusNotification(), source);
-int num2 = source.ReadInt32(); switch(num2) { case 0: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Unavailable; break; case 1: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Available; break; case 2: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Offline; break; case 3: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Busy; break; case 4: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Away; break; case 5: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Invisible; break; default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.UserConnectionStatus), num2); break; } obj.Status = __loc_Status;
+int num2 = source.ReadInt32(); switch(num2) { case 0: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Offline; break; case 1: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Away; break; case 2: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.Online; break; case 3: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.InGame; break; case 4: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.InLoadout; break; case 5: __loc_Status = global::Dratavo.Friends.Enums.UserConnectionStatus.InVoiceSession; break; default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.UserConnectionStatus), num2); break; } obj.Status = __loc_Status;
 break; 
 }
 case 3: { if (obj == null) ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.UserStatusNotification(), source); string __loc_CustomStatusMessage = source.ReadString(); var tmp0 = __loc_CustomStatusMessage; if (((object)tmp0) != null)
@@ -208,7 +208,7 @@ return obj;
 private static void Write(global::Dratavo.Friends.NotificationContracts.VoiceAcceptNotification obj, ProtoWriter dest) {
 if (obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.VoiceAcceptNotification)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.VoiceAcceptNotification), obj.GetType());
 int __loc_SenderID = obj.SenderID;
-if (__loc_SenderID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_SenderID, dest); }
+if (__loc_SenderID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_SenderID, dest); }
 string __loc_InviteUrl = obj.InviteUrl;
 if (__loc_InviteUrl != null) { ProtoWriter.WriteFieldHeader(2, WireType.String, dest); ProtoWriter.WriteString(__loc_InviteUrl, dest); }
 System.DateTime __loc_Timestamp = obj.Timestamp;
@@ -235,7 +235,7 @@ return obj;
 private static void Write(global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification obj, ProtoWriter dest) {
 if (obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification), obj.GetType());
 int __loc_SenderID = obj.SenderID;
-if (__loc_SenderID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest); ProtoWriter.WriteInt32(__loc_SenderID, dest); }
+if (__loc_SenderID != 0) { ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest); ProtoWriter.WriteInt32(__loc_SenderID, dest); }
 string __loc_InviteUrl = obj.InviteUrl;
 if (__loc_InviteUrl != null) { ProtoWriter.WriteFieldHeader(2, WireType.String, dest); ProtoWriter.WriteString(__loc_InviteUrl, dest); }
 System.DateTime __loc_Timestamp = obj.Timestamp;

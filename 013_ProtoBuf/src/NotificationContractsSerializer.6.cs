@@ -7,33 +7,33 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
 					int val = source.ReadInt32();
 					instance.SenderID = val;
 					break;
 				}
 				case 2: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
 					string val = source.ReadString();
 					if(val != null) instance.InviteUrl = val;
 					break;
 				}
 				case 3: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
 					global::System.DateTime val = global::ProtoBuf.BclHelpers.ReadDateTime((global::ProtoBuf.ProtoReader)source);
 					instance.Timestamp = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineNotification(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest instance, global::ProtoBuf.ProtoWriter dest) {
@@ -48,39 +48,39 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
 					int val = source.ReadInt32();
 					instance.FriendID = val;
 					break;
 				}
 				case 2: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
 					string val = source.ReadString();
 					if(val != null) instance.InviteUrl = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineRequest(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse instance, global::ProtoBuf.ProtoWriter dest) {
 		if(instance.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse), instance.GetType());
 		global::Dratavo.Friends.NotificationContracts.DeliveryStatus val = instance.Status;
 		if(val != default(global::Dratavo.Friends.NotificationContracts.DeliveryStatus)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);switch(val) {
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful, dest); break;
 			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled, dest); break;
 			default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, val); break;
 		}
 		}
@@ -98,47 +98,47 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
 					int index=source.ReadInt32(); switch(index) {
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful; break;
 						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled; break;
 						default: source.ThrowEnumException(typeof(global::Dratavo.Friends.NotificationContracts.DeliveryStatus), index); break;
 					}
  instance.Status = val2;
 					break;
 				}
 				case 2: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
 					int val = source.ReadInt32();
 					instance.FriendID = val;
 					break;
 				}
 				case 3: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
 					string val = source.ReadString();
 					if(val != null) instance.InviteUrl = val;
 					break;
 				}
 				case 4: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
 					global::System.DateTime val = global::ProtoBuf.BclHelpers.ReadDateTime((global::ProtoBuf.ProtoReader)source);
 					instance.Timestamp = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceDeclineResponse(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification instance, global::ProtoBuf.ProtoWriter dest) {
@@ -158,39 +158,39 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
 					int val = source.ReadInt32();
 					instance.SenderID = val;
 					break;
 				}
 				case 2: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
 					string val = source.ReadString();
 					if(val != null) instance.InviteUrl = val;
 					break;
 				}
 				case 3: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
 					long val = source.ReadInt64();
 					instance.AccessToken = val;
 					break;
 				}
 				case 4: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
 					global::System.DateTime val = global::ProtoBuf.BclHelpers.ReadDateTime((global::ProtoBuf.ProtoReader)source);
 					instance.Timestamp = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationNotification(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest instance, global::ProtoBuf.ProtoWriter dest) {
@@ -205,39 +205,39 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
 					int val = source.ReadInt32();
 					instance.FriendID = val;
 					break;
 				}
 				case 2: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
 					string val = source.ReadString();
 					if(val != null) instance.InviteUrl = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationRequest(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse instance, global::ProtoBuf.ProtoWriter dest) {
 		if(instance.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse), instance.GetType());
 		global::Dratavo.Friends.NotificationContracts.DeliveryStatus val = instance.Status;
 		if(val != default(global::Dratavo.Friends.NotificationContracts.DeliveryStatus)) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);switch(val) {
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful, dest); break;
 			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites, dest); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden, dest); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled:  global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled, dest); break;
 			default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, val); break;
 		}
 		}
@@ -248,14 +248,14 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse(), source);
 					int index=source.ReadInt32(); switch(index) {
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Success; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful; break;
 						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.OfflineUser; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownError; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserDoesNotAcceptInvites; break;
-						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UserAlreadyInVoice; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden; break;
+						case (int)global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled: val2 = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled; break;
 						default: source.ThrowEnumException(typeof(global::Dratavo.Friends.NotificationContracts.DeliveryStatus), index); break;
 					}
  instance.Status = val2;
@@ -263,14 +263,14 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Friends.NotificationContracts.VoiceInvitationResponse(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.SocketMessages.ConnectContract instance, global::ProtoBuf.ProtoWriter dest) {
@@ -283,21 +283,21 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.ConnectContract(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.ConnectContract(), source);
 					string val = source.ReadString();
 					if(val != null) instance.SessionID = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.ConnectContract(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.ConnectContract(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.ConnectContract(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.ConnectContract(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.SocketMessages.Handshake instance, global::ProtoBuf.ProtoWriter dest) {
@@ -310,21 +310,21 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.Handshake(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.Handshake(), source);
 					bool val = source.ReadBoolean();
 					instance.Signal = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.Handshake(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.Handshake(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.Handshake(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.Handshake(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.SocketMessages.TestContract instance, global::ProtoBuf.ProtoWriter dest) {
@@ -337,21 +337,21 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.TestContract(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.TestContract(), source);
 					byte[] val = ProtoReader.AppendBytes(instance.Message, source);
 					if(val != null) instance.Message = val;
 					break;
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.TestContract(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.TestContract(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.SocketMessages.TestContract(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.SocketMessages.TestContract(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.Voice.Contracts.AddPendingUsersNotification instance, global::ProtoBuf.ProtoWriter dest) {
@@ -369,7 +369,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		while((num = source.ReadFieldHeader()) > 0) {
 			switch(num) {
 				case 1: {
-					if (instance == null) instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Voice.Contracts.AddPendingUsersNotification(), source);
+					if (instance == null) global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Voice.Contracts.AddPendingUsersNotification(), source);
 					global::Dratavo.Voice.Contracts.PendingUser[] oldVal = instance.Users;
 					global::Dratavo.Voice.Contracts.PendingUser[] newVal;
 					global::System.Collections.Generic.List<global::Dratavo.Voice.Contracts.PendingUser> list = new global::System.Collections.Generic.List<global::Dratavo.Voice.Contracts.PendingUser>();
@@ -390,14 +390,14 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				}
 				default: {
 					if (instance == null) 
-						instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Voice.Contracts.AddPendingUsersNotification(), source);
+						global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Voice.Contracts.AddPendingUsersNotification(), source);
 					source.SkipField();
 					break;
 				}
 			}
 		}
 		if(instance == null)
-			instance = global::ProtoBuf.ProtoReader.NoteObject(new global::Dratavo.Voice.Contracts.AddPendingUsersNotification(), source);
+			global::ProtoBuf.ProtoReader.NoteObject(instance = new global::Dratavo.Voice.Contracts.AddPendingUsersNotification(), source);
 		return instance;
 	}
 	private static void Write(global::Dratavo.Voice.Contracts.ChatMessageNotification instance, global::ProtoBuf.ProtoWriter dest) {

@@ -136,13 +136,13 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 			Dratavo.Voice.Contracts.ChatMessageStatus chatMessageStatus = status;
-			if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.Success)
+			if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.Successful)
 			{
-				if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.MuteError)
+				if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.FloodControl)
 				{
-					if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.ChatToLargeError)
+					if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.MessageTooLarge)
 					{
-						if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.ChatRemoteDisabled)
+						if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.Error)
 						{
 							global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, (object)chatMessageStatus);
 						}
@@ -189,16 +189,16 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				switch (num2)
 				{
 				case 1:
-					status = Dratavo.Voice.Contracts.ChatMessageStatus.Success;
+					status = Dratavo.Voice.Contracts.ChatMessageStatus.Successful;
 					break;
 				case 2:
-					status = Dratavo.Voice.Contracts.ChatMessageStatus.MuteError;
+					status = Dratavo.Voice.Contracts.ChatMessageStatus.FloodControl;
 					break;
 				case 3:
-					status = Dratavo.Voice.Contracts.ChatMessageStatus.ChatToLargeError;
+					status = Dratavo.Voice.Contracts.ChatMessageStatus.MessageTooLarge;
 					break;
 				case 4:
-					status = Dratavo.Voice.Contracts.ChatMessageStatus.ChatRemoteDisabled;
+					status = Dratavo.Voice.Contracts.ChatMessageStatus.Error;
 					break;
 				default:
 					source.ThrowEnumException(typeof(Dratavo.Voice.Contracts.ChatMessageStatus), num2);
@@ -492,15 +492,15 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 			Dratavo.Voice.Enums.VoiceInstanceType voiceInstanceType = sessionType;
-			if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.VoiceChat)
+			if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.AdHoc)
 			{
-				if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.CallChat)
+				if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.AutoMatch)
 				{
-					if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.BroadcastChat)
+					if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.Friend)
 					{
-						if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.ChannelVoiceChat)
+						if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.Group)
 						{
-							if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.SquadVoiceChat)
+							if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.MultiFriend)
 							{
 								global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, (object)voiceInstanceType);
 							}
@@ -614,19 +614,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				switch (num2)
 				{
 				case 1:
-					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.VoiceChat;
+					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.AdHoc;
 					break;
 				case 2:
-					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.CallChat;
+					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.AutoMatch;
 					break;
 				case 3:
-					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.BroadcastChat;
+					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.Friend;
 					break;
 				case 4:
-					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.ChannelVoiceChat;
+					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.Group;
 					break;
 				case 5:
-					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.SquadVoiceChat;
+					sessionType = Dratavo.Voice.Enums.VoiceInstanceType.MultiFriend;
 					break;
 				default:
 					source.ThrowEnumException(typeof(Dratavo.Voice.Enums.VoiceInstanceType), num2);

@@ -143,7 +143,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	/// </summary>
 	static void Write(global::Dratavo.Friends.Enums.FriendshipStatus __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
 			case global::Dratavo.Friends.Enums.FriendshipStatus.None: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
 			case global::Dratavo.Friends.Enums.FriendshipStatus.FriendRequested: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
@@ -190,7 +190,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	/// </summary>
 	static void Write(global::Dratavo.Friends.Enums.UserConnectionStatus __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
 			case global::Dratavo.Friends.Enums.UserConnectionStatus.Offline: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
 			case global::Dratavo.Friends.Enums.UserConnectionStatus.Away: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
@@ -229,7 +229,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	/// </summary>
 	static void Write(global::Dratavo.Friends.Enums.FriendSuggestionType __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
 			case global::Dratavo.Friends.Enums.FriendSuggestionType.Unknown: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
 			case global::Dratavo.Friends.Enums.FriendSuggestionType.Manual: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
@@ -262,7 +262,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	/// </summary>
 	static void Write(global::Dratavo.Friends.Enums.FriendPlatform __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
 			case global::Dratavo.Friends.Enums.FriendPlatform.PS3: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
 			case global::Dratavo.Friends.Enums.FriendPlatform.PS4: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
@@ -299,7 +299,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	/// </summary>
 	static void Write(global::Dratavo.Friends.Enums.GroupChangeType __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
 			case global::Dratavo.Friends.Enums.GroupChangeType.UserRankPromoted: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
 			case global::Dratavo.Friends.Enums.GroupChangeType.UserRankDemoted: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
@@ -355,7 +355,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	/// </summary>
 	static void Write(global::Dratavo.Friends.Enums.GroupRole __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
 			case global::Dratavo.Friends.Enums.GroupRole.None: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
 			case global::Dratavo.Friends.Enums.GroupRole.Associate: ProtoBuf.ProtoWriter.WriteInt32((int)100, __pb__writer); break;
@@ -389,24 +389,24 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 		return returnValue;
 	}
 	/// <summary>
-	/// Maps the six delivery states to 0 through 5 in the order shown, with New as 0.
+	/// Maps the six delivery states to 0 through 5 in the order shown, with UnknownUser as 0.
 	/// </summary>
 	static void Write(global::Dratavo.Friends.NotificationContracts.DeliveryStatus __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.New: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Sent: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Received: ProtoBuf.ProtoWriter.WriteInt32((int)2, __pb__writer); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.ReceivedConfirmed: ProtoBuf.ProtoWriter.WriteInt32((int)3, __pb__writer); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Cancelled: ProtoBuf.ProtoWriter.WriteInt32((int)4, __pb__writer); break;
-			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.NoDevice: ProtoBuf.ProtoWriter.WriteInt32((int)5, __pb__writer); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden: ProtoBuf.ProtoWriter.WriteInt32((int)2, __pb__writer); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline: ProtoBuf.ProtoWriter.WriteInt32((int)3, __pb__writer); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful: ProtoBuf.ProtoWriter.WriteInt32((int)4, __pb__writer); break;
+			case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled: ProtoBuf.ProtoWriter.WriteInt32((int)5, __pb__writer); break;
             default: ProtoBuf.ProtoWriter.ThrowEnumException(__pb__writer, __pb__value); break;
 		}
 	}
 	
 	/// <summary>
-	/// Reads a bare payload varint and maps it back. For example, 3 yields ReceivedConfirmed and 6
+	/// Reads a bare payload varint and maps it back. For example, 3 yields FriendOffline and 6
 	/// is rejected.
 	/// </summary>
 	static global::Dratavo.Friends.NotificationContracts.DeliveryStatus Read(global::Dratavo.Friends.NotificationContracts.DeliveryStatus __pb__value, ProtoBuf.ProtoReader __pb__reader)
@@ -414,12 +414,12 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 		global::Dratavo.Friends.NotificationContracts.DeliveryStatus returnValue = default(global::Dratavo.Friends.NotificationContracts.DeliveryStatus);
 		int __pb__Enum = __pb__reader.ReadInt32();
 		switch (__pb__Enum) {
-			case (int)0: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.New; break;
-			case (int)1: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Sent; break;
-			case (int)2: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Received; break;
-			case (int)3: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.ReceivedConfirmed; break;
-			case (int)4: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Cancelled; break;
-			case (int)5: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.NoDevice; break;
+			case (int)0: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser; break;
+			case (int)1: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error; break;
+			case (int)2: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden; break;
+			case (int)3: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline; break;
+			case (int)4: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful; break;
+			case (int)5: returnValue = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled; break;
             default:
                 __pb__reader.ThrowEnumException(typeof(global::Dratavo.Friends.NotificationContracts.DeliveryStatus), __pb__Enum);
                 break;
@@ -431,7 +431,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	/// </summary>
 	static void Write(global::Dratavo.Friends.Enums.GroupType __pb__value, ProtoBuf.ProtoWriter __pb__writer)
 	{
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__value) {
 			case global::Dratavo.Friends.Enums.GroupType.Public: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
 			case global::Dratavo.Friends.Enums.GroupType.Private: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
@@ -460,7 +460,7 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 	}
 	/// <summary>
 	/// Writes one permission entry as a two-field message: the key as field 1 and the count as
-	/// field 2. Field 2 is written even when the count is 0. For example, the pair (InviteMembers,
+	/// field 2. Field 2 is written even when the count is 0. For example, the pair (MuteUsers,
 	/// 3) becomes the bytes 0x08 0x07 0x10 0x03.
 	/// </summary>
 	static void Write(global::System.Collections.Generic.KeyValuePair<global::Dratavo.Friends.Enums.GroupPermissions, int> object_value, ProtoBuf.ProtoWriter __pb__writer)
@@ -468,29 +468,29 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 		// The key goes through the same explicit switch as the other enums, so the wire number is
 		// fixed by the cases below. A key with no case is rejected before any count is written.
 		global::Dratavo.Friends.Enums.GroupPermissions __pb__KeyEnum = object_value.Key;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, __pb__writer);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pb__writer);
 		switch (__pb__KeyEnum) {
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupName: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupDescription: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupSettings: ProtoBuf.ProtoWriter.WriteInt32((int)2, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupRule: ProtoBuf.ProtoWriter.WriteInt32((int)3, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupRank: ProtoBuf.ProtoWriter.WriteInt32((int)4, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupMembers: ProtoBuf.ProtoWriter.WriteInt32((int)5, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupStatus: ProtoBuf.ProtoWriter.WriteInt32((int)6, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.InviteMembers: ProtoBuf.ProtoWriter.WriteInt32((int)7, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ApproveMembers: ProtoBuf.ProtoWriter.WriteInt32((int)8, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.KickMembers: ProtoBuf.ProtoWriter.WriteInt32((int)9, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ReadGroupAnnouncements: ProtoBuf.ProtoWriter.WriteInt32((int)10, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupAnnouncement: ProtoBuf.ProtoWriter.WriteInt32((int)11, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.WriteChannelChat: ProtoBuf.ProtoWriter.WriteInt32((int)12, __pb__writer); break;
-			case global::Dratavo.Friends.Enums.GroupPermissions.AnnounceToChannels: ProtoBuf.ProtoWriter.WriteInt32((int)13, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.UpdateGroup: ProtoBuf.ProtoWriter.WriteInt32((int)0, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.CreateTextChannels: ProtoBuf.ProtoWriter.WriteInt32((int)1, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.CreateVoiceChannels: ProtoBuf.ProtoWriter.WriteInt32((int)2, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.DeleteChannels: ProtoBuf.ProtoWriter.WriteInt32((int)3, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.UpdateTextChannels: ProtoBuf.ProtoWriter.WriteInt32((int)4, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.UpdateVoiceChannels: ProtoBuf.ProtoWriter.WriteInt32((int)5, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.ViewChannels: ProtoBuf.ProtoWriter.WriteInt32((int)6, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.MuteUsers: ProtoBuf.ProtoWriter.WriteInt32((int)7, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.KickUsers: ProtoBuf.ProtoWriter.WriteInt32((int)8, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.BanUsers: ProtoBuf.ProtoWriter.WriteInt32((int)9, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.InviteUsers: ProtoBuf.ProtoWriter.WriteInt32((int)10, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.ManageRanks: ProtoBuf.ProtoWriter.WriteInt32((int)11, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.AssignRanks: ProtoBuf.ProtoWriter.WriteInt32((int)12, __pb__writer); break;
+			case global::Dratavo.Friends.Enums.GroupPermissions.ApproveUsers: ProtoBuf.ProtoWriter.WriteInt32((int)13, __pb__writer); break;
             default: ProtoBuf.ProtoWriter.ThrowEnumException(__pb__writer, __pb__KeyEnum); break;
 		}
 		// The count is written as a plain Int32 varint without range checks. A negative count is
 		// encoded by WriteInt32 as a ten-byte varint, per the protobuf rule for negative int32.
 		int val = object_value.Value;
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, __pb__writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, __pb__writer);
 			ProtoBuf.ProtoWriter.WriteInt32(val, __pb__writer);
 		}
 	}
@@ -520,20 +520,20 @@ public sealed partial class NotificationContractsSerializer : ProtoBuf.Meta.Type
 					// unknown number goes to ThrowEnumException instead of producing a key.
 					int __pb__Enum = __pb__reader.ReadInt32();
 					switch (__pb__Enum) {
-						case (int)0: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupName; break;
-						case (int)1: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupDescription; break;
-						case (int)2: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupSettings; break;
-						case (int)3: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupRule; break;
-						case (int)4: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupRank; break;
-						case (int)5: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupMembers; break;
-						case (int)6: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupStatus; break;
-						case (int)7: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.InviteMembers; break;
-						case (int)8: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ApproveMembers; break;
-						case (int)9: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.KickMembers; break;
-						case (int)10: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ReadGroupAnnouncements; break;
-						case (int)11: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ChangeGroupAnnouncement; break;
-						case (int)12: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.WriteChannelChat; break;
-						case (int)13: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.AnnounceToChannels; break;
+						case (int)0: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.UpdateGroup; break;
+						case (int)1: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.CreateTextChannels; break;
+						case (int)2: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.CreateVoiceChannels; break;
+						case (int)3: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.DeleteChannels; break;
+						case (int)4: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.UpdateTextChannels; break;
+						case (int)5: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.UpdateVoiceChannels; break;
+						case (int)6: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ViewChannels; break;
+						case (int)7: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.MuteUsers; break;
+						case (int)8: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.KickUsers; break;
+						case (int)9: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.BanUsers; break;
+						case (int)10: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.InviteUsers; break;
+						case (int)11: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ManageRanks; break;
+						case (int)12: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.AssignRanks; break;
+						case (int)13: ___KeyEnum = global::Dratavo.Friends.Enums.GroupPermissions.ApproveUsers; break;
                         default:
                             __pb__reader.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupPermissions), __pb__Enum);
                             break;

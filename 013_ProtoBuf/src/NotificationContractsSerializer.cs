@@ -11,6 +11,41 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 {
     private static readonly Dictionary<Type, int> knownTypes = new Dictionary<Type, int>();
 
+    // Each type at the index its key has in the Serialize and Deserialize switches.
+    static NotificationContractsSerializer()
+    {
+        Type[] types =
+        {
+            typeof(ConversationReadNotification), typeof(ConversationReadRequest), typeof(FriendshipChangeNotification),
+            typeof(FriendshipContract), typeof(FriendshipRemovedNotification), typeof(FriendshipStatusNotification),
+            typeof(FriendSuggestionContract), typeof(FriendSuggestionNotification), typeof(GroupChangeNotification),
+            typeof(GroupMemberNotification), typeof(GroupMessageNotification), typeof(GroupMessageRequest),
+            typeof(GroupMessageResponse), typeof(GroupNotification), typeof(GroupPreferenceNotification),
+            typeof(GroupVoiceDeclineNotification), typeof(GroupVoiceDeclineRequest), typeof(GroupVoiceInvitationNotification),
+            typeof(GroupVoiceInvitationRequest), typeof(GroupVoiceInvitationResponse), typeof(HealthCheckRequest),
+            typeof(InstantMessageNotification), typeof(InstantMessageRequest), typeof(InstantMessageResponse), typeof(JoinRequest),
+            typeof(JoinResponse), typeof(OfflineGroupMessages), typeof(OfflineInstantMessages), typeof(OfflineMessageNotification),
+            typeof(OfflineMessageRequest), typeof(OfflineMessageResponse), typeof(UserChangeNotification), typeof(UserContract),
+            typeof(UserStatusNotification), typeof(VoiceAcceptNotification), typeof(VoiceDeclineNotification),
+            typeof(VoiceDeclineRequest), typeof(VoiceDeclineResponse), typeof(VoiceInvitationNotification),
+            typeof(VoiceInvitationRequest), typeof(VoiceInvitationResponse), typeof(ConnectContract), typeof(Handshake),
+            typeof(TestContract), typeof(AddPendingUsersNotification), typeof(ChatMessageNotification), typeof(ChatMessageRequest),
+            typeof(ChatMessageResponse), typeof(CodecInfo), typeof(FailoverNotification), typeof(GetUsersRequest),
+            typeof(GetUsersResponse), typeof(JoinSessionRequest), typeof(JoinSessionResponse), typeof(LeaveSessionRequest),
+            typeof(PendingUser), typeof(RemovePendingUserNotification), typeof(TransmitEndNotification),
+            typeof(TransmitEndRequest), typeof(UpdateUserRequest), typeof(UserDisconnectNotification),
+            typeof(UserJoinedNotification), typeof(UserLeftNotification), typeof(UserUpdatedNotification),
+            typeof(VoiceInstanceChangedNotification), typeof(VoiceSessionMember), typeof(FriendshipStatus),
+            typeof(UserConnectionStatus), typeof(FriendSuggestionType), typeof(FriendPlatform), typeof(GroupChangeType),
+            typeof(GroupRole), typeof(DeliveryStatus), typeof(GroupType), typeof(KeyValuePair<GroupPermissions, int>),
+            typeof(KeyValuePair<GroupRole, string>), typeof(GroupStatus), typeof(NotificationPreference),
+            typeof(System.Security.Authentication.CipherAlgorithmType), typeof(JoinStatus), typeof(ChatMessageStatus),
+            typeof(Dratavo.Voice.Enums.VoiceInstanceType), typeof(JoinSessionStatus), typeof(RemovePendingUserReason),
+            typeof(UserDisconnectReason), typeof(GroupPermissions)
+        };
+        for (int key = 0; key < types.Length; key++) knownTypes.Add(types[key], key);
+    }
+
     private static void Write(ConversationReadNotification obj, ProtoWriter writer)
     {
         Type actualType = ((object)obj).GetType();
@@ -244,19 +279,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                 case FriendshipStatus.None:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case FriendshipStatus.Pending:
+                case FriendshipStatus.FriendRequested:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case FriendshipStatus.Accepted:
+                case FriendshipStatus.RequestReceived:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case FriendshipStatus.Rejected:
+                case FriendshipStatus.IgnoreRequested:
                     ProtoWriter.WriteInt32(3, writer);
                     break;
-                case FriendshipStatus.Blocked:
+                case FriendshipStatus.IgnoreReceived:
                     ProtoWriter.WriteInt32(4, writer);
                     break;
-                case FriendshipStatus.ConfirmationPending:
+                case FriendshipStatus.Friends:
                     ProtoWriter.WriteInt32(5, writer);
                     break;
                 default:
@@ -297,19 +332,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                 case UserConnectionStatus.Offline:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case UserConnectionStatus.Online:
+                case UserConnectionStatus.Away:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case UserConnectionStatus.Idle:
+                case UserConnectionStatus.Online:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case UserConnectionStatus.Away:
+                case UserConnectionStatus.InGame:
                     ProtoWriter.WriteInt32(3, writer);
                     break;
-                case UserConnectionStatus.Busy:
+                case UserConnectionStatus.InLoadout:
                     ProtoWriter.WriteInt32(4, writer);
                     break;
-                case UserConnectionStatus.StealthMode:
+                case UserConnectionStatus.InVoiceSession:
                     ProtoWriter.WriteInt32(5, writer);
                     break;
                 default:
@@ -389,19 +424,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                                 result = FriendshipStatus.None;
                                 break;
                             case 1:
-                                result = FriendshipStatus.Pending;
+                                result = FriendshipStatus.FriendRequested;
                                 break;
                             case 2:
-                                result = FriendshipStatus.Accepted;
+                                result = FriendshipStatus.RequestReceived;
                                 break;
                             case 3:
-                                result = FriendshipStatus.Rejected;
+                                result = FriendshipStatus.IgnoreRequested;
                                 break;
                             case 4:
-                                result = FriendshipStatus.Blocked;
+                                result = FriendshipStatus.IgnoreReceived;
                                 break;
                             case 5:
-                                result = FriendshipStatus.ConfirmationPending;
+                                result = FriendshipStatus.Friends;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(FriendshipStatus), rawStatus);
@@ -474,19 +509,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                                 result2 = UserConnectionStatus.Offline;
                                 break;
                             case 1:
-                                result2 = UserConnectionStatus.Online;
-                                break;
-                            case 2:
-                                result2 = UserConnectionStatus.Idle;
-                                break;
-                            case 3:
                                 result2 = UserConnectionStatus.Away;
                                 break;
+                            case 2:
+                                result2 = UserConnectionStatus.Online;
+                                break;
+                            case 3:
+                                result2 = UserConnectionStatus.InGame;
+                                break;
                             case 4:
-                                result2 = UserConnectionStatus.Busy;
+                                result2 = UserConnectionStatus.InLoadout;
                                 break;
                             case 5:
-                                result2 = UserConnectionStatus.StealthMode;
+                                result2 = UserConnectionStatus.InVoiceSession;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(UserConnectionStatus), rawConnectionStatus);
@@ -688,19 +723,19 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                 case FriendshipStatus.None:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case FriendshipStatus.Pending:
+                case FriendshipStatus.FriendRequested:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case FriendshipStatus.Accepted:
+                case FriendshipStatus.RequestReceived:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case FriendshipStatus.Rejected:
+                case FriendshipStatus.IgnoreRequested:
                     ProtoWriter.WriteInt32(3, writer);
                     break;
-                case FriendshipStatus.Blocked:
+                case FriendshipStatus.IgnoreReceived:
                     ProtoWriter.WriteInt32(4, writer);
                     break;
-                case FriendshipStatus.ConfirmationPending:
+                case FriendshipStatus.Friends:
                     ProtoWriter.WriteInt32(5, writer);
                     break;
                 default:

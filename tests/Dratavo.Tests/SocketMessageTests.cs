@@ -18,6 +18,7 @@ namespace Dratavo.Tests
         public string Text { get; set; }
     }
 
+    [Collection("ContractSerializer")]
     public class SocketMessageTests
     {
         private static byte[] Bytes(Message message) => message.Header.GetBytes().Concat(message.GetBody()).ToArray();

@@ -13,8 +13,6 @@ using ProtoBuf.Meta;
 using Dratavo.Friends.NotificationContracts;
 using Dratavo.SocketMessages;
 using Dratavo.Voice.Contracts;
-namespace ProtoBuf.Serializers
-{
     public sealed partial class NotificationContractsSerializer : TypeModel
     {
         /// <summary>
@@ -25,7 +23,7 @@ namespace ProtoBuf.Serializers
         /// leaves that item out of the output. Nothing is returned; the outcome lives only in
         /// writer's state.
         /// </summary>
-        protected internal void Serialize(int key, object value, ProtoBuf.ProtoWriter writer)
+        protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter writer)
         {
             // Each case ends in break, so one key leads to exactly one Write call. The switch has
             // no default branch, which is why unknown keys fall through to the end of the method
@@ -320,7 +318,7 @@ namespace ProtoBuf.Serializers
         /// 66–85 go through the _66–_85 helpers so that a null never has to be unboxed. An unknown
         /// key leaves reader untouched and returns null.
         /// </summary>
-        protected internal object Deserialize(int key, object value, ProtoBuf.ProtoReader reader)
+        protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader reader)
         {
             // Every case returns, so there is no fall-through between keys and each call reads at
             // most one value.
@@ -667,4 +665,3 @@ namespace ProtoBuf.Serializers
             else return Read(default(Dratavo.Friends.Enums.GroupPermissions), reader);
         }
     }
-}

@@ -3,7 +3,6 @@
 #pragma warning disable 219
 #pragma warning disable 8981
 
-namespace ProtoBuf.Serializers {
     using System;
     using System.Collections.Generic;
     using Dratavo.Friends.NotificationContracts;
@@ -32,25 +31,25 @@ namespace ProtoBuf.Serializers {
                 ProtoBuf.ProtoWriter.WriteInt32(regionID, b);
             }
             Dratavo.Friends.Enums.GroupRole role = a.Role;
-            if ((role != Dratavo.Friends.Enums.GroupRole.Anyone)) {
+            if ((role != Dratavo.Friends.Enums.GroupRole.None)) {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, b);
                 Dratavo.Friends.Enums.GroupRole local = role;
-                if ((local == Dratavo.Friends.Enums.GroupRole.Anyone)) {
+                if ((local == Dratavo.Friends.Enums.GroupRole.None)) {
                     ProtoBuf.ProtoWriter.WriteInt32(0, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Idle)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Associate)) {
                     ProtoBuf.ProtoWriter.WriteInt32(100, b);
                 }
                 else if ((local == Dratavo.Friends.Enums.GroupRole.Member)) {
                     ProtoBuf.ProtoWriter.WriteInt32(200, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Admin)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Mod)) {
                     ProtoBuf.ProtoWriter.WriteInt32(300, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Owner)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Leader)) {
                     ProtoBuf.ProtoWriter.WriteInt32(400, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Muted)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Banned)) {
                     ProtoBuf.ProtoWriter.WriteInt32(1000, b);
                 }
                 else {
@@ -106,24 +105,24 @@ namespace ProtoBuf.Serializers {
                         a = val;
                     }
                     int roleValue = b.ReadInt32();
-                    Dratavo.Friends.Enums.GroupRole role = Dratavo.Friends.Enums.GroupRole.Anyone;
+                    Dratavo.Friends.Enums.GroupRole role = Dratavo.Friends.Enums.GroupRole.None;
                     if ((roleValue == 0)) {
-                        role = Dratavo.Friends.Enums.GroupRole.Anyone;
+                        role = Dratavo.Friends.Enums.GroupRole.None;
                     }
                     else if ((roleValue == 100)) {
-                        role = Dratavo.Friends.Enums.GroupRole.Idle;
+                        role = Dratavo.Friends.Enums.GroupRole.Associate;
                     }
                     else if ((roleValue == 200)) {
                         role = Dratavo.Friends.Enums.GroupRole.Member;
                     }
                     else if ((roleValue == 300)) {
-                        role = Dratavo.Friends.Enums.GroupRole.Admin;
+                        role = Dratavo.Friends.Enums.GroupRole.Mod;
                     }
                     else if ((roleValue == 400)) {
-                        role = Dratavo.Friends.Enums.GroupRole.Owner;
+                        role = Dratavo.Friends.Enums.GroupRole.Leader;
                     }
                     else if ((roleValue == 1000)) {
-                        role = Dratavo.Friends.Enums.GroupRole.Muted;
+                        role = Dratavo.Friends.Enums.GroupRole.Banned;
                     }
                     else {
                         b.ThrowEnumException(typeof(Dratavo.Friends.Enums.GroupRole), roleValue);
@@ -380,25 +379,25 @@ namespace ProtoBuf.Serializers {
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Friends.NotificationContracts.GroupMessageResponse), a.GetType());
             }
             Dratavo.Friends.NotificationContracts.DeliveryStatus status = a.Status;
-            if ((status != Dratavo.Friends.NotificationContracts.DeliveryStatus.Success)) {
+            if ((status != Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser)) {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
                 Dratavo.Friends.NotificationContracts.DeliveryStatus local = status;
-                if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.Success)) {
+                if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser)) {
                     ProtoBuf.ProtoWriter.WriteInt32(0, b);
                 }
-                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.NotAMember)) {
+                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.Error)) {
                     ProtoBuf.ProtoWriter.WriteInt32(1, b);
                 }
-                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.NotFound)) {
+                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden)) {
                     ProtoBuf.ProtoWriter.WriteInt32(2, b);
                 }
-                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.TooBig)) {
+                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline)) {
                     ProtoBuf.ProtoWriter.WriteInt32(3, b);
                 }
-                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.Muted)) {
+                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful)) {
                     ProtoBuf.ProtoWriter.WriteInt32(4, b);
                 }
-                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.FilteredMessage)) {
+                else if ((local == Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled)) {
                     ProtoBuf.ProtoWriter.WriteInt32(5, b);
                 }
                 else {
@@ -437,24 +436,24 @@ namespace ProtoBuf.Serializers {
                         a = val;
                     }
                     int statusValue = b.ReadInt32();
-                    Dratavo.Friends.NotificationContracts.DeliveryStatus status = Dratavo.Friends.NotificationContracts.DeliveryStatus.Success;
+                    Dratavo.Friends.NotificationContracts.DeliveryStatus status = Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser;
                     if ((statusValue == 0)) {
-                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.Success;
+                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser;
                     }
                     else if ((statusValue == 1)) {
-                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.NotAMember;
+                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.Error;
                     }
                     else if ((statusValue == 2)) {
-                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.NotFound;
+                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden;
                     }
                     else if ((statusValue == 3)) {
-                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.TooBig;
+                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline;
                     }
                     else if ((statusValue == 4)) {
-                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.Muted;
+                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful;
                     }
                     else if ((statusValue == 5)) {
-                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.FilteredMessage;
+                        status = Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled;
                     }
                     else {
                         b.ThrowEnumException(typeof(Dratavo.Friends.NotificationContracts.DeliveryStatus), statusValue);
@@ -561,25 +560,25 @@ namespace ProtoBuf.Serializers {
                 ProtoBuf.ProtoWriter.WriteString(messageOfTheDay, b);
             }
             Dratavo.Friends.Enums.GroupRole groupAccessLevel = a.GroupAccessLevel;
-            if ((groupAccessLevel != Dratavo.Friends.Enums.GroupRole.Anyone)) {
+            if ((groupAccessLevel != Dratavo.Friends.Enums.GroupRole.None)) {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, b);
                 Dratavo.Friends.Enums.GroupRole local = groupAccessLevel;
-                if ((local == Dratavo.Friends.Enums.GroupRole.Anyone)) {
+                if ((local == Dratavo.Friends.Enums.GroupRole.None)) {
                     ProtoBuf.ProtoWriter.WriteInt32(0, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Idle)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Associate)) {
                     ProtoBuf.ProtoWriter.WriteInt32(100, b);
                 }
                 else if ((local == Dratavo.Friends.Enums.GroupRole.Member)) {
                     ProtoBuf.ProtoWriter.WriteInt32(200, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Admin)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Mod)) {
                     ProtoBuf.ProtoWriter.WriteInt32(300, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Owner)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Leader)) {
                     ProtoBuf.ProtoWriter.WriteInt32(400, b);
                 }
-                else if ((local == Dratavo.Friends.Enums.GroupRole.Muted)) {
+                else if ((local == Dratavo.Friends.Enums.GroupRole.Banned)) {
                     ProtoBuf.ProtoWriter.WriteInt32(1000, b);
                 }
                 else {
@@ -587,16 +586,16 @@ namespace ProtoBuf.Serializers {
                 }
             }
             Dratavo.Friends.Enums.GroupType groupType = a.GroupType;
-            if ((groupType != Dratavo.Friends.Enums.GroupType.Unknown)) {
+            if ((groupType != Dratavo.Friends.Enums.GroupType.Public)) {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, b);
                 Dratavo.Friends.Enums.GroupType localType = groupType;
-                if ((localType == Dratavo.Friends.Enums.GroupType.Unknown)) {
+                if ((localType == Dratavo.Friends.Enums.GroupType.Public)) {
                     ProtoBuf.ProtoWriter.WriteInt32(0, b);
                 }
-                else if ((localType == Dratavo.Friends.Enums.GroupType.Chat)) {
+                else if ((localType == Dratavo.Friends.Enums.GroupType.Private)) {
                     ProtoBuf.ProtoWriter.WriteInt32(1, b);
                 }
-                else if ((localType == Dratavo.Friends.Enums.GroupType.Voice)) {
+                else if ((localType == Dratavo.Friends.Enums.GroupType.Secret)) {
                     ProtoBuf.ProtoWriter.WriteInt32(2, b);
                 }
                 else {
@@ -643,13 +642,13 @@ namespace ProtoBuf.Serializers {
                 ProtoBuf.ProtoWriter.WriteBoolean(forcePushToTalk, b);
             }
             Dratavo.Friends.Enums.GroupStatus status = a.Status;
-            if ((status != Dratavo.Friends.Enums.GroupStatus.Unknown)) {
+            if ((status != Dratavo.Friends.Enums.GroupStatus.Open)) {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Variant, b);
                 Dratavo.Friends.Enums.GroupStatus localStatus = status;
-                if ((localStatus == Dratavo.Friends.Enums.GroupStatus.Unknown)) {
+                if ((localStatus == Dratavo.Friends.Enums.GroupStatus.Open)) {
                     ProtoBuf.ProtoWriter.WriteInt32(0, b);
                 }
-                else if ((localStatus == Dratavo.Friends.Enums.GroupStatus.Active)) {
+                else if ((localStatus == Dratavo.Friends.Enums.GroupStatus.Locked)) {
                     ProtoBuf.ProtoWriter.WriteInt32(1, b);
                 }
                 else {
@@ -663,4 +662,3 @@ namespace ProtoBuf.Serializers {
             }
         }
     }
-}

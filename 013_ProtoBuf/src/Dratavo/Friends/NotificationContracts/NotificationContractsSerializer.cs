@@ -4,35 +4,34 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 
 
-namespace Dratavo.Friends.NotificationContracts
-{
+using Dratavo.Friends.NotificationContracts;
     public sealed partial class NotificationContractsSerializer : TypeModel
     {
         private static void Write(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse obj, global::ProtoBuf.ProtoWriter writer)
         {
             if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse), obj.GetType());
             global::Dratavo.Friends.NotificationContracts.DeliveryStatus status = default(global::Dratavo.Friends.NotificationContracts.DeliveryStatus);
-            if ((status = obj.Status) != global::Dratavo.Friends.NotificationContracts.DeliveryStatus.None)
+            if ((status = obj.Status) != global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 switch (status)
                 {
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.None:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 0, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Delivered:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 1, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionNotFound:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 2, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionError:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 3, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownRecipient:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 4, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.NoBoundSessions:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 5, writer);
                         break;
 
@@ -67,22 +66,22 @@ namespace Dratavo.Friends.NotificationContracts
                             switch (rawStatus = reader.ReadInt32())
                             {
                                 case 0:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.None;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser;
                                     break;
                                 case 1:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Delivered;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error;
                                     break;
                                 case 2:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionNotFound;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden;
                                     break;
                                 case 3:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionError;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline;
                                     break;
                                 case 4:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownRecipient;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful;
                                     break;
                                 case 5:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.NoBoundSessions;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled;
                                     break;
 
                                 default:
@@ -308,27 +307,27 @@ namespace Dratavo.Friends.NotificationContracts
         {
             if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageResponse)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageResponse), obj.GetType());
             global::Dratavo.Friends.NotificationContracts.DeliveryStatus status = default(global::Dratavo.Friends.NotificationContracts.DeliveryStatus);
-            if ((status = obj.Status) != global::Dratavo.Friends.NotificationContracts.DeliveryStatus.None)
+            if ((status = obj.Status) != global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 switch (status)
                 {
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.None:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 0, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Delivered:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 1, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionNotFound:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 2, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionError:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 3, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownRecipient:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 4, writer);
                         break;
-                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.NoBoundSessions:
+                    case global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 5, writer);
                         break;
 
@@ -363,22 +362,22 @@ namespace Dratavo.Friends.NotificationContracts
                             switch (rawStatus = reader.ReadInt32())
                             {
                                 case 0:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.None;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser;
                                     break;
                                 case 1:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Delivered;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Error;
                                     break;
                                 case 2:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionNotFound;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Forbidden;
                                     break;
                                 case 3:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.TargetSessionError;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.FriendOffline;
                                     break;
                                 case 4:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownRecipient;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Successful;
                                     break;
                                 case 5:
-                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.NoBoundSessions;
+                                    status = global::Dratavo.Friends.NotificationContracts.DeliveryStatus.Throttled;
                                     break;
 
                                 default:
@@ -440,19 +439,19 @@ namespace Dratavo.Friends.NotificationContracts
                     case global::Dratavo.Friends.Enums.UserConnectionStatus.Offline:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 0, writer);
                         break;
-                    case global::Dratavo.Friends.Enums.UserConnectionStatus.Online:
+                    case global::Dratavo.Friends.Enums.UserConnectionStatus.Away:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 1, writer);
                         break;
-                    case global::Dratavo.Friends.Enums.UserConnectionStatus.AppearAway:
+                    case global::Dratavo.Friends.Enums.UserConnectionStatus.Online:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 2, writer);
                         break;
-                    case global::Dratavo.Friends.Enums.UserConnectionStatus.Busy:
+                    case global::Dratavo.Friends.Enums.UserConnectionStatus.InGame:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 3, writer);
                         break;
-                    case global::Dratavo.Friends.Enums.UserConnectionStatus.Away:
+                    case global::Dratavo.Friends.Enums.UserConnectionStatus.InLoadout:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 4, writer);
                         break;
-                    case global::Dratavo.Friends.Enums.UserConnectionStatus.Hybernate:
+                    case global::Dratavo.Friends.Enums.UserConnectionStatus.InVoiceSession:
                         ProtoBuf.ProtoWriter.WriteInt32((int) 5, writer);
                         break;
 
@@ -523,4 +522,3 @@ namespace Dratavo.Friends.NotificationContracts
             }
         }
     }
-}
