@@ -24,7 +24,7 @@ using Dratavo.Voice.Client;
 using Dratavo.Voice.Contracts;
 using Dratavo.Voice.Core.Audio;
 using Dratavo.Voice.Core.Audio.Opus;
-using Radium;
+using static Common.Radium;
 
 namespace Common
 {

@@ -1,9 +1,6 @@
 using System.Security.Cryptography;
 using System.Net.Http;
-using Common.Net.Http;
 using Dratavo.ClientService.Models;
-using ClientsShared.Shared;
-using Common.Logging;
 using Dratavo.ServiceClients.Contracts;
 
 namespace Common

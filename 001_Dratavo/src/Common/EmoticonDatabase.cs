@@ -145,7 +145,7 @@ namespace Common
                     var sb = "";
                     Matches.Clear();
 
-                    AssetManager assets = BaseApp.CurrentActivity.Assets;
+                    AssetManager assets = Android.App.Application.Context.Assets;
 
                     string emojiString;
                     using (var reader = new StreamReader(assets.Open("EmojiOne/emoji.json")))

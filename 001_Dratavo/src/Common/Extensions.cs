@@ -1,11 +1,6 @@
 using System;
 
-using Android.Graphics;
 using Android.Text;
-using Android.Text.Style;
-using Android.Views;
-using Android.Widget;
-using Java.Interop;
 using System.Threading;
 
 namespace Common

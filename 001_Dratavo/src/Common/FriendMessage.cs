@@ -1,7 +1,7 @@
 using System;
-using Dratavo.ClientService.Client;
 using Dratavo.ClientService.Models;
 using Dratavo.ServiceClients.Contracts;
+using Dalvoza.Android;
 using Newtonsoft.Json;
 
 namespace Common

@@ -1,7 +1,7 @@
 using System;
-using Dratavo.ClientService.Client;
 using Dratavo.ServiceClients.Contracts;
 using Newtonsoft.Json;
+using Dalvoza.Android;
 
 namespace Common
 {

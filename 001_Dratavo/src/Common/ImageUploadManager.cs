@@ -2,9 +2,8 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
-using FFImageLoading;
 using Newtonsoft.Json;
-using Radium.LoginService;
+using static Common.Radium;
 
 namespace Common
 {
@@ -40,7 +39,7 @@ namespace Common
                 {
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Content-Type", "multipart/form-data");
                     httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Accept", "application/json");
-                    httpClient.DefaultRequestHeaders.TryAddWithoutValidation("X-Auth-Token", ClientServiceSession.Session.Token);
+                    httpClient.DefaultRequestHeaders.TryAddWithoutValidation("X-Auth-Token", LoginService.ClientServiceSession.Session.Token);
                     httpClient.Timeout = TimeSpan.FromSeconds(ImageUploadTimeout);
 
                     formData.Add(new StreamContent(new System.IO.MemoryStream(request.Data)), "file", RandomFilename);

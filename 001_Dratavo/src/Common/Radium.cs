@@ -305,7 +305,7 @@ namespace Common
         #region FriendsService Event Handlers
 
         private static void FriendsService_ClientDisconnected (object sender, Dratavo.ServiceClients.FriendsNotificationService.ClientDisconnectedEventArgs e) {
-            if(e.Reason != Dratavo.ServiceClients.DisconnectReason.ClientInitiated) {
+            if(e.Reason != Dratavo.ServiceClients.WebSocketClient.DisconnectReason.ClientInitiated) {
                 OnStateUpdated (States.ConnectFailed);
                 NetworkService.StartReconnecting ();
             }
@@ -707,7 +707,6 @@ namespace Common
             transportBinding.MaxReceivedMessageSize = int.MaxValue;
             transportBinding.MaxBufferSize = int.MaxValue;
             transportBinding.AllowCookies = false;
-            transportBinding.HostNameComparisonMode = System.ServiceModel.HostNameComparisonMode.StrongWildcard;
             transportBinding.TransferMode = System.ServiceModel.TransferMode.Buffered;
             binding.Elements.Add (transportBinding);
 

@@ -4,7 +4,6 @@
  */
 using System.Collections.Generic;
 using Dratavo.Logging;
-using Dratavo.SocketMessages.Packets;
 using Newtonsoft.Json;
 
 namespace Common

@@ -8,7 +8,7 @@ namespace Common
 
 	using Newtonsoft.Json;
 
-	using Radium;
+	using static Radium;
 
 	using System.Threading.Tasks;
 

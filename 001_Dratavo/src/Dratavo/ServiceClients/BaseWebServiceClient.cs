@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using Dratavo.ServiceClients.Logging;
 using Newtonsoft.Json;
 
 namespace Dratavo.ServiceClients {

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http;
 using System.Security.Cryptography;
-using Common.Net.Http;
 
 namespace Dratavo.ServiceClients
 {

@@ -5,7 +5,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using WebSocket4Net;
-using static WebSocketClient;
+using static Dratavo.ServiceClients.WebSocketClient;
 
 namespace Dratavo.ServiceClients
 {
@@ -33,7 +33,7 @@ namespace Dratavo.ServiceClients
 
         #region Heartbeats
 
-        private static string serviceUrl = "wss://notifications-v1.chatservice.example";
+        private static string serviceUrl => Common.ConfigurationManager.CurrentConfiguration.ServiceUrls.Notifications;
 
         #endregion
 
@@ -239,7 +239,7 @@ namespace Dratavo.ServiceClients
             {
                 var request = new JoinRequest
                 {
-                    CipherAlgorithm = CipherAlgorithm.None,
+                    CipherAlgorithm = (int)System.Security.Authentication.CipherAlgorithmType.None,
                     CipherStrength = 0,
                     ClientVersion = _clientVersion,
                     PublicKey = null,

@@ -1,4 +1,3 @@
-using Common.Net.Http;
 using System;
 using System.Net.Http;
 
@@ -8,12 +7,12 @@ namespace Dratavo.ServiceClients
     {
         public GroupsApiService(string url) : base(url) { }
 
-        public ServiceResponse SetServerFeatured(Guid serverID, bool isFeatured) => Post($"groups/api/{serverID}/featured", data: isFeatured);
+        public ServiceResponse SetServerFeatured(Guid serverID, bool isFeatured) => Post($"groups/api/{serverID}/featured", body: isFeatured);
 
-        public ServiceResponse AddOwner(Guid groupID, int userID) => Post($"groups/api/{groupID}/members/owners", data: userID);
+        public ServiceResponse AddOwner(Guid groupID, int userID) => Post($"groups/api/{groupID}/members/owners", body: userID);
 
-        public ServiceResponse BlacklistVanityUrls(string[] urlsToBlacklist) => Post("groups/api/vanity-urls/blacklists", data: urlsToBlacklist);
+        public ServiceResponse BlacklistVanityUrls(string[] urlsToBlacklist) => Post("groups/api/vanity-urls/blacklists", body: urlsToBlacklist);
 
-        public ServiceResponse ReserveVanityUrls(string[] urlsToReserve) => Post("groups/api/vanity-urls/reserves", data: urlsToReserve);
+        public ServiceResponse ReserveVanityUrls(string[] urlsToReserve) => Post("groups/api/vanity-urls/reserves", body: urlsToReserve);
     }
 }

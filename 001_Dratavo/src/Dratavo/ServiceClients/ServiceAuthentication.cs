@@ -1,4 +1,3 @@
-using Dratavo.ServiceClients.Logging;
 
 namespace Dratavo.ServiceClients {
     public static class ServiceAuthentication {

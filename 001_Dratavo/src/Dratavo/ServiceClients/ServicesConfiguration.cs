@@ -66,7 +66,7 @@ namespace Dratavo.ServiceClients
 
 
         public static void SetDefaultUrls () {
-            BaseServices.Urls = new ReleaseUrls ();
+            BaseServices.Urls = new ServiceUrls ();
         }
 
         class DebugUrls : ServiceUrls

@@ -87,7 +87,7 @@ namespace Dratavo.ServiceClients
 
 		public void Disconnect()
 		{
-			Disconnect(DisconnectReason.UserInitiated, (WebSocketCloseStatus)1004);
+			Disconnect(DisconnectReason.ClientInitiated, (WebSocketCloseStatus)1004);
 		}
 
 		async void Disconnect(DisconnectReason reason, WebSocketCloseStatus? closeStatus)
@@ -153,8 +153,10 @@ namespace Dratavo.ServiceClients
 
 		public enum DisconnectReason
 		{
-			UserInitiated,
+			None,
+			ClientInitiated,
 			ServerInitiated,
+			Dropped,
 			Unknown
 		}
 

@@ -1,5 +1,4 @@
 using System.Net.Http;
-using Common.Net.Http;
 
 namespace Dratavo.ServiceClients.Contracts
 {

@@ -5,11 +5,9 @@
  * RequiredRoles.
  */
 using System;
-using Dratavo.Voice.Client.Events;
 using ProtoBuf;
 using System.ServiceModel;
 using ProtoBuf.ServiceModel;
-using Dratavo.RuntimeSerialization;
 
 namespace Dratavo.ServiceClients.Contracts
 {
