@@ -94,11 +94,7 @@ namespace Dratavo.StubServer
             User u;
             lock (state.Lock) { u = state.Users[userID]; u.Status = status; if (message != null) u.StatusMessage = message; u.StatusTime = DateTime.UtcNow; }
             ToUser(userID, UserChange, new { User = state.UserContract(u) });
-            foreach (var f in state.FriendsOf(userID))
-            {
-                ToUser(f, FriendshipChange, new { Friendship = state.Friendship(f, userID) });
-                ToUser(f, UserChange, new { User = state.UserContract(u, false) });
-            }
+            foreach (var f in state.FriendsOf(userID)) ToUser(f, FriendshipChange, new { Friendship = state.Friendship(f, userID) });
         }
 
         void Message(Connection c, JObject b)
