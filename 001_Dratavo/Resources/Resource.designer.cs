@@ -128,6 +128,9 @@ namespace Dalvoza.Android
 			public const int friend_requests_cell = 0x7f040025;
 			public const int groups_participant_cell = 0x7f040026;
 			public const int row_avatar_grid = 0x7f040027;
+			public const int ContactsListRow = 0x7f040028;
+			public const int ChatListRow = 0x7f040029;
+			public const int ToolbarList = 0x7f04002a;
 		}
 
 		public partial class Raw
@@ -565,6 +568,7 @@ namespace Dalvoza.Android
 			public const int zeroFriends = 0x7f0b00b7;
 			public const int zeroMembers = 0x7f0b00b8;
 			public const int zeroMutualFriends = 0x7f0b00b9;
+			public const int snack_open = 0x7f0b00ba;
 		}
 
 		public partial class Menu

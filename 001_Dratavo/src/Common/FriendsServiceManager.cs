@@ -36,6 +36,7 @@ private List<Contact> _ContactsByAlpha=new List<Contact>();public List<Contact> 
 private List<Contact> _FavoritesByRecency=new List<Contact>();public List<Contact> FavoritesByRecency{get{return _FavoritesByRecency;}}
 private List<Contact> _GroupsByRecency=new List<Contact>();public List<Contact> GroupsByRecency{get{return _GroupsByRecency;}}
 private List<Friend> _FriendsByStatus=new List<Friend>();public List<Friend> FriendsByStatus{get{return _FriendsByStatus;}}
+public IEnumerable<Friend> Friends{get{return FriendsByStatus.Where(f=>f.FriendshipStatus==FriendshipStatus.Confirmed).ToList();}}public List<Friend> Search(string term){return SearchContacts(term,SearchContactsFilters.Friends).OfType<Friend>().ToList();}
 public List<Friend> FriendRequests{get{var invitations=FriendsByStatus.Where(f=>f.FriendshipStatus==FriendshipStatus.AwaitingMe).ToList();return invitations;}
 }
 public List<Friend> FriendRequestsSent{get{var sent=FriendsByStatus.Where(f=>f.FriendshipStatus==FriendshipStatus.AwaitingThem).ToList();return sent;}

@@ -29,6 +29,7 @@ namespace Common
         public static readonly Version ApiVersion = new Version (ConfigurationManager.CurrentConfiguration.APIVersion);
         public static LoginServiceManager LoginService = new LoginServiceManager (ConfigurationManager.CurrentConfiguration.ClientServiceUrl, 10);
         public static FriendsServiceManager FriendsService = new FriendsServiceManager (ApiVersion, LoginService.ClientServiceSession != null);
+        public static MobileVoice VoiceChannelService => FriendsService.CurrentVoiceCall;
         private static bool _appIsInBackground = false;
         private static DateTime _appStartTime = new DateTime();
         private static DateTime _lastMessageSent = new DateTime();

@@ -17,7 +17,7 @@ using Android.Graphics;
 using Android.Gms.Analytics;
 using Android.Content;
 using Android.Runtime;
-using Xamarin.Insights;
+using Xamarin;
 using Gcm.Client;
 using System.Threading.Tasks;
 using ModernHttpClient;

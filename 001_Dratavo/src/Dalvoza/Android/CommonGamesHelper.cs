@@ -3,7 +3,7 @@ using System.Text;
 
 using Android.Content;
 
-using Common.GameDatabase;
+using static Common.GameDatabase;
 
 namespace Dalvoza.Android
 {

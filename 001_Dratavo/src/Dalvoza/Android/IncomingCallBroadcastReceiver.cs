@@ -3,7 +3,7 @@ using Android.Content;
 using Android.Support.V4.App;
 using Android.Support.V7.App;
 using Common;
-using Common.Radium;
+using static Common.Radium;
 using Dalvoza.Android.Activities;
 using Dalvoza.Android.Fragments;
 

@@ -67,6 +67,7 @@ namespace Dalvoza.Android.Activities
         protected override void OnCreate (Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            BaseApp.Initialize();
 
             Radium.StateUpdated += HandleRadiumStateUpdated;
 

@@ -22,8 +22,7 @@ using Dratavo.Voice.Client;
 
 using Dalvoza.Android.Activities;
 using Dalvoza.Android.Fragments;
-using Dalvoza.Android.Listeners;
-using Dalvoza.Common;
+using Common;
 
 namespace Dalvoza.Android.Activities
 {

@@ -21,6 +21,7 @@ using static Common.Radium;
 namespace Dalvoza.Android.Activities
 {
     [Activity(
+        MainLauncher = true,
         Icon = "@drawable/ic_launcherx",
         Label = "@string/applicationName",
         Theme = "@style/Theme.Dratavo",

@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using Common;
 using Dratavo.Voice.Contracts;
-using Dalvoza.Android.Fragments.Groups;
 using System;
 using System.Collections.Generic;
 using System.Linq;

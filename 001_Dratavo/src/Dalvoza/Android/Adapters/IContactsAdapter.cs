@@ -8,7 +8,6 @@ using Common;
 using Dratavo.Logging;
 using Dratavo.Voice.Client;
 using FFImageLoading;
-using FFImageLoading.Cross;
 using FFImageLoading.Transformations;
 using Dalvoza.Android.Extensions;
 using Java.Lang;

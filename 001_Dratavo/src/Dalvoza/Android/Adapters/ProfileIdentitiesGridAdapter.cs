@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Views;
 using Android.Widget;
-using Common.GameDatabase;
+using static Common.GameDatabase;
 using Dratavo.ServiceClients.Contracts;
 using FFImageLoading.Views;
 using Dalvoza.Android.Extensions;

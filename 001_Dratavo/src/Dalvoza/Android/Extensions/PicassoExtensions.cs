@@ -33,7 +33,7 @@ namespace Dalvoza.Android.Extensions
 				.Load(string.IsNullOrWhiteSpace(url) ? null : url)
 				.Fit()
 				.Transform(
-					new global::Android.Cursevoice.Picassotransformations.RoundedTransformation(
+					new RoundedTransformation(
 						(int)target.Context.Resources.GetDimension(Resource.Dimension.profile_image_margin),
 						(int)target.Context.Resources.GetDimension(Resource.Dimension.profile_image_radius)
 					)
@@ -49,7 +49,7 @@ namespace Dalvoza.Android.Extensions
 				.Load(imageResource)
 				.Fit()
 				.Transform(
-					new global::Android.Cursevoice.Picassotransformations.RoundedTransformation(
+					new RoundedTransformation(
 						(int)target.Context.Resources.GetDimension(Resource.Dimension.profile_image_margin),
 						(int)target.Context.Resources.GetDimension(Resource.Dimension.profile_image_radius)
 					)
@@ -83,7 +83,7 @@ namespace Dalvoza.Android.Extensions
 			 .Load(url)
 			 .Fit()
 			 .Transform(
-				 new global::Android.Cursevoice.Picassotransformations.RoundedTransformation(
+				 new RoundedTransformation(
 					 (int)target.Context.Resources.GetDimension(Resource.Dimension.profile_image_margin_larger),
 					 (int)target.Context.Resources.GetDimension(Resource.Dimension.profile_image_radius_larger)
 				 )

@@ -10,8 +10,6 @@ namespace Dalvoza.Android.Fragments
 
     using Common;
 
-    using DratavoVoice.Helpers;
-
     using Dalvoza.Android.Adapters;
     using Dalvoza.Android.Activities;
     using Dalvoza.Android.Extensions;

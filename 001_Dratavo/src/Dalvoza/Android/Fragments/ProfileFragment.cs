@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
-using Android.Cursevoice.Customviews;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Views;
@@ -250,7 +249,7 @@ namespace Dalvoza.Android.Fragments
 			}
 
 			//If the profile is pending hide the favorites, rename and remove menu items
-			if (_friend.FriendshipStatus == UserRelationStatus.Pending)
+			if (_friend.FriendshipStatus == FriendshipStatus.AwaitingMe)
 			{
 				//Hide all menu items
 				menu.FindItem(Resource.Id.Favorite).SetVisible(false);

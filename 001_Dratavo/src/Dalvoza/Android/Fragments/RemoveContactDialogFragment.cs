@@ -9,7 +9,7 @@ using Android.Views;
 using Android.Widget;
 
 using Common;
-using Common.GameDatabase;
+using static Common.GameDatabase;
 
 using Dalvoza.Android.Extensions;
 

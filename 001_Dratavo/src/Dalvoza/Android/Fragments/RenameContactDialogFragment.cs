@@ -12,7 +12,7 @@ using Dalvoza.Android.Activities;
 using Dalvoza.Android.Extensions;
 
 using Common;
-using Common.GameDatabase;
+using static Common.GameDatabase;
 
 namespace Dalvoza.Android.Fragments
 {
