@@ -74,7 +74,6 @@ namespace Dratavo.SocketInterface
 
             OutgoingChannelProcessor = new OutgoingChannelProcessor(this, tcpPool, outgoingEventArgs, ChannelType.Tcp, tcpSocket);
             IncomingChannelProcessor = new IncomingChannelProcessor(this, tcpPool, incomingEventArgs, ChannelType.Tcp, tcpSocket);
-            IncomingChannelProcessor.Start();
             
             if (udpSocket != null)
             {
@@ -97,6 +96,8 @@ namespace Dratavo.SocketInterface
             {
                 Connected(this, new EventArgs());
             }
+
+            IncomingChannelProcessor.Start();
         }
 
         public virtual void Dispose()

@@ -51,15 +51,17 @@ namespace Dratavo.StubServer
         }
 
         /// <summary>Starts the stand-in on 127.0.0.1 at the port (0: any free port) and returns once it listens.</summary>
-        public static StubServer Start(int port = 0)
+        public static StubServer Start(int port = 0, int voicePort = 0)
         {
             var s = new StubServer(port);
+            s.Voice = new VoiceServer(s.State, voicePort); // TCP+UDP on 127.0.0.1:voicePort (0: a free port); the app dials Constants.SecondaryVoicePorts
             s.app.StartAsync().GetAwaiter().GetResult();
             s.BaseUrl = s.app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First().TrimEnd('/');
             return s;
         }
 
-        public void Dispose() { app.StopAsync().Wait(5000); ((IDisposable)app).Dispose(); }
+        public VoiceServer Voice { get; private set; }
+        public void Dispose() { app.StopAsync().Wait(5000); ((IDisposable)app).Dispose(); Voice.Dispose(); }
 
         /// <summary>Usage: Dratavo.StubServer [--urls http://127.0.0.1:PORT | --port PORT | PORT]</summary>
         public static void Main(string[] args)
@@ -70,8 +72,8 @@ namespace Dratavo.StubServer
                 var a = i + 1 < args.Length && args[i].StartsWith("--") ? args[++i] : args[i];
                 if (Uri.TryCreate(a.Split(';')[0], UriKind.Absolute, out var u)) port = u.Port; else if (int.TryParse(a, out var p)) port = p;
             }
-            using var s = Start(port);
-            Console.WriteLine("Stand-in server listening on " + s.BaseUrl + " (configuration: " + s.BaseUrl + "/configuration.json)");
+            using var s = Start(port, 6112); // the app's first voice port (Constants.SecondaryVoicePorts)
+            Console.WriteLine("Stand-in server listening on " + s.BaseUrl + " (configuration: " + s.BaseUrl + "/configuration.json, voice: 127.0.0.1:" + s.Voice.Port + ")");
             s.app.WaitForShutdownAsync().Wait();
         }
 

@@ -23,7 +23,7 @@ namespace Dratavo.Tests
     [Collection("ContractSerializer")]
     public sealed class AppServiceTests : IDisposable
     {
-        static readonly int Port = FreePort();
+        internal static readonly int Port = FreePort();
         readonly StubServer.StubServer server = StubServer.StubServer.Start(Port);
         readonly string data = Directory.CreateTempSubdirectory("dratavo-").FullName;
         readonly BlockingCollection<Radium.States> states = new BlockingCollection<Radium.States>();
