@@ -131,6 +131,8 @@ namespace Dalvoza.Android
 			public const int ContactsListRow = 0x7f040028;
 			public const int ChatListRow = 0x7f040029;
 			public const int ToolbarList = 0x7f04002a;
+			public const int Call = 0x7f04002b;
+			public const int IncomingCall = 0x7f04002c;
 		}
 
 		public partial class Raw
@@ -378,6 +380,12 @@ namespace Dalvoza.Android
 			public const int viewProfile = 0x7f0a00b7;
 			public const int viewServerList = 0x7f0a00b8;
 			public const int viewpager = 0x7f0a00b9;
+			public const int call_mute = 0x7f0a00ba;
+			public const int call_speaker = 0x7f0a00bb;
+			public const int call_add_friend = 0x7f0a00bc;
+			public const int call_hang_up = 0x7f0a00bd;
+			public const int call_accept = 0x7f0a00be;
+			public const int call_decline = 0x7f0a00bf;
 		}
 
 		public partial class String
@@ -569,6 +577,16 @@ namespace Dalvoza.Android
 			public const int zeroMembers = 0x7f0b00b8;
 			public const int zeroMutualFriends = 0x7f0b00b9;
 			public const int snack_open = 0x7f0b00ba;
+			public const int call_connecting = 0x7f0b00bb;
+			public const int call_title = 0x7f0b00bc;
+			public const int call_mute = 0x7f0b00bd;
+			public const int call_unmute = 0x7f0b00be;
+			public const int call_speaker = 0x7f0b00bf;
+			public const int call_earpiece = 0x7f0b00c0;
+			public const int call_pending_member = 0x7f0b00c1;
+			public const int call_add_friend = 0x7f0b00c2;
+			public const int call_hang_up = 0x7f0b00c3;
+			public const int incoming_call_decline = 0x7f0b00c4;
 		}
 
 		public partial class Menu
