@@ -1,7 +1,7 @@
 // Stands in for Android.Media.AudioManager and the audio effects: the device's audio routing switches; no effect runs.
 namespace Android.Media
 {
-	public class AudioManager
+	public class AudioManager : Java.Lang.Object
 	{
 		/// <summary>The one audio system of the device, as Context.GetSystemService (AudioService) returns it.</summary>
 		internal static readonly AudioManager Device = new AudioManager ();

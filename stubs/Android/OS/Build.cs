@@ -16,6 +16,7 @@ namespace Android.OS
 
 	public enum BuildVersionCodes
 	{
+		GingerbreadMr1 = 10,
 		Lollipop = 21
 	}
 
