@@ -158,7 +158,7 @@ namespace Dratavo.StubServer
             {
                 Mine(c); int o = c.Int("friendID");
                 s.Links.Remove((c.Me.ID, o)); s.Links.Remove((o, c.Me.ID));
-                s.Push.ToUser(c.Me.ID, N.FriendshipRemoved, new { FriendID = o }); s.Push.ToUser(o, N.FriendshipRemoved, new { FriendID = c.Me.ID });
+                s.Push.ToUser(o, N.FriendshipRemoved, new { FriendID = c.Me.ID }); // the remover's app drops the friend itself on the reply
                 return null;
             });
             On(app, s, "POST", "/friendships/friendships/{friendID}/nickname", c =>

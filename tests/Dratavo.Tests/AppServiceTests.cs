@@ -21,7 +21,7 @@ namespace Dratavo.Tests
     /// Radium is static and keeps the login url it first read, so every server of the run listens on one port.
     /// </summary>
     [Collection("ContractSerializer")]
-    public sealed class AppServiceTests : IDisposable
+    public sealed partial class AppServiceTests : IDisposable
     {
         internal static readonly int Port = FreePort();
         readonly StubServer.StubServer server = StubServer.StubServer.Start(Port);
