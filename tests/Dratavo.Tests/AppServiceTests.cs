@@ -172,7 +172,7 @@ namespace Dratavo.Tests
         }
 
         /// <summary>The friend on the other side: a plain websocket speaking the notification service's envelopes.</summary>
-        sealed class Peer : IDisposable
+        internal sealed class Peer : IDisposable
         {
             readonly ClientWebSocket ws = new ClientWebSocket();
             readonly BlockingCollection<JObject> received = new BlockingCollection<JObject>();

@@ -134,18 +134,17 @@ namespace Common
 	{
 		public NotificationSettings (PushPreferencesResponse preferences)
 		{
-			FriendMessagePushPreference = preferences.FriendMessagePushPreference;
-			GroupMessagePushPreference = preferences.GroupMessagePushPreference;
-			MessagesFromAllFriends = FriendMessagePushPreference == PushNotificationPreference.All;
-			MessagesFromFavoriteFriends = FriendMessagePushPreference != PushNotificationPreference.None;
-			MessagesFromAllGroups = GroupMessagePushPreference == PushNotificationPreference.All;
-			MessagesFromFavoriteGroups = GroupMessagePushPreference != PushNotificationPreference.None;
+			MessagesFromAllFriends = preferences.FriendMessagePushPreference == PushNotificationPreference.All;
+			MessagesFromFavoriteFriends = preferences.FriendMessagePushPreference != PushNotificationPreference.None;
+			MessagesFromAllGroups = preferences.GroupMessagePushPreference == PushNotificationPreference.All;
+			MessagesFromFavoriteGroups = preferences.GroupMessagePushPreference != PushNotificationPreference.None;
 			FriendRequests = preferences.FriendRequestPushEnabled;
 			Mentions = preferences.MentionsPushEnabled;
 		}
 
-		public PushNotificationPreference FriendMessagePushPreference { get; set; }
-		public PushNotificationPreference GroupMessagePushPreference { get; set; }
+		// What the settings screen's toggles (MessagesFrom…) say, as the server takes it.
+		public PushNotificationPreference FriendMessagePushPreference => MessagesFromAllFriends ? PushNotificationPreference.All : MessagesFromFavoriteFriends ? PushNotificationPreference.Favorites : PushNotificationPreference.None;
+		public PushNotificationPreference GroupMessagePushPreference => MessagesFromAllGroups ? PushNotificationPreference.All : MessagesFromFavoriteGroups ? PushNotificationPreference.Favorites : PushNotificationPreference.None;
 		public bool MessagesFromAllFriends { get; set; }
 		public bool MessagesFromFavoriteFriends { get; set; }
 		public bool MessagesFromAllGroups { get; set; }

@@ -73,7 +73,7 @@ namespace Android.Preferences
 				case "ListPreference": preferences.Add (new ListPreference (this, A ("key"), title, A ("defaultValue"), Values ("entries"), Values ("entryValues")) { Summary = LayoutInflater.Text (A ("summary")) }); break;
 				}
 			}
-			var list = new ListView (this);
+			var list = new ListView (this) { Id = Android.Resource.Id.List };
 			list.Adapter = new PreferenceAdapter (this);
 			list.ItemClick += (s, e) => preferences[e.Position].PerformClick ();
 			PreferenceManager.GetDefaultSharedPreferences (this).RegisterOnSharedPreferenceChangeListener (new Refresher (list));

@@ -110,7 +110,7 @@ namespace Dalvoza.Android.Activities
                 isStartup = false;
                 if (LoginService.HasUserCredentials)
                 {
-                    Task.Factory.StartNewBackgroundSafe(NetworkService.StartReconnecting);
+                    Task.Factory.StartNewBackgroundSafe(Radium.NetworkService.StartReconnecting);
                 }
                 else
                 {

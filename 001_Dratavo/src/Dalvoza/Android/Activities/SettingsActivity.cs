@@ -167,6 +167,7 @@ namespace Dalvoza.Android.Activities
 				_notificationSettings.MessagesFromAllGroups = sharedPreferences.GetBoolean(SettingsActivity.PrefsKeyAllGroups, true);
 				_notificationSettings.MessagesFromFavoriteGroups = sharedPreferences.GetBoolean(SettingsActivity.PrefsKeyFavoriteGroups, true);
 				_notificationSettings.FriendRequests = sharedPreferences.GetBoolean(SettingsActivity.PrefsKeyFriendRequests, true);
+				_notificationSettings.Mentions = sharedPreferences.GetBoolean(SettingsActivity.PrefsKeyMentions, true);
 			}
 
 			Radium.FriendsService.ShowOfflineFriends = sharedPreferences.GetBoolean(SettingsActivity.PrefsKeyOfflineFriends, true);

@@ -6,6 +6,7 @@ using Common;
 using Dratavo.Logging;
 using Dratavo.ServiceClients.Contracts;
 using FFImageLoading.Views;
+using Dalvoza.Android.Extensions;
 using Dalvoza.Android.Fragments;
 using System;
 using System.Collections.Generic;

@@ -56,7 +56,7 @@ namespace Dalvoza.Android.Adapters
 
 			//get game name
 			string gameName = string.Empty;
-			Game game = GameDatabase.Instance.GetGameById(identity.GameID);
+			Game game = Common.GameDatabase.Instance.GetGameById(identity.GameID);
 			if (game != null)
 			{
 				gameName = game.Name;

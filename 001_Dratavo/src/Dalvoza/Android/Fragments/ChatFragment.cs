@@ -184,7 +184,7 @@ namespace Dalvoza.Android.Fragments
             {
                 inflater.Inflate(Resource.Menu.FriendProfileMenu, menu);
             }
-            else if (_contact is Group && ((Group)_contact).Type == GroupType.Normal)
+            else if (_contact is Group && ((Group)_contact).Type == Dratavo.ServiceClients.Contracts.GroupType.Normal)
             {
                 inflater.Inflate(Resource.Menu.ChatMenu, menu);
             }

@@ -11,6 +11,7 @@ using Android.Content;
 using Dalvoza.Android.Activities;
 using System.Threading.Tasks;
 using Dratavo.ServiceClients.Contracts;
+using Common;
 
 namespace Dalvoza.Android.Fragments
 {
