@@ -76,10 +76,10 @@ namespace Dratavo.Device
         public static View Top => Dialog.Open.LastOrDefault()?.ContentView ?? ActivityStack.Current?.ContentRoot;
 
         /// <summary>The shown view with this id name (not inside list rows), on the top dialog first, then the activity.</summary>
-        public static View Find(string id) => new[] { Dialog.Open.LastOrDefault()?.ContentView, ActivityStack.Current?.ContentRoot }.Concat(ActionViews)
-            .Where(r => r != null).SelectMany(Shown).FirstOrDefault(v => v.IsShown && string.Equals(IdName(v), id, StringComparison.OrdinalIgnoreCase));
+        public static View Find(string id) => new[] { Dialog.Open.LastOrDefault()?.ContentView, ActivityStack.Current?.ContentRoot }
+            .Where(r => r != null).SelectMany(Shown).Where(v => v.IsShown).Concat(ActionViews.SelectMany(Shown)).FirstOrDefault(v => string.Equals(IdName(v), id, StringComparison.OrdinalIgnoreCase));
 
-        /// <summary>The action views expanded in the current activity's action bar (a search field).</summary>
+        /// <summary>The action views expanded in the current activity's action bar (a search field), which the phone shows above the content.</summary>
         static IEnumerable<View> ActionViews => ActivityStack.Current?.OptionsMenu.VisibleItems.Where(i => i.IsActionViewExpanded).Select(i => i.ActionView) ?? Enumerable.Empty<View>();
 
         /// <summary>Runs one command line; returns what went wrong, or null.</summary>
@@ -113,7 +113,7 @@ namespace Dratavo.Device
                 case "longtap": return Need(arg).LongTap() ? null : "nothing happened";
                 case "type":
                     var t = (TextView)Need(words[0]);
-                    if (!t.IsShown || !t.Enabled) return "not enabled";
+                    if (!(t.IsShown || ActionViews.Contains(t.RootView)) || !t.Enabled) return "not enabled";
                     t.RequestFocus();
                     t.Text = words.Length > 1 ? words[1] : "";
                     return null;
@@ -178,14 +178,14 @@ namespace Dratavo.Device
             }
         }
 
-        // The shown views under root, depth first, not entering list rows.
+        // The shown views under root, depth first, not entering list rows (an expanded action view is outside the window: the phone's action bar shows it).
         static IEnumerable<View> Shown(View root)
         {
             if (root.Visibility != ViewStates.Visible) yield break;
             yield return root;
             if (root is ViewGroup g && !(root is AdapterView))
                 for (int i = 0; i < g.ChildCount; i++)
-                    if (g.GetChildAt(i) is View c && c.IsShown)
+                    if (g.GetChildAt(i) is View c && (c.IsShown || !c.IsAttachedToWindow))
                         foreach (var d in Shown(c)) yield return d;
         }
 

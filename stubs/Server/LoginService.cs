@@ -1,4 +1,4 @@
-// Stands in for the client login/registration service (JSON POSTs to {ClientServiceUrl}{Action}) and the reporting services (usage profile, user abuse).
+// Stands in for the client login/registration service (JSON POSTs to {ClientServiceUrl}{Action}) and the reporting services (usage profile, user abuse, issue reports).
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -33,6 +33,11 @@ namespace Dratavo.StubServer
                 var reported = (int?)b["ReportedUserID"] ?? 0; bool ok;
                 lock (s.Lock) { ok = reported != u.ID && s.Users.ContainsKey(reported); if (ok) s.AbuseReports.Add((u.ID, b.ToString())); }
                 await Http.Json(ctx, new { Status = ok ? "Success" : "Error" });
+            });
+            app.MapPost("/reporting/ReportIssue", async ctx =>
+            {
+                var b = await Http.Body(ctx);
+                lock (s.Lock) s.IssueReports.Add(((int?)b["UserID"] ?? 0, b.ToString()));
             });
         }
 

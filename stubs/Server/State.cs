@@ -1,4 +1,4 @@
-// Stands in for the services' data stores: users, sessions, friendships, groups, conversations, calls and reports, kept in memory.
+// Stands in for the services' data stores: users, sessions, friendships, groups, conversations, calls and reports (usage, abuse, issues), kept in memory.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,7 +42,7 @@ namespace Dratavo.StubServer
         public readonly Dictionary<Guid, Group> Groups = new Dictionary<Guid, Group>();
         public readonly Dictionary<string, Conversation> Conversations = new Dictionary<string, Conversation>();
         public readonly Dictionary<string, Call> Calls = new Dictionary<string, Call>();
-        public readonly List<(int UserID, string Json)> UsageProfiles = new List<(int, string)>(), AbuseReports = new List<(int, string)>();
+        public readonly List<(int UserID, string Json)> UsageProfiles = new List<(int, string)>(), AbuseReports = new List<(int, string)>(), IssueReports = new List<(int, string)>();
         public readonly Dictionary<string, (string Type, byte[] Data)> Images = new Dictionary<string, (string, byte[])>();
         public readonly Dictionary<int, string> Games = new Dictionary<int, string> { { 1, "Stand-in Quest" }, { 2, "Loopback Legends" } };
         /// <summary>Paths (prefix, case-insensitive) answered with 500, for tests of the callers' error paths.</summary>

@@ -56,7 +56,7 @@ namespace Common
 			if (friendship.DateRead > DateRead)
 				DateRead = friendship.DateRead;
 			UnreadCount = friendship.UnreadCount;
-			OnPropertyChanged (null);
+			OnPropertyChanged ("");
 		}
 
 		/// <summary>The friend's current game, when the game database knows it (no other game lists are kept).</summary>

@@ -78,7 +78,7 @@ namespace Common
 				Roles = group.Roles;
 			if (group.RolePermissions != null)
 				RolePermissions = group.RolePermissions;
-			OnPropertyChanged (null);
+			OnPropertyChanged ("");
 		}
 
 		public void AddChannelID (Guid channelID) { lock (channelIDs) channelIDs.Add (channelID); }

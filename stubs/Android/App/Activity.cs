@@ -374,6 +374,14 @@ namespace Android.App
 			});
 		}
 
+		// The home key: the app goes to the background (its top activity pauses and stops); starting an activity brings it back.
+		public static void Home ()
+		{
+			Pause (Current);
+			Stop (Current);
+			Changed?.Invoke (null, EventArgs.Empty);
+		}
+
 		// The back key: closes the context menu or top dialog if there is one (when it may be cancelled), else the activity's OnBackPressed.
 		public static void Back ()
 		{

@@ -33,7 +33,7 @@ namespace Android.Support.V4.App
 		public View View { get; internal set; }
 		public bool HasOptionsMenu { get; set; }
 		public bool MenuVisibility { get; private set; } = true;
-		public virtual void SetMenuVisibility (bool menuVisible) => MenuVisibility = menuVisible;
+		public virtual void SetMenuVisibility (bool menuVisible) { if (MenuVisibility != menuVisible && HasOptionsMenu) Activity?.InvalidateOptionsMenu (); MenuVisibility = menuVisible; }
 		public virtual bool UserVisibleHint { get; set; } = true;
 		public bool RetainInstance { get; set; }
 		public bool IsHidden { get; internal set; }

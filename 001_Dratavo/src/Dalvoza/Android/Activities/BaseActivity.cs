@@ -237,6 +237,7 @@ namespace Dalvoza.Android.Activities
                 // start timer while app is in background. after 3 seconds, consider the app to be "in the background"
                 backgroundTimerElapsed = 0;
                 backgroundTimer.Start();
+                BaseApp.IsInForeground = false;
 
                 Dratavo.ServiceClients.FriendsNotificationService.CallNotificationReceived -= FriendsNotificationService_CallNotificationReceived;
 

@@ -1,5 +1,7 @@
 using Android.Content;
+using Android.Views;
 using Android.Widget;
+using Common;
 using Dalvoza.Android.Activities;
 using Dalvoza.Android.Adapters;
 
@@ -7,11 +9,13 @@ namespace Dalvoza.Android.Fragments
 {
     /// <summary>
     /// Base of the contact list tabs: a tap on a row of ContextMenuListView opens the chat with the
-    /// contact its adapter has at that row.
+    /// contact its adapter has at that row; a long press offers rename and remove (leave, for a group)
+    /// through their dialogs.
     /// </summary>
     public class ContactsFragment : BaseFragment
     {
         ListView _contextMenuListView;
+        Contact _pressed;
 
         public ListView ContextMenuListView
         {
@@ -22,15 +26,43 @@ namespace Dalvoza.Android.Fragments
                     _contextMenuListView.ItemClick -= OnClickContact;
                 _contextMenuListView = value;
                 if (value != null)
+                {
                     value.ItemClick += OnClickContact;
+                    RegisterForContextMenu(value);
+                }
             }
+        }
+
+        Contact ContactAt(int listPosition)
+        {
+            var adapter = ContextMenuListView.Adapter is HeaderViewListAdapter wrapper ? wrapper.WrappedAdapter : ContextMenuListView.Adapter;
+            var position = listPosition - ContextMenuListView.HeaderViewsCount;
+            return position < 0 ? null : (adapter as IContactsAdapter)?.GetContact(position);
+        }
+
+        public override void OnCreateContextMenu(IContextMenu menu, View v, IContextMenuContextMenuInfo menuInfo)
+        {
+            _pressed = ContactAt(((AdapterView.AdapterContextMenuInfo)menuInfo).Position);
+            if (_pressed == null)
+                return;
+            menu.Add(0, Resource.Id.Rename, 0, GetString(_pressed is Group ? Resource.String.RenameGroupTitle : Resource.String.RenameFriendTitle));
+            menu.Add(0, Resource.Id.Remove, 1, GetString(_pressed is Group ? Resource.String.RemoveGroupTitle : Resource.String.RemoveFriendTitle));
+        }
+
+        public override bool OnContextItemSelected(IMenuItem item)
+        {
+            if (item.ItemId == Resource.Id.Rename)
+                RenameContactDialogFragment.NewInstance(_pressed).Show(FragmentManager, "rename");
+            else if (item.ItemId == Resource.Id.Remove)
+                RemoveContactDialogFragment.NewInstance(_pressed).Show(FragmentManager, "remove");
+            else
+                return base.OnContextItemSelected(item);
+            return true;
         }
 
         void OnClickContact(object sender, AdapterView.ItemClickEventArgs args)
         {
-            var adapter = ContextMenuListView.Adapter is HeaderViewListAdapter wrapper ? wrapper.WrappedAdapter : ContextMenuListView.Adapter;
-            var position = args.Position - ContextMenuListView.HeaderViewsCount;
-            var contact = position < 0 ? null : (adapter as IContactsAdapter)?.GetContact(position);
+            var contact = ContactAt(args.Position);
             if (contact == null)
                 return;
 

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.OS;
+using Android.Support.Design.Widget;
+using Android.Widget;
+using Common;
+using Dratavo.Device;
+using Dratavo.StubServer;
+using Xunit;
+using N = Dratavo.StubServer.Notifications;
+
+namespace Dratavo.Tests
+{
+    /// <summary>Chats, groups and incoming-message alerts driven through the screens, against a fresh stand-in server and data folder per test.</summary>
+    [Collection("ContractSerializer")]
+    public sealed class ChatScreenTests : IDisposable
+    {
+        readonly StubServer.StubServer server = StubServer.StubServer.Start(AppServiceTests.Port);
+        readonly string data = Directory.CreateTempSubdirectory("dratavo-").FullName;
+        readonly Phone phone;
+        State St => server.State;
+
+        public ChatScreenTests() { phone = Phone.Start(data, server.ConfigurationJson); ConfigurationManager.Initialize(); }
+
+        public void Dispose()
+        {
+            phone.Close();
+            Radium.NetworkService.StopReconnecting();
+            if (Radium.LoginService.ClientServiceSession != null) Radium.Logout();
+            phone.Until(() => !Radium.IsConnected);
+            server.Dispose();
+            Directory.Delete(data, true);
+        }
+
+        void Run(params string[] commands) { foreach (var c in commands) Assert.True(phone.Run(c) == null, c + " failed on\n" + phone.Screen()); }
+        void Sees(string activity) => Assert.True(phone.Until(() => ActivityStack.Current?.GetType().Name == activity), "not " + activity + ":\n" + phone.Screen());
+        void Holds(Func<bool> done, string what) => Assert.True(phone.Until(done), what + ":\n" + phone.Screen());
+        bool Row(string list, string text) => phone.Rows(list)?.Any(r => r.Contains(text)) == true;
+        User User(string name) => St.FindUser(name) ?? St.AddUser(name, "secret1", name + "@example.org");
+        static long Ms(double minutesAgo) => DateTimeOffset.UtcNow.AddMinutes(-minutesAgo).ToUnixTimeMilliseconds();
+
+        void SignIn(string name)
+        {
+            User(name);
+            Run("type txt_username " + name, "type txt_password secret1", "tap btn_signin");
+            Sees("MainActivity");
+        }
+
+        // Opens the chat on the given row of the messages tab.
+        void OpenChat(string rowText)
+        {
+            Run("tab 0");
+            Holds(() => Row("contact_list", rowText), "no row " + rowText);
+            Run("row contact_list " + Array.FindIndex(phone.Rows("contact_list"), r => r.Contains(rowText)));
+            Sees("ChatActivity");
+        }
+
+        [Fact]
+        public void ChatWithFriendShowsSendsReceivesPagesMarksReadAndFavourites()
+        {
+            User alice = User("alice"), bob = User("bob");
+            St.MakeFriends(alice.ID, bob.ID);
+            var conv = St.ConversationOf(State.FriendConversationID(alice.ID, bob.ID));
+            for (int i = 0; i < 60; i++) conv.Messages.Add(new Message { ClientID = Guid.NewGuid(), SenderID = bob.ID, Body = "old " + i, Timestamp = Ms(120 - i) });
+            SignIn("alice");
+            using var peer = new AppServiceTests.Peer(server, bob.ID);
+            OpenChat("bob");
+            Holds(() => Row("list", "old 59"), "history");
+            Holds(() => { lock (St.Lock) return conv.Read.ContainsKey(alice.ID); }, "marked read");
+
+            Looper.MainLooper.Invoke(() => ((ListView)Phone.Find("list")).ScrollTo(0));
+            Holds(() => Row("list", "old 0"), "older pages");
+
+            Run("type message hello bob", "tap send");
+            Assert.Equal("hello bob", (string)peer.Next(N.MessageNotification)["Body"]);
+            Holds(() => Row("list", "hello bob"), "sent shown");
+            int count = conv.Messages.Count;
+            Run("type message ", "tap send");
+            Assert.Equal(count, conv.Messages.Count);
+
+            peer.Send(N.MessageRequest, new { ConversationID = conv.ID, ClientID = Guid.NewGuid(), Message = "hi alice" });
+            Holds(() => Row("list", "hi alice"), "incoming shown");
+
+            Run("menu Add to favorites");
+            Holds(() => { lock (St.Lock) return St.LinkOf(alice.ID, bob.ID).Favorite; }, "favourite");
+        }
+    
+        [Fact]
+        public void GroupChatMentionsMutesShowsMembersAddsRenamesAndLeaves()
+        {
+            User alice = User("alice"), bob = User("bob"), carol = User("carol"), dave = User("dave");
+            St.MakeFriends(alice.ID, bob.ID); St.MakeFriends(alice.ID, dave.ID);
+            var g = St.AddGroup("Raiders", alice.ID, new[] { bob.ID, carol.ID });
+            SignIn("alice");
+            using var peer = new AppServiceTests.Peer(server, carol.ID);
+            Run("tab 1");
+            Holds(() => Row("GroupsListView", "Raiders"), "group row");
+            Run("row GroupsListView 0");
+            Sees("ChatActivity");
+
+            Run("type message hi @ca");
+            Holds(() => Row("mentionList", "@carol"), "mention list");
+            Run("row mentionList 0", "tap send");
+            Assert.Contains("hi @" + carol.ID + ":carol", (string)peer.Next(N.MessageNotification)["Body"]);
+
+            Member Me() { lock (St.Lock) return g.Members[alice.ID]; }
+            Run("menu Mute");
+            Holds(() => Me().Preference == 1, "muted");
+            Run("menu Unmute");
+            Holds(() => Me().Preference == 0, "unmuted");
+
+            Run("menu Members");
+            Sees("GroupMembersActivity");
+            Holds(() => Row("list_view", "carol") && Row("list_view", "bob"), "members");
+            Run("back", "menu Add to group");
+            Sees("GroupAddFriendActivity");
+            Holds(() => Row("list_view", "dave"), "friend to add");
+            Run("row list_view 0", "menu Done");
+            Holds(() => { lock (St.Lock) return g.Members.ContainsKey(dave.ID); }, "dave added");
+
+            Sees("ChatActivity");
+            Run("back", "tab 1", "longrow GroupsListView 0", "menu Rename Group", "type password Wreckers", "button OK");
+            Holds(() => g.Title == "Wreckers" && Row("GroupsListView", "Wreckers"), "renamed");
+            Run("longrow GroupsListView 0", "menu Leave this group?", "button OK");
+            Holds(() => { lock (St.Lock) return !g.Members.ContainsKey(alice.ID); }, "left");
+        }
+    
+        [Fact]
+        public void CreatedGroupWithPickedFriendsAppearsInGroupsTab()
+        {
+            User alice = User("alice"), bob = User("bob"), carol = User("carol");
+            St.MakeFriends(alice.ID, bob.ID); St.MakeFriends(alice.ID, carol.ID);
+            SignIn("alice");
+            Run("tab 1", "menu Create group");
+            Sees("CreateGroupActivity");
+            Holds(() => Row("GroupFriendsListView", "carol"), "friends to pick");
+            Run("type TextEditGroupName Squad", "row GroupFriendsListView 0", "row GroupFriendsListView 1", "menu Done");
+            Sees("ChatActivity");
+            StubServer.Group g; lock (St.Lock) g = St.Groups.Values.Single();
+            Assert.Equal("Squad", g.Title);
+            Assert.Equal(new[] { alice.ID, bob.ID, carol.ID }, g.Members.Keys.OrderBy(i => i));
+            Run("back", "tab 1");
+            Holds(() => Row("GroupsListView", "Squad"), "group in tab");
+        }
+
+        [Fact]
+        public void IncomingMessageShowsBannerOrInTheBackgroundANotificationThatOpensTheChat()
+        {
+            User alice = User("alice"), bob = User("bob");
+            St.MakeFriends(alice.ID, bob.ID);
+            var conv = State.FriendConversationID(alice.ID, bob.ID);
+            SignIn("alice");
+            using var peer = new AppServiceTests.Peer(server, bob.ID);
+            peer.Send(N.MessageRequest, new { ConversationID = conv, ClientID = Guid.NewGuid(), Message = "are you there" });
+            Holds(() => Snackbar.Shown.Any(s => s.IsShown && s.Text == "bob: are you there"), "banner");
+            Run("button Open");
+            Sees("ChatActivity");
+            Run("back", "home");
+            peer.Send(N.MessageRequest, new { ConversationID = conv, ClientID = Guid.NewGuid(), Message = "hello?" });
+            Holds(() => NotificationManager.Device.Shown.Any(n => n.notification.ToString().Contains("hello?")), "notification");
+            Run("notification " + NotificationManager.Device.Shown.Single().id);
+            Sees("ChatActivity");
+            Holds(() => Row("list", "hello?"), "chat opened");
+        }
+    }
+}
