@@ -81,9 +81,9 @@ namespace Dratavo.StubServer
             Session s;
             lock (state.Lock) state.Sessions.TryGetValue((string)b["SessionID"] ?? "", out s);
             bool ok = s != null && s.UserID == (int?)b["UserID"];
+            if (ok) c.UserID = s.UserID; // joined before the answer, so nothing pushed after it is missed
             Send(c, JoinResponse, new { Status = ok ? 1 : 4, ServerTime = DateTime.UtcNow, EncryptedSessionKey = (byte[])null }); // JoinStatus Successful / InvalidSessionID
             if (!ok) return;
-            c.UserID = s.UserID;
             var status = (int?)b["Status"] ?? 1;
             if (state.Users[s.UserID].Status == 0) SetPresence(s.UserID, status == 0 ? 1 : status);
         }
