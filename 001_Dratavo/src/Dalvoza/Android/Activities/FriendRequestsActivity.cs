@@ -1,27 +1,16 @@
 using Android.App;
 using Android.Content.PM;
-using Android.OS;
-using Android.Support.V7.Widget;
 using Dalvoza.Android.Fragments;
+using SupportFragment = Android.Support.V4.App.Fragment;
 
 namespace Dalvoza.Android.Activities
 {
     [Activity(Label = "Friend Requests", Icon = "@drawable/ic_launcherx", Theme = "@style/Theme.Dratavo", ScreenOrientation = ScreenOrientation.Portrait, ParentActivity = typeof(MainActivity))]
-    public class FriendRequestsActivity : BaseActivity
+    public class FriendRequestsActivity : FragmentHostActivity
     {
-        protected override void OnCreate(Bundle bundle)
+        protected override SupportFragment CreateFragment()
         {
-            base.OnCreate(bundle);
-            SetContentView(Resource.Layout.Toolbar);
-
-            var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            SetSupportActionBar(toolbar);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetHomeButtonEnabled(true);
-
-            var transaction = SupportFragmentManager.BeginTransaction();
-            transaction.Add(Resource.Id.activity_content, new FriendRequestsListFragment());
-            transaction.Commit();
+            return new FriendRequestsListFragment();
         }
     }
 }

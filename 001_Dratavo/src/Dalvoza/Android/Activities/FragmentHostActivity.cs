@@ -1,0 +1,29 @@
+using Android.OS;
+using Android.Support.V7.Widget;
+using SupportFragment = Android.Support.V4.App.Fragment;
+
+namespace Dalvoza.Android.Activities
+{
+    /// <summary>
+    /// A screen with the toolbar and one fragment under it.
+    /// </summary>
+    public abstract class FragmentHostActivity : BaseActivity
+    {
+        protected abstract SupportFragment CreateFragment();
+
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.Toolbar);
+
+            var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
+            SetSupportActionBar(toolbar);
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            SupportActionBar.SetHomeButtonEnabled(true);
+
+            var transaction = SupportFragmentManager.BeginTransaction();
+            transaction.Add(Resource.Id.activity_content, CreateFragment());
+            transaction.Commit();
+        }
+    }
+}
