@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -13,10 +14,11 @@ namespace Common
 		public static int[] SecondaryVoicePorts = { 6112, 6113 };
 
 		/// <summary>Two-letter country code to the country's English name.</summary>
-		public static Dictionary<string, string> CountryCodeDictionary = CultureInfo.GetCultures (CultureTypes.SpecificCultures)
+		public static Dictionary<string, string> CountryCodeDictionary => countryCodes.Value;
+		static readonly Lazy<Dictionary<string, string>> countryCodes = new Lazy<Dictionary<string, string>> (() => CultureInfo.GetCultures (CultureTypes.SpecificCultures)
 			.Select (c => { try { return new RegionInfo (c.Name); } catch { return null; } })
 			.Where (r => r != null && r.TwoLetterISORegionName.Length == 2)
 			.GroupBy (r => r.TwoLetterISORegionName).OrderBy (g => g.First ().EnglishName)
-			.ToDictionary (g => g.Key, g => g.First ().EnglishName);
+			.ToDictionary (g => g.Key, g => g.First ().EnglishName));
 	}
 }

@@ -60,7 +60,7 @@ namespace Common
 		public string State => User.State;
 		public string CountryCode => User.CountryCode;
 		public string AboutMe => User.AboutMe;
-		public List<Friend> Friends => Radium.FriendsService.FriendsByStatus.Where (f => f.FriendshipStatus == FriendshipStatus.Confirmed).ToList ();
+		public List<Friend> Friends => Radium.FriendsService.Friends.ToList ();
 
 		public void Update (UserContract user)
 		{

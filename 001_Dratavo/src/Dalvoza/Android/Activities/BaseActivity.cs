@@ -257,6 +257,7 @@ namespace Dalvoza.Android.Activities
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            Radium.StateUpdated -= HandleRadiumStateUpdated;
 			
             ClearActivityReference();
         }

@@ -63,12 +63,6 @@ namespace Dalvoza.Android.Activities
             Follow(null);
         }
 
-        protected override void OnDestroy()
-        {
-            Radium.StateUpdated -= HandleRadiumStateUpdated;
-            base.OnDestroy();
-        }
-
         protected override void HandleRadiumStateUpdated(object sender, Radium.StateUpdatedEventArgs args)
         {
             if (args.State == Radium.States.CurrentVoiceCallHangUp)

@@ -68,9 +68,7 @@ namespace Dalvoza.Android.Adapters
                 {
                     bitmap.Compress(Bitmap.CompressFormat.Jpeg, 90, stream);
                     ImageUploadResponse response;
-                    if (ImageUploadManager.UploadImage(new ImageUploadRequest { Data = stream.ToArray() }, out response) && Radium.FriendsService.SendUpload(_contact.ID, response.ID, response.Url))
-                        UpdateMessages(_activity, null);
-                    else
+                    if (!ImageUploadManager.UploadImage(new ImageUploadRequest { Data = stream.ToArray() }, out response) || !Radium.FriendsService.SendUpload(_contact.ID, response.ID, response.Url))
                         _activity.RunOnUiThread(() => AndroidUtils.Alert(_activity, Resource.String.errorAlertSimpleTitle, Resource.String.errorAlertSimpleMessage));
                 }
             });

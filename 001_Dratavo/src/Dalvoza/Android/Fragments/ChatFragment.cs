@@ -693,7 +693,7 @@ namespace Dalvoza.Android.Fragments
                 }
 
                 // Load messages.
-                Radium.FriendsService.LoadMoreMessages(_contact);
+                _contact.LoadMoreMessages();
             });
         }
 
