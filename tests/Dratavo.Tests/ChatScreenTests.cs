@@ -15,27 +15,10 @@ namespace Dratavo.Tests
 {
     /// <summary>Chats, groups and incoming-message alerts driven through the screens, against a fresh stand-in server and data folder per test.</summary>
     [Collection("ContractSerializer")]
-    public sealed class ChatScreenTests : IDisposable
+    public sealed class ChatScreenTests : ScreenSession
     {
-        readonly StubServer.StubServer server = StubServer.StubServer.Start(AppServiceTests.Port);
-        readonly string data = Directory.CreateTempSubdirectory("dratavo-").FullName;
-        readonly Phone phone;
         State St => server.State;
 
-        public ChatScreenTests() { phone = Phone.Start(data, server.ConfigurationJson); ConfigurationManager.Initialize(); }
-
-        public void Dispose()
-        {
-            phone.Close();
-            Radium.NetworkService.StopReconnecting();
-            if (Radium.LoginService.ClientServiceSession != null) Radium.Logout();
-            phone.Until(() => !Radium.IsConnected);
-            server.Dispose();
-            Directory.Delete(data, true);
-        }
-
-        void Run(params string[] commands) { foreach (var c in commands) Assert.True(phone.Run(c) == null, c + " failed on\n" + phone.Screen()); }
-        void Sees(string activity) => Assert.True(phone.Until(() => ActivityStack.Current?.GetType().Name == activity), "not " + activity + ":\n" + phone.Screen());
         void Holds(Func<bool> done, string what) => Assert.True(phone.Until(done), what + ":\n" + phone.Screen());
         bool Row(string list, string text) => phone.Rows(list)?.Any(r => r.Contains(text)) == true;
         User User(string name) => St.FindUser(name) ?? St.AddUser(name, "secret1", name + "@example.org");

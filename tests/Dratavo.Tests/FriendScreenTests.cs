@@ -12,11 +12,8 @@ namespace Dratavo.Tests
 {
     /// <summary>The friend, profile and feedback screens driven from the device against a fresh stand-in server per test; alice is signed in, bob is her friend.</summary>
     [Collection("ContractSerializer")]
-    public sealed class FriendScreenTests : IDisposable
+    public sealed class FriendScreenTests : ScreenSession
     {
-        readonly StubServer.StubServer server = StubServer.StubServer.Start(AppServiceTests.Port);
-        readonly string data = Directory.CreateTempSubdirectory("dratavo-").FullName;
-        readonly Phone phone;
         readonly State st;
         readonly User alice, bob;
 
@@ -25,25 +22,11 @@ namespace Dratavo.Tests
             st = server.State;
             alice = st.AddUser("alice", "secret1", "a@example.org"); bob = st.AddUser("bob", "secret1", "b@example.org");
             st.MakeFriends(alice.ID, bob.ID);
-            phone = Phone.Start(data, server.ConfigurationJson);
         }
 
         void SignIn() { Run("type txt_username alice", "type txt_password secret1", "tap btn_signin"); Sees("MainActivity"); }
 
-        public void Dispose()
-        {
-            phone.Close();
-            Radium.NetworkService.StopReconnecting();
-            if (Radium.LoginService.ClientServiceSession != null) Radium.Logout();
-            phone.Until(() => !Radium.IsConnected);
-            server.Dispose();
-            Directory.Delete(data, true);
-        }
-
-        void Run(params string[] commands) { foreach (var c in commands) { var e = phone.Run(c); Assert.True(e == null, c + ": " + e + " on\n" + phone.Screen()); } }
-        void Sees(string activity) => Assert.True(phone.Until(() => ActivityStack.Current?.GetType().Name == activity), "not " + activity + ":\n" + phone.Screen());
         void Until(Func<bool> done) => Assert.True(phone.Until(() => { lock (st.Lock) return done(); }), phone.Screen());
-        string Alert => Phone.Ui(() => (Dialog.Open.LastOrDefault() as AlertDialog)?.Message);
         void Titled(string title) => Assert.True(phone.Until(() => ((Android.Support.V7.App.AppCompatActivity)ActivityStack.Current).SupportActionBar.Title == title), phone.Screen());
         void Shows(string list, int row, string text) => Assert.True(phone.Until(() => phone.Rows(list)?.ElementAtOrDefault(row)?.Contains(text) == true, 10000), phone.Screen());
         User Add(string name) => st.AddUser(name, "secret1", name + "@example.org");

@@ -11,32 +11,9 @@ namespace Dratavo.Tests
 {
     /// <summary>The screens driven as the device drives them, against a fresh stand-in server and data folder per test.</summary>
     [Collection("ContractSerializer")]
-    public sealed class ScreenTests : IDisposable
+    public sealed class ScreenTests : ScreenSession
     {
-        readonly StubServer.StubServer server = StubServer.StubServer.Start(AppServiceTests.Port);
-        readonly string data = Directory.CreateTempSubdirectory("dratavo-").FullName;
-        readonly Phone phone;
-
-        public ScreenTests()
-        {
-            phone = Phone.Start(data, server.ConfigurationJson);
-            ConfigurationManager.Initialize();
-        }
-
-        public void Dispose()
-        {
-            phone.Close();
-            Radium.NetworkService.StopReconnecting();
-            if (Radium.LoginService.ClientServiceSession != null) Radium.Logout();
-            phone.Until(() => !Radium.IsConnected);
-            server.Dispose();
-            Directory.Delete(data, true);
-        }
-
-        void Run(params string[] commands) { foreach (var c in commands) Assert.True(phone.Run(c) == null, c + " failed on\n" + phone.Screen()); }
         bool Enabled(string id) => Phone.Ui(() => Phone.Find(id).Enabled);
-        void Sees(string activity) => Assert.True(phone.Until(() => ActivityStack.Current?.GetType().Name == activity), "not " + activity + ":\n" + phone.Screen());
-        string Alert => Phone.Ui(() => (Dialog.Open.LastOrDefault() as AlertDialog)?.Message);
 
         User SignIn(string name)
         {

@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using Toolbar = Android.Support.V7.Widget.Toolbar;
 using Android.Views;
 using Android.Widget;
 using Common;
@@ -15,11 +14,7 @@ namespace Dalvoza.Android.Activities
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            SetContentView(Resource.Layout.Toolbar);
-
-            SetSupportActionBar(FindViewById<Toolbar>(Resource.Id.toolbar));
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetHomeButtonEnabled(true);
+            SetContentViewWithToolbar(Resource.Layout.Toolbar);
 
             var version = new TextView(this) { Text = GetString(Resource.String.applicationName) + " " + Radium.ClientVersion };
             FindViewById<ViewGroup>(Resource.Id.activity_content).AddView(version);

@@ -130,6 +130,15 @@ namespace Dalvoza.Android.Activities
             }
         }
         
+        /// <summary>Shows the layout and makes its toolbar the action bar, with the up button.</summary>
+        protected void SetContentViewWithToolbar (int layoutResID)
+        {
+            SetContentView (layoutResID);
+            SetSupportActionBar (FindViewById<global::Android.Support.V7.Widget.Toolbar> (Resource.Id.toolbar));
+            SupportActionBar.SetDisplayHomeAsUpEnabled (true);
+            SupportActionBar.SetHomeButtonEnabled (true);
+        }
+
         protected virtual void HandleRadiumStateUpdated (object sender, Radium.StateUpdatedEventArgs args)
         {
         }

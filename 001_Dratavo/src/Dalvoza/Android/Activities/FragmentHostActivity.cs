@@ -1,5 +1,4 @@
 using Android.OS;
-using Android.Support.V7.Widget;
 using SupportFragment = Android.Support.V4.App.Fragment;
 
 namespace Dalvoza.Android.Activities
@@ -14,12 +13,7 @@ namespace Dalvoza.Android.Activities
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            SetContentView(Resource.Layout.Toolbar);
-
-            var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            SetSupportActionBar(toolbar);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetHomeButtonEnabled(true);
+            SetContentViewWithToolbar(Resource.Layout.Toolbar);
 
             var transaction = SupportFragmentManager.BeginTransaction();
             transaction.Add(Resource.Id.activity_content, CreateFragment());

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using Toolbar = Android.Support.V7.Widget.Toolbar;
 using Android.Views;
 using Android.Widget;
 using Common;
@@ -25,11 +24,7 @@ namespace Dalvoza.Android.Activities
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            SetContentView(Resource.Layout.ToolbarList);
-
-            SetSupportActionBar(FindViewById<Toolbar>(Resource.Id.toolbar));
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetHomeButtonEnabled(true);
+            SetContentViewWithToolbar(Resource.Layout.ToolbarList);
 
             Guid groupID;
             if (Guid.TryParse(Intent.GetStringExtra("groupID"), out groupID))

@@ -4,7 +4,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Toolbar = Android.Support.V7.Widget.Toolbar;
 using Android.Widget;
 using Common;
 
@@ -17,11 +16,7 @@ namespace Dalvoza.Android.Activities
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            SetContentView(Resource.Layout.ToolbarList);
-
-            SetSupportActionBar(FindViewById<Toolbar>(Resource.Id.toolbar));
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            SupportActionBar.SetHomeButtonEnabled(true);
+            SetContentViewWithToolbar(Resource.Layout.ToolbarList);
 
             var server = Radium.FriendsService.GetContactByID(Intent.GetStringExtra("contactID") ?? string.Empty) as Group;
             if (server == null)

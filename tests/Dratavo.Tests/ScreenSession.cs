@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Common;
+using Dratavo.Device;
+using Xunit;
+
+namespace Dratavo.Tests
+{
+    /// <summary>A fresh stand-in server and data folder with the app started on the device, for tests that drive the screens.</summary>
+    public abstract class ScreenSession : IDisposable
+    {
+        protected readonly StubServer.StubServer server = StubServer.StubServer.Start(AppServiceTests.Port);
+        protected readonly string data = Directory.CreateTempSubdirectory("dratavo-").FullName;
+        protected readonly Phone phone;
+
+        protected ScreenSession() { phone = Phone.Start(data, server.ConfigurationJson); ConfigurationManager.Initialize(); }
+
+        public void Dispose()
+        {
+            phone.Close();
+            Radium.NetworkService.StopReconnecting();
+            if (Radium.LoginService.ClientServiceSession != null) Radium.Logout();
+            phone.Until(() => !Radium.IsConnected);
+            server.Dispose();
+            Directory.Delete(data, true);
+        }
+
+        protected void Run(params string[] commands) { foreach (var c in commands) { var e = phone.Run(c); Assert.True(e == null, c + ": " + e + " on\n" + phone.Screen()); } }
+        protected string Alert => Phone.Ui(() => (Dialog.Open.LastOrDefault() as AlertDialog)?.Message);
+        protected void Sees(string activity) => Assert.True(phone.Until(() => ActivityStack.Current?.GetType().Name == activity), "not " + activity + ":\n" + phone.Screen());
+    }
+}
