@@ -132,6 +132,7 @@ namespace Dratavo.ServiceClients
             _clientVersion = clientVersion;
 
             socket = new WebSocket(serviceUrl);
+            socket.Proxy = new DirectConnector();
 
             socket.Opened += Socket_Opened;
             socket.Error += Socket_Error;
