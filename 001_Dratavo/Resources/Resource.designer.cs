@@ -386,6 +386,7 @@ namespace Dalvoza.Android
 			public const int call_hang_up = 0x7f0a00bd;
 			public const int call_accept = 0x7f0a00be;
 			public const int call_decline = 0x7f0a00bf;
+			public const int additions = 0x7f0a00c0;
 		}
 
 		public partial class String

@@ -136,7 +136,18 @@ namespace Dratavo.Device
                     var bar = Snackbar.Shown.LastOrDefault(s => s.IsShown && string.Equals(s.ActionText, arg, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no button " + arg);
                     bar.PressAction();
                     return null;
-                default: return "commands: type <id> <text>, tap <id>, tap <list> <row> <id>, longtap <id>, row <list> <n>, longrow <list> <n>, tab <n>, menu <title|id|up>, button <text>, back, home, notification <id>, show, quit";
+                case "pick": // the picker the app started answers with a file of the data folder
+                    var file = new Java.IO.File(Path.Combine(System.Environment.GetEnvironmentVariable("DRATAVO_DATA"), arg));
+                    if (!file.Exists()) return "no file " + arg;
+                    return ActivityStack.Answer(Result.Ok, new Android.Content.Intent().SetData(Android.Net.Uri.FromFile(file))) ? null : "no picker open";
+                case "link": // link <id> <text>: a tap on the link with that text in a text view that lets its links be tapped
+                    var lt = (TextView)Need(words[0]);
+                    var link = lt.MovementMethod is Android.Text.Method.LinkMovementMethod && lt.TextFormatted is Android.Text.SpannableString ls
+                        ? ls.Spans.FirstOrDefault(x => x.what is Android.Text.Style.URLSpan && lt.Text[x.start..x.end] == words.ElementAtOrDefault(1)).what as Android.Text.Style.URLSpan : null;
+                    if (link == null) return "no link " + arg;
+                    link.OnClick(lt);
+                    return null;
+                default: return "commands: type <id> <text>, tap <id>, tap <list> <row> <id>, longtap <id>, row <list> <n>, longrow <list> <n>, tab <n>, menu <title|id|up>, button <text>, pick <file>, link <id> <text>, back, home, notification <id>, show, quit";
             }
         }
 
@@ -195,9 +206,14 @@ namespace Dratavo.Device
         static string Row(View row) => string.Join(" | ", Shown(row).Select(v => v switch
         {
             CompoundButton c => (c.Checked ? "[x] " : "[ ] ") + c.Text,
-            TextView t when t.Text.Length > 0 => (IdName(t) is string n ? n + "=" : "") + t.Text,
+            TextView t when t.Text.Length > 0 => (IdName(t) is string n ? n + "=" : "") + Shows(t),
+            ImageView i when i.ImageSource != null => (IdName(i) is string n ? n + "=" : "") + "<" + i.ImageSource + ">",
             _ => null,
         }).Where(x => x != null));
+
+        // The text with each image span shown as <image file>.
+        static string Shows(TextView t) => (t.TextFormatted as Android.Text.SpannableString)?.Spans.Where(x => x.what is Android.Text.Style.DynamicDrawableSpan).OrderByDescending(x => x.start)
+            .Aggregate(t.Text, (s, x) => s[..x.start] + "<" + Path.GetFileName(((Android.Text.Style.DynamicDrawableSpan)x.what).Drawable?.ToString()) + ">" + s[x.end..]) ?? t.Text;
 
         static string Describe(View v)
         {
@@ -205,7 +221,7 @@ namespace Dratavo.Device
             var state = new List<string>();
             if (!v.Enabled) state.Add("disabled");
             if (v is CompoundButton c) state.Add(c.Checked ? "checked" : "unchecked");
-            string text = v is TextView t ? (t.Text.Length > 0 ? "\"" + (t.IsPassword ? new string('*', t.Text.Length) : t.Text) + "\"" : t is EditText && t.Hint != null ? "(" + t.Hint + ")" : null) : null;
+            string text = v is TextView t ? (t.Text.Length > 0 ? "\"" + (t.IsPassword ? new string('*', t.Text.Length) : Shows(t)) + "\"" : t is EditText && t.Hint != null ? "(" + t.Hint + ")" : null) : null;
             if (v is ImageView iv && iv.ImageSource != null && id != null) text = "<" + iv.ImageSource + ">";
             if (v is AdapterView l) text = l.Count + " rows";
             if (text == null && (id == null || (v is ViewGroup && !(v is TabLayout)) || (v is ImageView && !v.Clickable))) return null;

@@ -111,8 +111,9 @@ namespace Common
 		public bool SendMessage (string message) => Radium.FriendsService.SendMessage (this, message);
 
 		/// <summary>
-		/// Loads the newest page first, then each older page; raises MoreMessagesLoaded when the page
-		/// brought messages, NoMessagesLoaded otherwise.
+		/// Loads the newest page first, then each page older than the oldest message the server knows
+		/// (none when it knows none); raises MoreMessagesLoaded when the page brought messages,
+		/// NoMessagesLoaded otherwise.
 		/// </summary>
 		public bool LoadMoreMessages ()
 		{
@@ -124,7 +125,7 @@ namespace Common
 			try {
 				var before = MessagesByTimestamp.Count;
 				var oldest = MessagesByTimestamp.FirstOrDefault (m => m.ServerID != Guid.Empty);
-				var success = InitialMessagesLoaded && oldest != null ? Radium.FriendsService.LoadMoreMessages (this, oldest.Timestamp) : Radium.FriendsService.LoadMoreMessages (this);
+				var success = InitialMessagesLoaded ? oldest != null && Radium.FriendsService.LoadMoreMessages (this, oldest.Timestamp) : Radium.FriendsService.LoadMoreMessages (this);
 				if (success && MessagesByTimestamp.Count > before)
 					MoreMessagesLoaded?.Invoke (this, EventArgs.Empty);
 				else

@@ -4,7 +4,7 @@
  * in the token. Static helpers parse incoming mentions of the form "@id:name" and turn outgoing
  * "@DisplayName" text into that form. ProcessMessage creates tokens if there are none, then
  * collects embeds. YouTube and Dratavo image embeds are gathered synchronously, and Imgur embeds
- * arrive through a callback. All of them are merged under a lock into SortedAdditions, which holds
+ * and link previews arrive through callbacks. All of them are merged under a lock into SortedAdditions, which holds
  * at most three.
  */
 using System;
@@ -385,7 +385,8 @@ namespace Common
       UpdateSortedAdditions(youtubeSorted, youTubeOnlyShowThumbnail, false);
       UpdateSortedAdditions(dratavoImageSorted, dratavoImageOnlyShowThumbnail, false);
 
-      
+      // link previews of the links no other addition embeds, shown once they arrive
+      OpenGraphMessageAddition.CreateAdditions(Message, SortedAdditions, () => OnPropertyChanged("HasProcessedMessage"));
       HasProcessedMessage = true;
     }
 

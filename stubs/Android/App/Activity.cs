@@ -253,6 +253,8 @@ namespace Android.App
 		public static Activity Current => stack.LastOrDefault (a => !a.IsFinishing);
 		// Intents no activity of the app answers (a browser link, the image picker…): what the phone would have opened.
 		public static readonly List<Intent> External = new List<Intent> ();
+		// Who hears the answer of the last of them started for a result (the image picker).
+		static (Activity, Support.V4.App.Fragment, int)? awaiting;
 		public static event EventHandler Changed;
 
 		// Creates the app's [Application] class and starts its MainLauncher activity; returns the application.
@@ -282,6 +284,7 @@ namespace Android.App
 			if (type == null || !typeof (Activity).IsAssignableFrom (type)) {
 				lock (External)
 					External.Add (intent);
+				awaiting = resultTo ?? awaiting;
 				return;
 			}
 			Looper.MainLooper.Enqueue (() => Launch (type, intent, resultTo));
@@ -372,6 +375,16 @@ namespace Android.App
 				top.PerformResume ();
 				Changed?.Invoke (null, EventArgs.Empty);
 			});
+		}
+
+		// The outside activity started for a result answers its caller (a picked file); false when none waits.
+		public static bool Answer (Result code, Intent data)
+		{
+			if (!(awaiting is var (to, fragment, requestCode)))
+				return false;
+			awaiting = null;
+			to.DispatchActivityResult (fragment, requestCode, code, data);
+			return true;
 		}
 
 		// The home key: the app goes to the background (its top activity pauses and stops); starting an activity brings it back.

@@ -57,8 +57,9 @@ namespace Android.Graphics
 	{
 		public int Width { get; }
 		public int Height { get; }
-		// Where the bitmap came from (file, resource or URL), for whoever shows it.
+		// Where the bitmap came from (file, resource or URL), for whoever shows it, and the bytes of the file it was decoded from.
 		public string Source { get; internal set; }
+		internal byte[] Data;
 		internal Bitmap (int width, int height, string source) { Width = width; Height = height; Source = source; }
 		public bool IsRecycled { get; private set; }
 		public void Recycle () => IsRecycled = true;
@@ -70,11 +71,12 @@ namespace Android.Graphics
 			public static readonly Config Argb8888 = new Config ();
 			public static readonly Config Rgb565 = new Config ();
 		}
-		public bool Compress (CompressFormat format, int quality, Stream stream) { stream.Write (new byte[0], 0, 0); return true; }
+		// Writes the decoded file's bytes as they were.
+		public bool Compress (CompressFormat format, int quality, Stream stream) { stream.Write (Data ?? new byte[0], 0, Data?.Length ?? 0); return true; }
 		public enum CompressFormat { Jpeg, Png }
 	}
 
-	// Reads a PNG's or JPEG's size from its header; other data decodes to null, as Android's decoder answers.
+	// Reads a PNG's or JPEG's size from its header and keeps its bytes; other data decodes to null, as Android's decoder answers.
 	public static class BitmapFactory
 	{
 		public class Options : Java.Lang.Object
@@ -85,7 +87,7 @@ namespace Android.Graphics
 			public int OutHeight { get; set; }
 		}
 
-		public static Bitmap DecodeStream (Stream stream) => Decode (stream, null, "stream");
+		public static Bitmap DecodeStream (Stream stream) => Decode (stream, null, (stream as FileStream)?.Name ?? "stream");
 		public static Bitmap DecodeFile (string path, Options options)
 		{
 			if (!File.Exists (path))
@@ -98,8 +100,10 @@ namespace Android.Graphics
 
 		static Bitmap Decode (Stream s, Options options, string source)
 		{
-			var head = new byte[32];
-			int n = s.Read (head, 0, head.Length);
+			var all = new MemoryStream ();
+			s.CopyTo (all);
+			var head = all.ToArray ();
+			int n = head.Length;
 			int w = 0, h = 0;
 			if (n >= 24 && head[0] == 0x89 && head[1] == 'P') {
 				w = head[16] << 24 | head[17] << 16 | head[18] << 8 | head[19];
@@ -110,7 +114,7 @@ namespace Android.Graphics
 				return null;
 			int sample = Math.Max (1, options?.InSampleSize ?? 1);
 			if (options != null) { options.OutWidth = w; options.OutHeight = h; }
-			return options?.InJustDecodeBounds == true ? null : new Bitmap (Math.Max (1, w / sample), Math.Max (1, h / sample), source);
+			return options?.InJustDecodeBounds == true ? null : new Bitmap (Math.Max (1, w / sample), Math.Max (1, h / sample), source) { Data = head };
 		}
 	}
 
@@ -224,6 +228,7 @@ namespace Android.Graphics.Drawables
 		public BitmapDrawable (Content.Res.Resources res, Bitmap bitmap) { Bitmap = bitmap; }
 		public override int IntrinsicWidth => Bitmap?.Width ?? -1;
 		public override int IntrinsicHeight => Bitmap?.Height ?? -1;
+		public override string ToString () => Bitmap?.Source ?? base.ToString ();
 	}
 
 	public class GradientDrawable : Drawable

@@ -81,6 +81,8 @@ namespace Android.Text.Style
 	{
 		public URLSpan (string url) { URL = url; }
 		public string URL { get; }
+		// A tap on the link: the view's context opens the URL, as Android's does.
+		public virtual void OnClick (Views.View widget) => widget.Context.StartActivity (new Content.Intent (Content.Intent.ActionView, Net.Uri.Parse (URL)));
 	}
 	public class ForegroundColorSpan : CharacterStyle
 	{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Graphics;
@@ -14,8 +15,8 @@ using Dalvoza.Android.Extensions;
 namespace Dalvoza.Android.Adapters
 {
     /// <summary>
-    /// The messages of one conversation, oldest first: sender, text and time, or the text of a system
-    /// message. A tap on an avatar goes to onClickAvatar with the view's tag set to { sender id, position }.
+    /// The messages of one conversation, oldest first: sender, text with its emoticons, embedded images and
+    /// link previews, and time, or the text of a system message. A tap on an avatar goes to onClickAvatar with the view's tag set to { sender id, position }.
     /// </summary>
     public class ChatListAdapter : BaseAdapter<TimelineEvent>
     {
@@ -59,6 +60,12 @@ namespace Dalvoza.Android.Adapters
                 UpdateMessages(_activity, null);
         }
 
+        void OnMessagePropertyChanged(object sender, PropertyChangedEventArgs args)
+        {
+            if (args.PropertyName == "HasProcessedMessage")
+                _activity.RunOnUiThread(NotifyDataSetChanged);
+        }
+
         /// <summary>Uploads the picture as a JPEG and sends its link to the conversation.</summary>
         public void UploadImage(Bitmap bitmap)
         {
@@ -95,6 +102,8 @@ namespace Dalvoza.Android.Adapters
             var avatar = view.FindViewById<ImageView>(Resource.Id.avatar);
             var name = view.FindViewById<TextView>(Resource.Id.username);
             var text = view.FindViewById<TextView>(Resource.Id.message);
+            var additions = view.FindViewById<LinearLayout>(Resource.Id.additions);
+            additions.RemoveAllViews();
             var item = _messages[position];
             view.FindViewById<TextView>(Resource.Id.SubText).Text = item.Timestamp.ToFriendlyString();
 
@@ -109,7 +118,18 @@ namespace Dalvoza.Android.Adapters
             var friend = Radium.FriendsService.GetFriendByID(message.SenderID);
             var isMine = message.SenderID == Radium.FriendsService.CurrentUser?.UserID;
             name.Text = isMine ? Radium.FriendsService.CurrentUser.Username : friend?.DisplayName ?? (_contact as Group)?.GetMemberByID(message.SenderID)?.DisplayName ?? message.SenderName;
-            text.Text = message.IsDeleted ? _activity.GetString(Resource.String.deletedMessage) : string.IsNullOrEmpty(message.MessageTextByAppendingTokens) ? message.Message : message.MessageTextByAppendingTokens;
+            text.TextFormatted = EmotiUtils.Emotify(_activity, message.IsDeleted ? _activity.GetString(Resource.String.deletedMessage) : string.IsNullOrEmpty(message.MessageTextByAppendingTokens) ? message.Message : message.MessageTextByAppendingTokens, text.TextSize);
+            foreach (var addition in message.SortedAdditions.Values.ToList())
+            {
+                var graph = (addition as OpenGraphMessageAddition)?.GraphObject;
+                if (graph != null)
+                    additions.AddView(new TextView(_activity) { Text = graph.Title });
+                var image = new ImageView(_activity);
+                image.Fit(graph != null ? graph.ImageUrls.FirstOrDefault() : addition is YoutubeMessageAddition ? "https://img.youtube.com/vi/" + addition.Data + "/0.jpg" : addition is ImgurMessageAddition ? addition.Data : addition.Url);
+                additions.AddView(image);
+            }
+            message.PropertyChanged -= OnMessagePropertyChanged;
+            message.PropertyChanged += OnMessagePropertyChanged;
             avatar.CircleFit(isMine ? Radium.FriendsService.CurrentUser.AvatarUrl : friend?.AvatarUrl, Resource.Drawable.ic_avatar_20dp_placeholder);
             avatar.Tag = new[] { message.SenderID, position };
 

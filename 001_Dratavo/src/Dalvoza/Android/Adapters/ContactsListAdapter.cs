@@ -39,11 +39,15 @@ namespace Dalvoza.Android.Adapters
         {
             Refresh();
             Radium.StateUpdated += OnRadiumStateUpdated;
+            Radium.FriendsService.InstantMessageReceived += OnMessageReceived;
+            Radium.FriendsService.GroupMessageReceived += OnMessageReceived;
         }
 
         public void Pause()
         {
             Radium.StateUpdated -= OnRadiumStateUpdated;
+            Radium.FriendsService.InstantMessageReceived -= OnMessageReceived;
+            Radium.FriendsService.GroupMessageReceived -= OnMessageReceived;
         }
 
         public void Filter(string filter)
@@ -61,6 +65,12 @@ namespace Dalvoza.Android.Adapters
         {
             if (args.State == Radium.States.ContactsUpdated || args.State == Radium.States.GetContactsCompleted)
                 _context.RunOnUiThread(Refresh);
+        }
+
+        // An arriving message changes its conversation's unread count and order.
+        void OnMessageReceived(object sender, System.EventArgs args)
+        {
+            _context.RunOnUiThread(Refresh);
         }
 
         public Contact GetContact(int position)

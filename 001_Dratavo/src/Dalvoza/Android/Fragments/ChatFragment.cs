@@ -751,6 +751,7 @@ namespace Dalvoza.Android.Fragments
                     if (newMessageCount == 0)
                     {
                         _contact.IsLoadingMoreMessages = false;
+                        _noMoreMessages = true;
 
                         AndroidUtils.Debug("ChatFragment->NoMoreMessages");
 
@@ -810,6 +811,7 @@ namespace Dalvoza.Android.Fragments
 
         void OnNoMessagesLoaded(object sender, System.EventArgs e)
         {
+            _noMoreMessages = true;
             if (Activity != null)
             {
                 Activity.RunOnUiThread(() =>

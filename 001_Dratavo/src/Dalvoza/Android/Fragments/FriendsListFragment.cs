@@ -145,11 +145,12 @@ namespace Dalvoza.Android.Fragments
 		{
 			Activity.RunOnUiThread(() =>
 			{
-				if(e.State == Common.Radium.States.ContactsUpdated && Common.Radium.FriendsService.ContactsHaveLoaded)
+				bool updated = e.State == Common.Radium.States.ContactsUpdated && Common.Radium.FriendsService.ContactsHaveLoaded;
+				if(updated)
 				{
 					SetUpTopItems();
 				}
-				else if(e.State == Common.Radium.States.GetContactsCompleted)
+				if(updated || e.State == Common.Radium.States.GetContactsCompleted)
 				{
 					// Contacts are loaded, hide the loading bar
 					if(_loadingIndicator.Visibility == ViewStates.Visible)

@@ -142,6 +142,7 @@ namespace Dalvoza.Android.Fragments
             {
                 switch (e.State)
                 {
+                    case Radium.States.ContactsUpdated when Radium.FriendsService.ContactsHaveLoaded:
                     case Radium.States.GetContactsCompleted:
                         // We have just completed loading our contacts.
                         if (_loadingIndicator.Visibility == ViewStates.Visible)
