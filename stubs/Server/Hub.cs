@@ -209,6 +209,7 @@ namespace Dratavo.StubServer
                 if (!(s.MembersOf(id)?.Contains(c.Me.ID) ?? false)) throw new HttpError(403);
                 long before = long.TryParse(c.Arg("endTimestamp"), out var t) && t > 0 ? t : long.MaxValue;
                 int size = int.TryParse(c.Arg("pageSize"), out var p) && p > 0 ? p : 20;
+                s.ConversationOf(id).HistoryRequests++;
                 var page = s.ConversationOf(id).Messages.Where(m => m.Timestamp < before).ToList();
                 return page.Skip(Math.Max(0, page.Count - size)).Select(m => s.MessageNotification(id, m, c.Me.ID)).ToArray();
             });

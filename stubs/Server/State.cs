@@ -27,7 +27,7 @@ namespace Dratavo.StubServer
         public Dictionary<int, string> Roles = new Dictionary<int, string> { { 1, "Owner" }, { 2, "Member" } }; // role id -> name; 1 owners, 2 members
     }
     public class Message { public Guid ClientID, ServerID = Guid.NewGuid(), AttachmentID; public int SenderID; public string Body; public long Timestamp; }
-    public class Conversation { public string ID; public List<Message> Messages = new List<Message>(); public Dictionary<int, DateTime> Read = new Dictionary<int, DateTime>(); }
+    public class Conversation { public string ID; public List<Message> Messages = new List<Message>(); public Dictionary<int, DateTime> Read = new Dictionary<int, DateTime>(); public int HistoryRequests; }
     public class Session { public string ID, MachineKey, DeviceID, PushKitToken; public int UserID, Platform; }
     public class Call { public string ID, Code, ConversationID; public int HostID; public long AccessToken; public HashSet<int> Members = new HashSet<int>(); public bool Locked; }
 

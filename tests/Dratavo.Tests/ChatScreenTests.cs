@@ -7,6 +7,7 @@ using Android.Support.Design.Widget;
 using Android.Widget;
 using Common;
 using Dratavo.Device;
+using Dratavo.OpenGraph;
 using Dratavo.StubServer;
 using Xunit;
 using N = Dratavo.StubServer.Notifications;
@@ -146,6 +147,64 @@ namespace Dratavo.Tests
             Run("notification " + NotificationManager.Device.Shown.Single().id);
             Sees("ChatActivity");
             Holds(() => Row("list", "hello?"), "chat opened");
+        }
+
+        [Fact]
+        public void RowsShowEmoticonsYoutubeThumbnailsAndLinkPreviews()
+        {
+            User alice = User("alice"), bob = User("bob");
+            St.MakeFriends(alice.ID, bob.ID);
+            using var page = new LocalHttpServer((r, b) => "<html><head><meta property=\"og:title\" content=\"Patch notes\" /><meta property=\"og:image\" content=\"http://cdn.test/p.png\" /></head></html>");
+            OpenGraphWhiteList.WhitelistLinks.Add("127.0.0.1");
+            SignIn("alice");
+            using var peer = new AppServiceTests.Peer(server, bob.ID);
+            OpenChat("bob");
+            Run("type message hello :smile: (wink)", "tap send");
+            Holds(() => Row("list", "message=hello <1f604.png> <1f609.png>"), "emoticons");
+            peer.Send(N.MessageRequest, new { ConversationID = State.FriendConversationID(alice.ID, bob.ID), ClientID = Guid.NewGuid(), Message = "see https://youtu.be/dQw4w9WgXcQ and " + page.Url + "news" });
+            Holds(() => Row("list", "<https://img.youtube.com/vi/dQw4w9WgXcQ/0.jpg> | Patch notes | <http://cdn.test/p.png>"), "thumbnail and preview");
+        }
+
+        [Fact]
+        public void PickedImageIsUploadedAndSentOnlyWhenConfirmed()
+        {
+            User alice = User("alice"), bob = User("bob");
+            St.MakeFriends(alice.ID, bob.ID);
+            var png = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Assets", "EmojiOne", "1f604.png"));
+            File.WriteAllBytes(Path.Combine(data, "shot.png"), png);
+            SignIn("alice");
+            using var peer = new AppServiceTests.Peer(server, bob.ID);
+            OpenChat("bob");
+            Run("tap btn_upload_attachment", "pick shot.png", "button Cancel", "tap btn_upload_attachment", "pick shot.png", "button OK");
+            var link = (string)peer.Next(N.MessageNotification)["Body"];
+            Holds(() => Row("list", "<" + link + ">"), "image shown");
+            lock (St.Lock) Assert.Equal(png, St.Images.Values.Single().Data);
+            Assert.Single(St.ConversationOf(State.FriendConversationID(alice.ID, bob.ID)).Messages);
+        }
+
+        [Fact]
+        public void OpeningAShortChatAsksForItsHistoryOnce()
+        {
+            User alice = User("alice"), bob = User("bob");
+            St.MakeFriends(alice.ID, bob.ID);
+            SignIn("alice");
+            OpenChat("bob");
+            Run("type message one", "tap send", "type message two", "tap send");
+            Holds(() => Row("list", "two"), "sent");
+            Assert.Equal(1, St.ConversationOf(State.FriendConversationID(alice.ID, bob.ID)).HistoryRequests);
+        }
+
+        [Fact]
+        public void MessagesTabShowsAnArrivingMessagesUnreadCountAtOnce()
+        {
+            User alice = User("alice"), bob = User("bob");
+            St.MakeFriends(alice.ID, bob.ID);
+            SignIn("alice");
+            using var peer = new AppServiceTests.Peer(server, bob.ID);
+            Run("tab 0");
+            Holds(() => Row("contact_list", "bob"), "bob's row");
+            peer.Send(N.MessageRequest, new { ConversationID = State.FriendConversationID(alice.ID, bob.ID), ClientID = Guid.NewGuid(), Message = "psst" });
+            Holds(() => Row("contact_list", "SubText=1"), "unread count");
         }
     }
 }
