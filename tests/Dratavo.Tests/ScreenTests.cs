@@ -69,6 +69,14 @@ namespace Dratavo.Tests
             Assert.NotNull(server.State.FindUser("bobby"));
         }
 
+        [Fact]
+        public void LegalLinksOpenTheBrowser()
+        {
+            Run("link credits Terms of Service", "tap btn_create_account", "link legal Privacy Policy");
+            lock (ActivityStack.External)
+                Assert.Equal(new[] { "android.intent.action.VIEW http://beta.app.example/terms", "android.intent.action.VIEW http://beta.app.example/privacy" }, ActivityStack.External.TakeLast(2).Select(i => i.Action + " " + i.Data));
+        }
+
         string Tab(int n, string list) { Run("tab " + n); Assert.True(phone.Until(() => phone.Rows(list)?.Length > 0), phone.Screen()); return string.Join("\n", phone.Rows(list)); }
 
         [Fact]
@@ -88,6 +96,21 @@ namespace Dratavo.Tests
             Assert.Contains("carol wants to be your friend", Tab(3, "listView"));
             var more = Tab(4, "list_view");
             Assert.Contains("alice", more); Assert.Contains("Online", more);
+        }
+
+        [Fact]
+        public void FirstFriendAndFirstGroupReplaceTheTabsPlaceholders()
+        {
+            var st = server.State;
+            User carol = st.AddUser("carol", "secret1", "c@example.org"), alice = SignIn("alice");
+            Run("tab 2");
+            Assert.True(phone.Until(() => phone.Text("helper_placeholder") == "No friends yet"), phone.Screen());
+            lock (st.Lock) { st.MakeFriends(alice.ID, carol.ID); st.Push.ToUser(alice.ID, Notifications.FriendshipChange, new { Friendship = st.Friendship(alice.ID, carol.ID) }); }
+            Assert.True(phone.Until(() => phone.Rows("list_view")?.Any(r => r.Contains("carol")) == true), phone.Screen());
+            Run("tab 1");
+            Assert.True(phone.Until(() => phone.Text("HelperPlaceholder") == "No groups yet"), phone.Screen());
+            Run("menu Create group", "type TextEditGroupName Squad", "row GroupFriendsListView 0", "menu Done", "back", "tab 1");
+            Assert.True(phone.Until(() => phone.Rows("GroupsListView")?.Any(r => r.Contains("Squad")) == true), phone.Screen());
         }
 
         [Fact]

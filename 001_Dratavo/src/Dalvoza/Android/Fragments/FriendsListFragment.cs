@@ -97,6 +97,11 @@ namespace Dalvoza.Android.Fragments
 			}
 
 			SetUpTopItems();
+			// friends confirmed while another screen was on top
+			if(Common.Radium.FriendsService.ContactsHaveLoaded)
+			{
+				ShowPlaceholderOrList();
+			}
 			Common.Radium.StateUpdated += OnRadiumStateUpdated;
 		}
 
@@ -158,23 +163,28 @@ namespace Dalvoza.Android.Fragments
 						_loadingIndicator.Visibility = ViewStates.Gone;
 					}
 
-					// start up placeholder
-					if(Adapter == null || Adapter.Count == 0)
-					{
-						_swipeRefreshLayout.Visibility = ViewStates.Gone;
-						_helperPlaceholder.Visibility = ViewStates.Visible;
-					}
-					else
-					{
-						_helperPlaceholder.Visibility = ViewStates.Gone;
-						_swipeRefreshLayout.Visibility = ViewStates.Visible;
-					}
+					ShowPlaceholderOrList();
 				}
 				else if(e.State == Common.Radium.States.FriendSuggestionsUpdated)
 				{
 					SetUpTopItems();
 				}
 			});
+		}
+
+		// start up placeholder
+		private void ShowPlaceholderOrList()
+		{
+			if(Adapter == null || Adapter.Count == 0)
+			{
+				_swipeRefreshLayout.Visibility = ViewStates.Gone;
+				_helperPlaceholder.Visibility = ViewStates.Visible;
+			}
+			else
+			{
+				_helperPlaceholder.Visibility = ViewStates.Gone;
+				_swipeRefreshLayout.Visibility = ViewStates.Visible;
+			}
 		}
 
 		private void OnRefresh(object sender, EventArgs args)

@@ -82,6 +82,9 @@ namespace Dalvoza.Android.Fragments
                 Adapter.Resume();
             }
 
+            // groups made or joined while another screen was on top
+            if (Radium.FriendsService.ContactsHaveLoaded)
+                ShowPlaceholderOrList();
             Radium.StateUpdated += OnRadiumStateUpdated;
         }
 
@@ -150,20 +153,26 @@ namespace Dalvoza.Android.Fragments
                             _loadingIndicator.Visibility = ViewStates.Gone;
                         }
 
-                        GroupsListAdapter adapter = ContextMenuListView.Adapter as GroupsListAdapter;
-                        if (adapter == null || adapter.Count == 0)
-                        {
-                            _swipeRefreshLayout.Visibility = ViewStates.Gone;
-                            _helperPlaceholder.Visibility = ViewStates.Visible;
-                        }
-                        else
-                        {
-                            _helperPlaceholder.Visibility = ViewStates.Gone;
-                            _swipeRefreshLayout.Visibility = ViewStates.Visible;
-                        }
+                        ShowPlaceholderOrList();
                         break;
                 }
             });
+        }
+
+        // "No groups yet" when there are none, else the list.
+        void ShowPlaceholderOrList()
+        {
+            GroupsListAdapter adapter = ContextMenuListView.Adapter as GroupsListAdapter;
+            if (adapter == null || adapter.Count == 0)
+            {
+                _swipeRefreshLayout.Visibility = ViewStates.Gone;
+                _helperPlaceholder.Visibility = ViewStates.Visible;
+            }
+            else
+            {
+                _helperPlaceholder.Visibility = ViewStates.Gone;
+                _swipeRefreshLayout.Visibility = ViewStates.Visible;
+            }
         }
     }
 }
