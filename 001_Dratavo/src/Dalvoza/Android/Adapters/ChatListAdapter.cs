@@ -15,8 +15,9 @@ using Dalvoza.Android.Extensions;
 namespace Dalvoza.Android.Adapters
 {
     /// <summary>
-    /// The messages of one conversation, oldest first: sender, text with its emoticons, embedded images and
-    /// link previews, and time, or the text of a system message. A tap on an avatar goes to onClickAvatar with the view's tag set to { sender id, position }.
+    /// The messages of one conversation, oldest first: sender, text with its emoticons, embedded images
+    /// and link previews, and time, or the text of a system message. A tap on an avatar goes to
+    /// onClickAvatar with the view's tag set to { sender id, position }.
     /// </summary>
     public class ChatListAdapter : BaseAdapter<TimelineEvent>
     {
