@@ -21,9 +21,10 @@ namespace Dratavo.Device
         static Phone() => Looper.UnhandledException += (s, e) => { lock (Errors) Errors.Add(e.ToString()); };
         int toasts = Toast.Shown.Count, snacks = Snackbar.Shown.Count, notes = Errors.Count;
 
-        /// <summary>Uses dataDir for the app's data (DRATAVO_DATA), seeds radium-configuration when given, creates the app and starts its launcher activity.</summary>
-        public static Phone Start(string dataDir, string configurationJson = null)
+        /// <summary>Uses dataDir for the app's data (DRATAVO_DATA), seeds radium-configuration when given, routes the app's CDN host to the stand-in server at serverUrl when given, creates the app and starts its launcher activity.</summary>
+        public static Phone Start(string dataDir, string configurationJson = null, string serverUrl = null)
         {
+            if (serverUrl != null) CdnProxy.Use(serverUrl);
             Directory.CreateDirectory(dataDir);
             System.Environment.SetEnvironmentVariable("DRATAVO_DATA", Path.GetFullPath(dataDir));
             if (configurationJson != null) Common.FileManager.WriteKey("radium-configuration", configurationJson);

@@ -132,8 +132,9 @@ namespace Dratavo.StubServer
                 else
                 {
                     var msg = (string)c.Body["InvitationMessage"];
-                    s.Links[(me, o.ID)] = new Link { Status = "AwaitingThem", Message = msg };
-                    s.Links[(o.ID, me)] = new Link { Status = "AwaitingMe", Message = msg };
+                    var now = DateTime.UtcNow; // the request's date until it is confirmed
+                    s.Links[(me, o.ID)] = new Link { Status = "AwaitingThem", Message = msg, Confirmed = now };
+                    s.Links[(o.ID, me)] = new Link { Status = "AwaitingMe", Message = msg, Confirmed = now };
                 }
                 Friendship(s, me, o.ID);
                 return null;

@@ -137,7 +137,7 @@ namespace Dratavo.StubServer
             }
             bool friend = id.Contains(':');
             var note = new { ConversationID = id, Timestamp = ts, FriendID = friend ? c.UserID : 0, GroupID = friend ? Guid.Empty : Guid.Parse(id), UserID = c.UserID };
-            foreach (var other in Joined.Where(o => o != c && members.Contains(o.UserID))) Send(other, ReadNotification, note);
+            foreach (var other in Joined.Where(o => o != c && o.UserID == c.UserID)) Send(other, ReadNotification, note); // the reader's other connections
         }
 
         public void ToUser(int userID, long type, object body) { foreach (var c in Joined.Where(c => c.UserID == userID)) Send(c, type, body); }

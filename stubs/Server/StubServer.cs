@@ -1,9 +1,11 @@
-// Stands in for the app's servers as one program on 127.0.0.1: starts them, serves the configuration JSON pointing at itself, the CDN files and image upload.
+// Stands in for the app's servers as one program on 127.0.0.1: starts them, serves the configuration JSON pointing at itself (also as the app's configuration check asks for it), the CDN files and image upload.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -101,12 +103,27 @@ namespace Dratavo.StubServer
             }, Formatting.Indented);
         }
 
+        static readonly byte[] Blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII="); // a 1x1 transparent PNG
+
+        /// <summary>The avatar groups of cdn/avatars.json, each avatar's FullUrl under the asked base URL.</summary>
+        static JArray Avatars(HttpContext ctx)
+        {
+            var groups = JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "cdn", "avatars.json")));
+            foreach (var u in groups.SelectTokens("$..FullUrl").Cast<JValue>()) u.Value = Http.Base(ctx) + u.Value;
+            return groups;
+        }
+
         void MapCdn()
         {
             app.MapGet("/cdn/ping.txt", ctx => Http.Text(ctx, "stand-in-pong"));
-            app.MapGet("/cdn/avatars.json", ctx => Http.Json(ctx, new object[0]));
-            app.MapGet("/cdn/emoticons.json", ctx => Http.Json(ctx, new object[0]));
-            app.MapGet("/cdn/avatar-whitelist.json", ctx => { lock (State.Lock) return Http.Json(ctx, State.Users.Values.Select(u => u.AvatarUrl).ToList()); });
+            app.MapGet("/Mobile/configuration-version.txt", ctx => Http.Text(ctx, (string)JObject.Parse(ConfigurationJson)["Version"]));
+            app.MapGet("/Mobile/configuration.json", ctx => Http.Text(ctx, ConfigurationJson, "application/json"));
+            app.MapGet("/Mobile/configuration-checksum.txt", ctx => Http.Text(ctx, Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(ConfigurationJson))).ToLowerInvariant()));
+            app.MapGet("/cdn/avatars.json", ctx => Http.Json(ctx, Avatars(ctx)));
+            app.MapGet("/cdn/emoticons.json", ctx => Http.Text(ctx, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "cdn", "emoticons.json")), "application/json"));
+            app.MapGet("/cdn/avatar-whitelist.json", ctx => { lock (State.Lock) return Http.Json(ctx, State.Users.Values.Select(u => u.AvatarUrl).Concat(Avatars(ctx).SelectTokens("$..FullUrl").Select(u => (string)u)).ToList()); });
+            app.MapGet("/cdn/avatars/{**path}", () => Results.Bytes(Blank, "image/png"));
+            app.MapGet("/cdn/emoticons/{**path}", () => Results.Bytes(Blank, "image/png"));
             app.MapGet("/cdn/gamelookups-age.txt", ctx => Http.Text(ctx, State.Games.Count.ToString()));
             app.MapGet("/cdn/gamelookups.json", ctx => { lock (State.Lock) return Http.Json(ctx, new { Data = State.Games.Select(g => new { ID = g.Key, Name = g.Value }).ToList(), Timestamp = (long)State.Games.Count }); });
             app.MapPost("/images/upload", async ctx =>

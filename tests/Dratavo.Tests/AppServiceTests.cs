@@ -165,10 +165,12 @@ namespace Dratavo.Tests
             finally { Radium.FriendsService.InstantMessageReceived -= h; }
 
             var latest = friend.LatestMessage.Timestamp;
+            using var mine = new Peer(server, me.ID); // frank's other phone: the read mark goes to the reader's connections only
             Assert.True(Radium.FriendsService.MarkConversationAsRead(friend, latest));
-            var read = peer.Next(Notifications.ReadNotification);
+            var read = mine.Next(Notifications.ReadNotification);
             Assert.Equal(conv.ID, (string)read["ConversationID"]);
             Assert.Equal(me.ID, (int)read["UserID"]);
+            Assert.Throws<TimeoutException>(() => peer.Next(Notifications.ReadNotification, 1000));
         }
 
         /// <summary>The friend on the other side: a plain websocket speaking the notification service's envelopes.</summary>
@@ -205,9 +207,9 @@ namespace Dratavo.Tests
             public void Send(long type, object body) =>
                 ws.SendAsync(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { TypeID = type, Body = body })), WebSocketMessageType.Text, true, default).Wait();
 
-            public JObject Next(long type)
+            public JObject Next(long type, int ms = 8000)
             {
-                while (received.TryTake(out var e, 8000)) if ((long)e["TypeID"] == type) return (JObject)e["Body"];
+                while (received.TryTake(out var e, ms)) if ((long)e["TypeID"] == type) return (JObject)e["Body"];
                 throw new TimeoutException("no envelope " + type);
             }
 

@@ -117,6 +117,14 @@ namespace Common
         private bool LoadFromJson(string emoticonPackagesJson)
         {
             bool success = true;
+            try
+            {
+                _Packages = JsonConvert.DeserializeObject<List<Package>>(emoticonPackagesJson) ?? new List<Package>();
+            }
+            catch (JsonException)
+            {
+                success = false;
+            }
             return success;
         }
 

@@ -40,7 +40,8 @@ namespace Common
 
 		class Client : LoginServiceRestClient
 		{
-			public Client (string url) { ServiceBaseUrl = url.EndsWith ("/") ? url : url + "/"; }
+			public Client (string url) { Url = url; }
+			public string Url { set { ServiceBaseUrl = value.EndsWith ("/") ? value : value + "/"; } }
 			public TResponse Call<TRequest, TResponse> (string action, TRequest request) => Post<TRequest, TResponse> (request, action);
 		}
 
@@ -52,6 +53,9 @@ namespace Common
 			client = new Client (url);
 			CeriumRestClient<LoginServiceRestClient>.Configuration.TimeoutSeconds = timeoutSeconds;
 		}
+
+		/// <summary>The login service's url, when the configuration gives another.</summary>
+		public string ServiceUrl { set { client.Url = value; } }
 
 		/// <summary>Changing the name or password drops the cached session, so the next Initialize signs in with them.</summary>
 		public string Username {

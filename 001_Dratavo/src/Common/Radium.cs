@@ -84,6 +84,15 @@ namespace Common
             CeriumRestClient<UserReportingServiceRestClient>.Configuration.TimeoutSeconds = DefaultTimeoutSeconds;
             CeriumRestClient<UserReportingServiceRestClient>.Configuration.CustomHttpHandler = typeof(NativeMessageHandler);
 
+            // a configuration the configuration check brings after start-up moves the services read above
+            ConfigurationManager.ConfigurationUpdated += (sender, e) => {
+                var configuration = ConfigurationManager.CurrentConfiguration;
+                LoginService.ServiceUrl = configuration.ClientServiceUrl;
+                VoiceRestClient.Initialize (configuration.VoiceServiceUrl);
+                ReportingServiceRestClient.Initialize (configuration.BugReportingServiceUrl);
+                UserReportingServiceRestClient.Initialize (configuration.UserReportingServiceUrl);
+            };
+
             UpdateTimeouts (TimeSpan.FromSeconds (20));
         }
 

@@ -63,6 +63,7 @@ namespace Dalvoza.Android.Activities
         /// A small circle that rotates indicating that it is working on reconnecting. 
         /// </summary>
         public ProgressBar ReconnectAnimation;
+        private AlertDialog forceUpgradeDialog;
 
         protected override void OnCreate (Bundle savedInstanceState)
         {
@@ -70,6 +71,7 @@ namespace Dalvoza.Android.Activities
             BaseApp.Initialize();
 
             Radium.StateUpdated += HandleRadiumStateUpdated;
+            ConfigurationManager.ConfigurationUpdated += OnConfigurationUpdated;
 
             // only need to create this timer once for the application
             if (backgroundTimer == null)
@@ -143,6 +145,12 @@ namespace Dalvoza.Android.Activities
         {
         }
 
+        // a new configuration can lower the minimum version the force upgrade dialog was shown for
+        private void OnConfigurationUpdated (object sender, EventArgs args)
+        {
+            RunOnUiThread(() => { if (forceUpgradeDialog != null && !ConfigurationManager.ShouldForceUpgrade) forceUpgradeDialog.Dismiss(); });
+        }
+
         protected override void OnStart ()
         {
             base.OnStart();
@@ -200,6 +208,7 @@ namespace Dalvoza.Android.Activities
                                            .SetCancelable(false)
                                            .Create();
                     dialog.Show();
+                    forceUpgradeDialog = dialog;
                 }
 
                 BaseApp.IsInForeground = true;
@@ -267,6 +276,7 @@ namespace Dalvoza.Android.Activities
         {
             base.OnDestroy();
             Radium.StateUpdated -= HandleRadiumStateUpdated;
+            ConfigurationManager.ConfigurationUpdated -= OnConfigurationUpdated;
 			
             ClearActivityReference();
         }
