@@ -196,6 +196,7 @@ namespace Dratavo.Device
         static string Row(View row) => string.Join(" | ", Shown(row).Select(v => v switch
         {
             CompoundButton c => (c.Checked ? "[x] " : "[ ] ") + c.Text,
+            ImageView i when i == row => "<" + i.ImageSource + ">", // a row that is one image (an avatar grid's)
             TextView t when t.Text.Length > 0 => (IdName(t) is string n ? n + "=" : "") + t.Text,
             _ => null,
         }).Where(x => x != null));

@@ -9,7 +9,9 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Common;
+using Dratavo.Device;
 using Dratavo.StubServer;
+using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -108,6 +110,40 @@ namespace Dratavo.Tests
             Assert.Equal(Radium.States.AuthenticationFailed, Next(Radium.States.ConnectSucceeded, Radium.States.ConnectFailed, Radium.States.AuthenticationFailed));
             Assert.Equal(LoginStatus.InvalidPassword, Radium.LoginService.ClientLoginStatus);
             Assert.False(Radium.IsConnected);
+        }
+
+        /// <summary>Routes the phone's CDN host to url and starts the app's configuration check afresh, as coming back to the foreground does.</summary>
+        static void CheckConfigurationAt(string url)
+        {
+            CdnProxy.Use(url);
+            ConfigurationManager.StopNewConfigurationCheck();
+            ConfigurationManager.StartNewConfigurationCheck();
+        }
+
+        [Fact]
+        public void ConfigurationCheckTakesTheServersOnlyWithItsChecksum()
+        {
+            var older = server.ConfigurationJson.Replace("\"Version\": 1", "\"Version\": 0");
+            FileManager.WriteKey("radium-configuration", older);
+            ConfigurationManager.Initialize();
+            var asked = new ManualResetEventSlim();
+            var cdn = WebApplication.Create(); // a CDN that serves the same JSON with a wrong checksum
+            cdn.Urls.Add("http://127.0.0.1:" + FreePort());
+            cdn.MapGet("/Mobile/configuration-version.txt", () => "1");
+            cdn.MapGet("/Mobile/configuration.json", () => server.ConfigurationJson);
+            cdn.MapGet("/Mobile/configuration-checksum.txt", () => { asked.Set(); return "0123456789abcdef0123456789abcdef"; });
+            cdn.StartAsync().Wait();
+            using (cdn)
+            {
+                CheckConfigurationAt(cdn.Urls.First());
+                Assert.True(asked.Wait(8000));
+                Thread.Sleep(500);
+                Assert.Equal(0, ConfigurationManager.CurrentConfiguration.Version);
+                Assert.Equal(older, FileManager.ReadKey("radium-configuration"));
+            }
+            CheckConfigurationAt(server.BaseUrl);
+            Until(() => FileManager.ReadKey("radium-configuration") == server.ConfigurationJson);
+            Assert.Equal(1, ConfigurationManager.CurrentConfiguration.Version);
         }
 
         [Fact]

@@ -114,6 +114,19 @@ namespace Dratavo.Tests
         }
 
         [Fact]
+        public void EditProfileListsTheServersAvatarsAndShowsThePickedOne()
+        {
+            SignIn();
+            Run("tab 4", "tap list_view 0 card_bg", "menu EditProfile");
+            Assert.True(phone.Until(() => AvatarDatabase.Instance.AllAvatars.Count == 2), phone.Screen()); // the stand-in's two avatar groups, loaded while the screen opened
+            Run("back", "menu EditProfile", "tap notification_change_image");
+            var avatars = new[] { "1/knight", "1/mage", "2/robot" }.Select(a => server.BaseUrl + "/cdn/avatars/" + a + ".png").ToArray();
+            Assert.Equal(avatars.Select(a => "<" + a + ">"), phone.Rows("notification_set_avatar_grid"));
+            Run("row notification_set_avatar_grid 1");
+            Assert.Equal(avatars[1], Phone.Ui(() => ((Android.Widget.ImageView)Phone.Find("avatar")).ImageSource));
+        }
+
+        [Fact]
         public void FeedbackReachesTheServerAndAnEmptyOneIsRefused()
         {
             SignIn();
