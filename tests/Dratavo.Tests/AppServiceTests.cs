@@ -9,7 +9,9 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Common;
+using Dratavo.Device;
 using Dratavo.StubServer;
+using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -110,6 +112,40 @@ namespace Dratavo.Tests
             Assert.False(Radium.IsConnected);
         }
 
+        /// <summary>Routes the phone's CDN host to url and starts the app's configuration check afresh, as coming back to the foreground does.</summary>
+        static void CheckConfigurationAt(string url)
+        {
+            CdnProxy.Use(url);
+            ConfigurationManager.StopNewConfigurationCheck();
+            ConfigurationManager.StartNewConfigurationCheck();
+        }
+
+        [Fact]
+        public void ConfigurationCheckTakesTheServersOnlyWithItsChecksum()
+        {
+            var older = server.ConfigurationJson.Replace("\"Version\": 1", "\"Version\": 0");
+            FileManager.WriteKey("radium-configuration", older);
+            ConfigurationManager.Initialize();
+            var asked = new ManualResetEventSlim();
+            var cdn = WebApplication.Create(); // a CDN that serves the same JSON with a wrong checksum
+            cdn.Urls.Add("http://127.0.0.1:" + FreePort());
+            cdn.MapGet("/Mobile/configuration-version.txt", () => "1");
+            cdn.MapGet("/Mobile/configuration.json", () => server.ConfigurationJson);
+            cdn.MapGet("/Mobile/configuration-checksum.txt", () => { asked.Set(); return "0123456789abcdef0123456789abcdef"; });
+            cdn.StartAsync().Wait();
+            using (cdn)
+            {
+                CheckConfigurationAt(cdn.Urls.First());
+                Assert.True(asked.Wait(8000));
+                Thread.Sleep(500);
+                Assert.Equal(0, ConfigurationManager.CurrentConfiguration.Version);
+                Assert.Equal(older, FileManager.ReadKey("radium-configuration"));
+            }
+            CheckConfigurationAt(server.BaseUrl);
+            Until(() => FileManager.ReadKey("radium-configuration") == server.ConfigurationJson);
+            Assert.Equal(1, ConfigurationManager.CurrentConfiguration.Version);
+        }
+
         [Fact]
         public void ContactsHoldServersFriendsAndGroups()
         {
@@ -165,10 +201,12 @@ namespace Dratavo.Tests
             finally { Radium.FriendsService.InstantMessageReceived -= h; }
 
             var latest = friend.LatestMessage.Timestamp;
+            using var mine = new Peer(server, me.ID); // frank's other phone: the read mark goes to the reader's connections only
             Assert.True(Radium.FriendsService.MarkConversationAsRead(friend, latest));
-            var read = peer.Next(Notifications.ReadNotification);
+            var read = mine.Next(Notifications.ReadNotification);
             Assert.Equal(conv.ID, (string)read["ConversationID"]);
             Assert.Equal(me.ID, (int)read["UserID"]);
+            Assert.Throws<TimeoutException>(() => peer.Next(Notifications.ReadNotification, 1000));
         }
 
         /// <summary>The friend on the other side: a plain websocket speaking the notification service's envelopes.</summary>
@@ -205,9 +243,9 @@ namespace Dratavo.Tests
             public void Send(long type, object body) =>
                 ws.SendAsync(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { TypeID = type, Body = body })), WebSocketMessageType.Text, true, default).Wait();
 
-            public JObject Next(long type)
+            public JObject Next(long type, int ms = 8000)
             {
-                while (received.TryTake(out var e, 8000)) if ((long)e["TypeID"] == type) return (JObject)e["Body"];
+                while (received.TryTake(out var e, ms)) if ((long)e["TypeID"] == type) return (JObject)e["Body"];
                 throw new TimeoutException("no envelope " + type);
             }
 
