@@ -106,6 +106,7 @@ namespace Dratavo.Device
                 case "back": ActivityStack.Back(); return null;
                 case "home": ActivityStack.Home(); return null;
                 case "notification": NotificationManager.Device.Tap(N(0)); return null;
+                case "swipe": NotificationManager.Device.Swipe(N(0)); return null;
                 case "tap":
                     var w = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries); // tap <id>, or tap <list> <row> <id> for a view in a list row
                     var v = w.Length < 3 ? Need(arg) : Shown(((AdapterView)Need(w[0])).GetChildAt(int.Parse(w[1])) ?? throw new ArgumentException("no row " + w[1])).FirstOrDefault(x => string.Equals(IdName(x), w[2], StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no view " + w[2] + " in the row");
@@ -136,7 +137,7 @@ namespace Dratavo.Device
                     var bar = Snackbar.Shown.LastOrDefault(s => s.IsShown && string.Equals(s.ActionText, arg, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no button " + arg);
                     bar.PressAction();
                     return null;
-                default: return "commands: type <id> <text>, tap <id>, tap <list> <row> <id>, longtap <id>, row <list> <n>, longrow <list> <n>, tab <n>, menu <title|id|up>, button <text>, back, home, notification <id>, show, quit";
+                default: return "commands: type <id> <text>, tap <id>, tap <list> <row> <id>, longtap <id>, row <list> <n>, longrow <list> <n>, tab <n>, menu <title|id|up>, button <text>, back, home, notification <id>, swipe <id>, show, quit";
             }
         }
 

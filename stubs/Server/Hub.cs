@@ -128,7 +128,8 @@ namespace Dratavo.StubServer
                 if (o.ID == me) throw new HttpError(400);
                 var mine = s.LinkOf(me, o.ID);
                 if (mine?.Status == "Confirmed") return null;
-                if (mine?.Status == "AwaitingMe") { var now = DateTime.UtcNow; mine.Status = s.Links[(o.ID, me)].Status = "Confirmed"; mine.Confirmed = s.Links[(o.ID, me)].Confirmed = now; }
+                bool confirms = mine?.Status == "AwaitingMe";
+                if (confirms) { var now = DateTime.UtcNow; mine.Status = s.Links[(o.ID, me)].Status = "Confirmed"; mine.Confirmed = s.Links[(o.ID, me)].Confirmed = now; }
                 else
                 {
                     var msg = (string)c.Body["InvitationMessage"];
@@ -136,6 +137,7 @@ namespace Dratavo.StubServer
                     s.Links[(o.ID, me)] = new Link { Status = "AwaitingMe", Message = msg };
                 }
                 Friendship(s, me, o.ID);
+                s.Push.ToDevices(o.ID, confirms ? N.PushFriendConfirmation : N.PushFriendRequest, c.Me, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
                 return null;
             });
             On(app, s, "POST", "/friendships/friendships/{friendID}/confirm", c =>
@@ -144,6 +146,7 @@ namespace Dratavo.StubServer
                 if (mine.Status != "AwaitingMe") throw new HttpError(409);
                 mine.Status = s.Links[(o, c.Me.ID)].Status = "Confirmed"; mine.Confirmed = s.Links[(o, c.Me.ID)].Confirmed = DateTime.UtcNow;
                 Friendship(s, c.Me.ID, o); Suggestions(s, c.Me.ID); Suggestions(s, o);
+                s.Push.ToDevices(o, N.PushFriendConfirmation, c.Me, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
                 return null;
             });
             On(app, s, "POST", "/friendships/friendships/{friendID}/decline", c =>

@@ -12,7 +12,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Dratavo.StubServer
 {
-    public class Notifications
+    public partial class Notifications
     {
         // Type ids of the envelopes, as FriendsNotificationService maps them.
         public const long JoinRequest = -2101997347, JoinResponse = -815187584, Handshake = -476754606, HealthCheck = -1422086075,
@@ -120,6 +120,9 @@ namespace Dratavo.StubServer
             Send(c, MessageResponse, new { ConversationID = id, ClientID = clientID, ServerID = m.ServerID, Status = 4, Timestamp = m.Timestamp }); // Successful
             foreach (var other in Joined.Where(o => o != c && members.Contains(o.UserID)))
                 Send(other, MessageNotification, state.MessageNotification(id, m, other.UserID));
+            var from = state.Users[c.UserID]; Group group; lock (state.Lock) group = id.Contains(':') ? null : state.Groups[Guid.Parse(id)];
+            foreach (var u in members.Where(u => u != c.UserID)) // pushed to those not connected
+                ToDevices(u, group == null ? PushMessage : PushGroupMessage, from, m.Timestamp, group == null ? m.Body : from.Username + ": " + m.Body, group);
         }
 
         void Read(Connection c, JObject b)

@@ -44,6 +44,7 @@ namespace Dratavo.StubServer
                 if (fail) ctx.Response.StatusCode = 500; else await next();
             });
             app.Map("/notifications", Notifications.Accept);
+            app.MapGet("/push/{deviceID}", (HttpContext ctx, string deviceID) => Notifications.Poll(ctx, deviceID));
             app.MapGet("/configuration.json", ctx => Http.Text(ctx, Configuration(ctx.Request.Scheme + "://" + ctx.Request.Host), "application/json"));
             MapCdn();
             LoginService.Map(app, State);

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Threading;
 using Android.App;
 using Android.OS;
 using Android.Support.Design.Widget;
@@ -146,6 +148,38 @@ namespace Dratavo.Tests
             Run("notification " + NotificationManager.Device.Shown.Single().id);
             Sees("ChatActivity");
             Holds(() => Row("list", "hello?"), "chat opened");
+        }
+
+        [Fact]
+        public void InTheBackgroundPushesBecomeNotificationsToOpenOrSwipe()
+        {
+            User alice = User("alice"), bob = User("bob"), carol = User("carol");
+            St.MakeFriends(alice.ID, bob.ID);
+            var g = St.AddGroup("Raiders", bob.ID, new[] { alice.ID });
+            SignIn("alice");
+            Holds(() => { lock (St.Lock) return St.Sessions.Values.Any(s => s.UserID == alice.ID && s.DeviceID != null); }, "device id");
+            Run("home");
+            Holds(() => !server.Notifications.IsOnline(alice.ID), "in the background");
+            using var peer = new AppServiceTests.Peer(server, bob.ID);
+            bool Shown(string text) => NotificationManager.Device.Shown.Any(n => n.notification.ToString() == text);
+            peer.Send(N.MessageRequest, new { ConversationID = g.ID.ToString(), ClientID = Guid.NewGuid(), Message = "raid" });
+            Holds(() => Shown("Raiders: bob: raid"), "group message");
+            Run("swipe 1234");
+            peer.Send(N.MessageRequest, new { ConversationID = State.FriendConversationID(alice.ID, bob.ID), ClientID = Guid.NewGuid(), Message = "you up?" });
+            Holds(() => Shown("bob: you up?"), "message alone after the swipe");
+            lock (St.Lock) St.Tokens["token-carol"] = carol.ID;
+            var request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + "/friendships/friendships/" + alice.ID);
+            request.Headers.Add("AuthenticationToken", "token-carol");
+            Assert.True(new HttpClient().Send(request).IsSuccessStatusCode);
+            Holds(() => Shown("carol: carol sent you a friend request") && Shown("bob: you up?"), "friend request");
+
+            Run("notification 1234");
+            Sees("ChatActivity");
+            Holds(() => Row("list", "you up?"), "chat with the message");
+            Run("back");
+            Sees("MainActivity");
+            Thread.Sleep(4000);
+            Assert.True(server.Notifications.IsOnline(alice.ID), "disconnected on screen");
         }
     }
 }

@@ -289,6 +289,7 @@ namespace Android.App
 
 		static void Launch (Type type, Intent intent, (Activity, Support.V4.App.Fragment, int)? resultTo)
 		{
+			Pause (stack.LastOrDefault ()); // the one on screen, even when finishing, pauses before another resumes
 			var top = Current;
 			var singleTop = type.GetCustomAttribute<ActivityAttribute> ()?.LaunchMode == Content.PM.LaunchMode.SingleTop || intent.Flags.HasFlag (ActivityFlags.SingleTop);
 			var existing = stack.LastOrDefault (a => a.GetType () == type && !a.IsFinishing);

@@ -1,13 +1,17 @@
-// Stands in for the Android-only packages: Google Analytics (Android.Gms.Analytics), push registration (Gcm.Client), crash reporting (Xamarin.Insights), and the image loaders FFImageLoading and Picasso. They record what they are given and fail nothing; image loaders record the URL they were asked to load into a view.
+// Stands in for the Android-only packages: Google Analytics (Android.Gms.Analytics), push (Gcm.Client), crash reporting (Xamarin.Insights), and the image loaders FFImageLoading and Picasso. They record what they are given and fail nothing; image loaders record the URL they were asked to load into a view.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using Android.Widget;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Android.Gms.Analytics
 {
@@ -50,13 +54,43 @@ namespace Android.Gms.Analytics
 namespace Gcm.Client
 {
 	// Push registration on a device without Google services: registering gives a made-up id (kept in the app's preferences) and tells the app's GcmServiceBase; Push delivers a message to it as a push would.
+	// The device's one connection to the push service is a long poll, for the registered id, of the stand-in server the app's configuration (radium-configuration) points at.
 	public static class GcmClient
 	{
 		const string KeyId = "gcm.registration_id", KeyOnServer = "gcm.registered_on_server";
 		public static readonly List<string[]> Registrations = new List<string[]> ();
 		static ISharedPreferences Prefs (Context c) => Android.Preferences.PreferenceManager.GetDefaultSharedPreferences (c);
+		static Thread connection;
 
-		public static void CheckDevice (Context context) { }
+		// The device has push: its connection is kept from the first check on.
+		public static void CheckDevice (Context context)
+		{
+			lock (Registrations)
+				if (connection == null)
+					(connection = new Thread (Listen) { IsBackground = true, Name = "push" }).Start ();
+		}
+
+		static void Listen ()
+		{
+			var http = new HttpClient { Timeout = TimeSpan.FromSeconds (40) };
+			while (true) {
+				try {
+					var context = Android.App.Application.Context;
+					var id = GetRegistrationId (context);
+					var configuration = Prefs (context).GetString ("radium-configuration", "");
+					if (id.Length == 0 || configuration.Length == 0) {
+						Thread.Sleep (500);
+						continue;
+					}
+					var server = new Uri ((string)JObject.Parse (configuration)["FriendsServiceUrl"]).GetLeftPart (UriPartial.Authority);
+					foreach (var data in JsonConvert.DeserializeObject<List<Dictionary<string, string>>> (http.GetStringAsync (server + "/push/" + Uri.EscapeDataString (id)).Result))
+						Push (data);
+				} catch (Exception) {
+					Thread.Sleep (1000);
+				}
+			}
+		}
+
 		public static void CheckManifest (Context context) { }
 		public static string GetRegistrationId (Context context) => Prefs (context).GetString (KeyId, "");
 		public static bool IsRegistered (Context context) => GetRegistrationId (context).Length > 0;
