@@ -10,6 +10,7 @@ using Android.Widget;
 using Common;
 using Dratavo.Device;
 using Dratavo.StubServer;
+using Gcm.Client;
 using Xunit;
 using N = Dratavo.StubServer.Notifications;
 
@@ -156,6 +157,8 @@ namespace Dratavo.Tests
             User alice = User("alice"), bob = User("bob"), carol = User("carol");
             St.MakeFriends(alice.ID, bob.ID);
             var g = St.AddGroup("Raiders", bob.ID, new[] { alice.ID });
+            // a fresh phone registers for push; the app does so once per process (BaseApp.Initialize), and the tests share one
+            Phone.Ui(() => { if (!GcmClient.IsRegistered(Application.Context)) GcmClient.Register(Application.Context, Dalvoza.Android.BaseApp.GcmSenderIDs); return 0; });
             SignIn("alice");
             Holds(() => { lock (St.Lock) return St.Sessions.Values.Any(s => s.UserID == alice.ID && s.DeviceID != null); }, "device id");
             Run("home");
