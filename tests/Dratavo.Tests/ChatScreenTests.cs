@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Threading;
 using Android.App;
 using Android.OS;
 using Android.Support.Design.Widget;
@@ -9,6 +11,7 @@ using Common;
 using Dratavo.Device;
 using Dratavo.OpenGraph;
 using Dratavo.StubServer;
+using Gcm.Client;
 using Xunit;
 using N = Dratavo.StubServer.Notifications;
 
@@ -205,6 +208,40 @@ namespace Dratavo.Tests
             Holds(() => Row("contact_list", "bob"), "bob's row");
             peer.Send(N.MessageRequest, new { ConversationID = State.FriendConversationID(alice.ID, bob.ID), ClientID = Guid.NewGuid(), Message = "psst" });
             Holds(() => Row("contact_list", "SubText=1"), "unread count");
+        }
+
+        [Fact]
+        public void InTheBackgroundPushesBecomeNotificationsToOpenOrSwipe()
+        {
+            User alice = User("alice"), bob = User("bob"), carol = User("carol");
+            St.MakeFriends(alice.ID, bob.ID);
+            var g = St.AddGroup("Raiders", bob.ID, new[] { alice.ID });
+            // a fresh phone registers for push; the app does so once per process (BaseApp.Initialize), and the tests share one
+            Phone.Ui(() => { if (!GcmClient.IsRegistered(Application.Context)) GcmClient.Register(Application.Context, Dalvoza.Android.BaseApp.GcmSenderIDs); return 0; });
+            SignIn("alice");
+            Holds(() => { lock (St.Lock) return St.Sessions.Values.Any(s => s.UserID == alice.ID && s.DeviceID != null); }, "device id");
+            Run("home");
+            Holds(() => !server.Notifications.IsOnline(alice.ID), "in the background");
+            using var peer = new AppServiceTests.Peer(server, bob.ID);
+            bool Shown(string text) => NotificationManager.Device.Shown.Any(n => n.notification.ToString() == text);
+            peer.Send(N.MessageRequest, new { ConversationID = g.ID.ToString(), ClientID = Guid.NewGuid(), Message = "raid" });
+            Holds(() => Shown("Raiders: bob: raid"), "group message");
+            Run("swipe 1234");
+            peer.Send(N.MessageRequest, new { ConversationID = State.FriendConversationID(alice.ID, bob.ID), ClientID = Guid.NewGuid(), Message = "you up?" });
+            Holds(() => Shown("bob: you up?"), "message alone after the swipe");
+            lock (St.Lock) St.Tokens["token-carol"] = carol.ID;
+            var request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + "/friendships/friendships/" + alice.ID);
+            request.Headers.Add("AuthenticationToken", "token-carol");
+            Assert.True(new HttpClient().Send(request).IsSuccessStatusCode);
+            Holds(() => Shown("carol: carol sent you a friend request") && Shown("bob: you up?"), "friend request");
+
+            Run("notification 1234");
+            Sees("ChatActivity");
+            Holds(() => Row("list", "you up?"), "chat with the message");
+            Run("back");
+            Sees("MainActivity");
+            Thread.Sleep(4000);
+            Assert.True(server.Notifications.IsOnline(alice.ID), "disconnected on screen");
         }
     }
 }
