@@ -228,7 +228,8 @@ namespace Dratavo.Tests
             using var peer = new Peer(server, bob.ID);
 
             Assert.True(Friends.ChangeStatus(UserConnectionStatus.Away, "brb"));
-            var seen = peer.Next(Notifications.FriendshipChange)["Friendship"];
+            JToken seen; // the sign-in's own "Online" may reach bob first
+            do seen = peer.Next(Notifications.FriendshipChange)["Friendship"]; while ((int)seen["OtherUserConnectionStatus"] == (int)UserConnectionStatus.Online);
             Assert.Equal((me.ID, (int)UserConnectionStatus.Away, "brb"), ((int)seen["OtherUserID"], (int)seen["OtherUserConnectionStatus"], (string)seen["OtherUserStatusMessage"]));
             Until(() => Friends.CurrentUser.ConnectionStatus == UserConnectionStatus.Away);
             Assert.Equal("Away", Friends.CurrentUser.ConnectionStatusDisplay);
