@@ -763,11 +763,11 @@ namespace Dratavo.Voice.Client
                 {
                     try
                     {
-                        _handshakeThread.Abort();
+                        _handshakeThread.Interrupt();
                     }
                     catch (Exception ex)
                     {
-                        Logger.Error(ex, "Failed to abort handshake thread!");
+                        Logger.Error(ex, "Failed to interrupt handshake thread!");
                     }
                 }
                 base.Dispose();
@@ -781,19 +781,19 @@ namespace Dratavo.Voice.Client
         [System.Diagnostics.DebuggerStepThrough]
         private void HandshakeThread()
         {
-            while (true)
+            while (!_isDisposing)
             {
-                Thread.Sleep(10000);
-
                 try
                 {
+                    Thread.Sleep(10000);
+
                     if (!IsConnected) continue;
 
                     DoHandshake();
                 }
-                catch (ThreadAbortException)
+                catch (ThreadInterruptedException)
                 {
-
+                    return;
                 }
                 catch (Exception ex)
                 {

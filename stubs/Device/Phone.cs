@@ -1,4 +1,4 @@
-// Stands in for the phone: starts the app on the Android stand-in, shows the screen as text and does what a finger does (tap, type, pick a row, tab, menu item or dialog button, back).
+// Stands in for the phone: starts the app on the Android stand-in, shows the screen as text and does what a finger does (tap, type, pick a row, tab, menu item or dialog button, back, open a link).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,6 +106,12 @@ namespace Dratavo.Device
                 case "back": ActivityStack.Back(); return null;
                 case "home": ActivityStack.Home(); return null;
                 case "notification": NotificationManager.Device.Tap(N(0)); return null;
+                case "open": // a link tapped in another app: ACTION_VIEW to the app's activity whose filter takes its scheme (and host), else to the phone's other apps
+                    var view = new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(arg)).AddFlags(Android.Content.ActivityFlags.NewTask);
+                    var target = typeof(Dalvoza.Android.BaseApp).Assembly.GetTypes().FirstOrDefault(t => t.GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>().Any(f => f.Actions.Contains(view.Action)
+                        && string.Equals(f.DataScheme, view.Data.Scheme, StringComparison.OrdinalIgnoreCase) && (f.DataHost == null || string.Equals(f.DataHost, view.Data.Host, StringComparison.OrdinalIgnoreCase))));
+                    Application.Context.StartActivity(target == null ? view : view.SetClass(Application.Context, target));
+                    return target == null ? "no activity of the app opens " + arg : null;
                 case "tap":
                     var w = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries); // tap <id>, or tap <list> <row> <id> for a view in a list row
                     var v = w.Length < 3 ? Need(arg) : Shown(((AdapterView)Need(w[0])).GetChildAt(int.Parse(w[1])) ?? throw new ArgumentException("no row " + w[1])).FirstOrDefault(x => string.Equals(IdName(x), w[2], StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no view " + w[2] + " in the row");
@@ -136,7 +142,7 @@ namespace Dratavo.Device
                     var bar = Snackbar.Shown.LastOrDefault(s => s.IsShown && string.Equals(s.ActionText, arg, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no button " + arg);
                     bar.PressAction();
                     return null;
-                default: return "commands: type <id> <text>, tap <id>, tap <list> <row> <id>, longtap <id>, row <list> <n>, longrow <list> <n>, tab <n>, menu <title|id|up>, button <text>, back, home, notification <id>, show, quit";
+                default: return "commands: type <id> <text>, tap <id>, tap <list> <row> <id>, longtap <id>, row <list> <n>, longrow <list> <n>, tab <n>, menu <title|id|up>, button <text>, back, home, notification <id>, open <url>, show, quit";
             }
         }
 

@@ -148,6 +148,7 @@ namespace Common
             // step with the device.
             _audioManager.SpeakerphoneOn = false;
             IsSpeakerEnabled = _audioManager.SpeakerphoneOn;
+            IsPushToTalkEnabled = Radium.ShouldUsePushToTalk;
 
             MobileLogger.Info("AndroidVoice->ctr() AudioManager created and is non null: " + (_audioManager != null));
 
@@ -172,9 +173,9 @@ namespace Common
             }
 
             // All three per-slot arrays start with every entry null and are filled by AddUser.
-            _jitterBuffers = new JitterBuffer[_voiceSessionMembersMaxCount - 1];
-            _audioPlayers = new AudioPlayer[_voiceSessionMembersMaxCount - 1];
-            _decoders = new OpusDecoder[_voiceSessionMembersMaxCount - 1];
+            _jitterBuffers = new JitterBuffer[_voiceSessionMembersMaxCount];
+            _audioPlayers = new AudioPlayer[_voiceSessionMembersMaxCount];
+            _decoders = new OpusDecoder[_voiceSessionMembersMaxCount];
 
             MobileLogger.Info("AndroidVoice->ctr()  - available voice slots: " + _availableVoiceSlots.Count + " jitter buffers: " + _jitterBuffers.Length + " audio players: " + _audioPlayers.Length + " decoders: " + _decoders.Length);
 
@@ -230,6 +231,16 @@ namespace Common
             MobileLogger.Info("AndroidVoice => Start() recording thread beginning. Thread is non null: " + (_recordingThread != null) + " and is running: " + (_recordingThread != null && _recordingThread.IsAlive));
 
             VoiceClient.VoiceTranmission += HandleVoiceTranmission;
+            VoiceClient.UserEndTransmission += HandleEndTransmission;
+        }
+
+        /// <summary>
+        /// The sender's transmission is over: its jitter buffer may flag its last frame.
+        /// </summary>
+        private void HandleEndTransmission(object sender, EventArgs<TransmitEndNotification> e)
+        {
+            int voiceSlot;
+            if (_voiceSlotMapping.TryGetValue(e.Value.ClientID, out voiceSlot) && _jitterBuffers[voiceSlot] != null) _jitterBuffers[voiceSlot].IsTransmitting = false;
         }
 
         /// <summary>
@@ -245,7 +256,9 @@ namespace Common
                 // buffer queues the packet for decoding. A sender without a slot makes the
                 // dictionary indexer throw KeyNotFoundException, which is caught and logged so it
                 // does not propagate back into VoiceClient.
-                _jitterBuffers[_voiceSlotMapping[e.Value.SenderID]].AddPacket(e.Value);
+                var jitterBuffer = _jitterBuffers[_voiceSlotMapping[e.Value.SenderID]];
+                if (!jitterBuffer.IsTransmitting) jitterBuffer.IsTransmitting = true;
+                jitterBuffer.AddPacket(e.Value);
             }
             catch (Exception ex)
             {
@@ -322,7 +335,8 @@ namespace Common
                     // Don't transmit if push to talk is enabled but the user is not pushing to talk.
                     if (IsPushToTalkEnabled && !IsPushToTalking)
                     {
-                        // Clear push to talk flag.
+                        // Releasing push to talk ends the transmission once.
+                        if (IsTransmitting) VoiceClient.EndTransmit();
                         IsTransmitting = false;
                         // As with muting, a frame captured while push-to-talk is not held is read
                         // and discarded.
@@ -381,10 +395,10 @@ namespace Common
                             MobileLogger.Warn("Error encoding audio data. Code: " + encodedLength);
                         }
                     }
-                    else if ((DateTime.UtcNow - _latestTransmit).TotalMilliseconds > 1000)
+                    else if (IsTransmitting && (DateTime.UtcNow - _latestTransmit).TotalMilliseconds > 1000)
                     {
-                        // The transmission ends only after more than 1000 ms without a loud frame,
-                        // so quieter gaps between words that are shorter than that keep it open.
+                        // A transmission going on ends once, after more than 1000 ms without a loud
+                        // frame, so quieter gaps between words that are shorter than that keep it open.
                         VoiceClient.EndTransmit();
                         IsTransmitting = false;
                     }
@@ -404,6 +418,7 @@ namespace Common
             _shouldTickJitterBuffers = false;
 
             VoiceClient.VoiceTranmission -= HandleVoiceTranmission;
+            VoiceClient.UserEndTransmission -= HandleEndTransmission;
 
             // Stop recording voice.
             _isRecording = false;

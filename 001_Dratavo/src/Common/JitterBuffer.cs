@@ -660,7 +660,7 @@ namespace Common
 				bool isLast = (_buffer.Count == 0) && !IsTransmitting;
 
 				_counter++;
-				return _decodeDelegate(packet.VoiceData, 0, packet.VoiceData.Length, isFirst, isLast);
+				return _decodeDelegate(packet.VoiceData, 0, packet.VoiceData.Length, isLast, isFirst);
 
 			} else {
 				// This clause indicates that a frame is NOT available!
@@ -677,7 +677,7 @@ namespace Common
 				}
 
 				_counter++;
-				return _decodeDelegate(null, 0, 0, isFirst, false);
+				return _decodeDelegate(null, 0, 0, false, isFirst);
 			}
 		}
 		#endregion

@@ -52,6 +52,8 @@ namespace Dalvoza.Android.Activities
             base.OnResume();
             VoiceService.CallJoined += OnCallChanged;
             VoiceService.CallJoinFailed += OnCallEnded;
+            if (VoiceService.JoinFailed)
+                OnCallEnded(this, EventArgs.Empty);
             Refresh();
         }
 

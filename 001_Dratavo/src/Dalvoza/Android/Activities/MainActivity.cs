@@ -80,13 +80,25 @@ namespace Dalvoza.Android.Activities
             // Set toolbar title and monitor paging
             SupportActionBar.SetDisplayShowTitleEnabled(true);
             SupportActionBar.SetTitle(_titleResources[_viewPager.CurrentItem]);
-            if (Intent != null)
-            {
-                if (global::Android.Content.Intent.ActionView.Equals(Intent.Action))
-                {
-                    AndroidUtils.Debug("Intent.Data: " + Intent.Data, false, AndroidUtils.LogType.Info);
+            OpenCallLink(Intent);
+        }
 
-                    global::Android.Net.Uri data = Intent.Data;
+        /// <summary>A link opened with the app started here, or brought here on top (single top), joins its call.</summary>
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            OpenCallLink(intent);
+        }
+
+        void OpenCallLink(Intent intent)
+        {
+            if (intent != null)
+            {
+                if (global::Android.Content.Intent.ActionView.Equals(intent.Action))
+                {
+                    AndroidUtils.Debug("Intent.Data: " + intent.Data, false, AndroidUtils.LogType.Info);
+
+                    global::Android.Net.Uri data = intent.Data;
                     String callCode = Common.Radium.FriendsService.CreateCallInviteCode(data.ToString());
                     AndroidUtils.Debug("callCode: " + callCode, false, AndroidUtils.LogType.Info);
                     if (callCode.Length > 0)

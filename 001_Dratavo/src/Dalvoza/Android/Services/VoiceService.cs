@@ -31,6 +31,9 @@ namespace Dalvoza.Android
         public static event EventHandler CallJoinFailed;
         public static event EventHandler CallJoined;
 
+        /// <summary>Whether the last start failed; a screen that subscribes after the event learns it here.</summary>
+        public static bool JoinFailed { get; private set; }
+
         public override void OnCreate()
         {
             base.OnCreate();
@@ -45,6 +48,7 @@ namespace Dalvoza.Android
             int.TryParse(intent.GetStringExtra(FriendIdIntentKey), out friendID);
             Guid.TryParse(intent.GetStringExtra(GroupIdIntentKey), out groupID);
             var inviteCode = intent.GetStringExtra(InviteCodeIntentKey);
+            JoinFailed = false;
 
             Task.Factory.StartNew(() =>
             {
@@ -62,6 +66,7 @@ namespace Dalvoza.Android
                 }
 
                 MobileLogger.Info("VoiceService => " + reason + (joined ? " joined" : " failed"));
+                JoinFailed = !joined;
                 (joined ? CallJoined : CallJoinFailed)?.Invoke(this, EventArgs.Empty);
                 if (!joined && Radium.FriendsService.CurrentVoiceCall == null)
                     StopSelf();
