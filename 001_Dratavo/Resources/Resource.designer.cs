@@ -133,6 +133,7 @@ namespace Dalvoza.Android
 			public const int ToolbarList = 0x7f04002a;
 			public const int Call = 0x7f04002b;
 			public const int IncomingCall = 0x7f04002c;
+			public const int CallSettings = 0x7f040130;
 		}
 
 		public partial class Raw
@@ -386,6 +387,8 @@ namespace Dalvoza.Android
 			public const int call_hang_up = 0x7f0a00bd;
 			public const int call_accept = 0x7f0a00be;
 			public const int call_decline = 0x7f0a00bf;
+			public const int call_push_to_talk = 0x7f0a0130;
+			public const int push_to_talk = 0x7f0a0131;
 		}
 
 		public partial class String
@@ -587,6 +590,9 @@ namespace Dalvoza.Android
 			public const int call_add_friend = 0x7f0b00c2;
 			public const int call_hang_up = 0x7f0b00c3;
 			public const int incoming_call_decline = 0x7f0b00c4;
+			public const int call_push_to_talk = 0x7f0b0130;
+			public const int call_release = 0x7f0b0131;
+			public const int push_to_talk = 0x7f0b0132;
 		}
 
 		public partial class Menu

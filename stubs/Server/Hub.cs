@@ -292,8 +292,14 @@ namespace Dratavo.StubServer
             {
                 var id = c.Arg("conversationID"); var members = s.MembersOf(id);
                 if (!(members?.Contains(c.Me.ID) ?? false)) throw new HttpError(403);
-                var call = s.Calls.Values.FirstOrDefault(x => x.ConversationID == id);
-                if (call == null || (bool?)c.Body["Force"] == true) call = NewCall(s, c.Me.ID, id);
+                // A friend added to a call asks for the call of their conversation with who added them: it is that call, while the invitation stands.
+                var call = s.Calls.Values.FirstOrDefault(x => x.Invited.TryGetValue(c.Me.ID, out var by) && State.FriendConversationID(c.Me.ID, by) == id) ?? s.Calls.Values.FirstOrDefault(x => x.ConversationID == id);
+                if (call == null || (bool?)c.Body["Force"] == true)
+                {
+                    call = NewCall(s, c.Me.ID, id);
+                    if (Guid.TryParse(id, out var gid) && s.Groups.TryGetValue(gid, out var g)) { g.VoiceCode = call.Code; GroupChange(s, g, "VoiceSessionStarted", g.Members.Keys, new Member[0]); }
+                }
+                call.Invited.Remove(c.Me.ID);
                 call.Members.Add(c.Me.ID);
                 var note = CallNote(c, call);
                 if ((bool?)c.Body["SendInvitation"] == true) s.Push.ToUsers(members.Where(m => m != c.Me.ID), N.CallNotification, _ => note);
@@ -304,6 +310,7 @@ namespace Dratavo.StubServer
             {
                 var call = CallArg(c); var f = c.UserArg("friendID");
                 if (!s.AreFriends(c.Me.ID, f.ID)) throw new HttpError(403);
+                call.Invited[f.ID] = c.Me.ID;
                 s.Push.ToUser(f.ID, N.CallNotification, CallNote(c, call));
                 return null;
             });
@@ -311,7 +318,7 @@ namespace Dratavo.StubServer
                 On(app, s, "POST", "/calls/calls/{code}/" + action, c =>
                 {
                     var call = CallArg(c);
-                    if (reason == 0) call.Members.Add(c.Me.ID);
+                    if (reason == 0) call.Members.Add(c.Me.ID); else call.Invited.Remove(c.Me.ID);
                     s.Push.ToUser(call.HostID, N.CallResponded, new { CallID = call.ID, UserID = c.Me.ID, Reason = reason });
                     return null;
                 });

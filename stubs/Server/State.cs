@@ -29,7 +29,7 @@ namespace Dratavo.StubServer
     public class Message { public Guid ClientID, ServerID = Guid.NewGuid(), AttachmentID; public int SenderID; public string Body; public long Timestamp; }
     public class Conversation { public string ID; public List<Message> Messages = new List<Message>(); public Dictionary<int, DateTime> Read = new Dictionary<int, DateTime>(); }
     public class Session { public string ID, MachineKey, DeviceID, PushKitToken; public int UserID, Platform; }
-    public class Call { public string ID, Code, ConversationID; public int HostID; public long AccessToken; public HashSet<int> Members = new HashSet<int>(); public bool Locked; }
+    public class Call { public string ID, Code, ConversationID; public int HostID; public long AccessToken; public HashSet<int> Members = new HashSet<int>(); public Dictionary<int, int> Invited = new Dictionary<int, int>(); public bool Locked; } // Invited: added friend -> who added them
 
     public class State
     {

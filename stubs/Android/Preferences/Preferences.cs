@@ -1,4 +1,4 @@
-// Stands in for Android.Preferences' settings screen: preferences read from the app's Resources/xml, kept in the default shared preferences, shown as a list (a check box toggles, a list opens a pick dialog).
+// Stands in for Android.Preferences' settings screen: preferences read from the app's Resources/xml, kept in the default shared preferences, shown as a list (a check box toggles, a list opens a pick dialog, a plain one tells its click handlers).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,8 +19,16 @@ namespace Android.Preferences
 		public bool Enabled { get; set; } = true;
 		protected string DefaultValue { get; }
 		protected ISharedPreferences Store => PreferenceManager.GetDefaultSharedPreferences (Context);
-		// A tap on the preference's row.
-		public virtual void PerformClick () { }
+		// A tap on the preference's row: tells its click handlers.
+		public virtual void PerformClick () => PreferenceClick?.Invoke (this, new PreferenceClickEventArgs (true, this));
+		public event EventHandler<PreferenceClickEventArgs> PreferenceClick;
+	}
+
+	public class PreferenceClickEventArgs : EventArgs
+	{
+		public PreferenceClickEventArgs (bool handled, Preference preference) { Handled = handled; Preference = preference; }
+		public bool Handled { get; set; }
+		public Preference Preference { get; }
 	}
 
 	public class TwoStatePreference : Preference
@@ -69,6 +77,7 @@ namespace Android.Preferences
 				string[] Values (string n) => A (n) is string r ? Resources.GetStringArray (Content.Res.Resources.IdOf ("Array", r.Substring (r.IndexOf ('/') + 1))) : new string[0];
 				var title = LayoutInflater.Text (A ("title"));
 				switch (e.Name.LocalName) {
+				case "Preference": preferences.Add (new Preference (this, A ("key"), title, null) { Summary = LayoutInflater.Text (A ("summary")) }); break;
 				case "CheckBoxPreference": preferences.Add (new CheckBoxPreference (this, A ("key"), title, A ("defaultValue")) { Summary = LayoutInflater.Text (A ("summary")) }); break;
 				case "ListPreference": preferences.Add (new ListPreference (this, A ("key"), title, A ("defaultValue"), Values ("entries"), Values ("entryValues")) { Summary = LayoutInflater.Text (A ("summary")) }); break;
 				}

@@ -5,6 +5,7 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
+using Android.Views;
 using Android.Widget;
 using Common;
 using Dratavo.Voice.Client;
@@ -13,15 +14,16 @@ namespace Dalvoza.Android.Activities
 {
     /// <summary>
     /// The current call: whom it is with, its members and those still invited, and buttons to mute the
-    /// microphone, switch the speaker, add a friend and hang up. Until the call is up it says it is
-    /// connecting; it closes when the call ends or cannot be joined.
+    /// microphone, switch the speaker, add a friend and hang up (and, with push to talk on, one that sends
+    /// while held). Until the call is up it says it is connecting; it closes when the call ends or cannot
+    /// be joined.
     /// </summary>
     [Activity(Label = "Call", Icon = "@drawable/ic_launcherx", Theme = "@style/Theme.Dratavo", ScreenOrientation = ScreenOrientation.Portrait, LaunchMode = LaunchMode.SingleTop, ParentActivity = typeof(MainActivity))]
     public class CallActivity : BaseActivity
     {
         TextView _title;
         ListView _members;
-        Button _mute, _speaker;
+        Button _mute, _speaker, _talk;
         VoiceClient _client;
 
         /// <summary>The friend or group of the current call, if it has one.</summary>
@@ -36,9 +38,12 @@ namespace Dalvoza.Android.Activities
             _members = FindViewById<ListView>(Resource.Id.list_view);
             _mute = FindViewById<Button>(Resource.Id.call_mute);
             _speaker = FindViewById<Button>(Resource.Id.call_speaker);
+            _talk = FindViewById<Button>(Resource.Id.call_push_to_talk);
 
             _mute.Click += (sender, args) => { var call = Radium.FriendsService.CurrentVoiceCall; if (call != null) call.IsMicrophoneMuted = !call.IsMicrophoneMuted; Refresh(); };
             _speaker.Click += (sender, args) => { Radium.FriendsService.CurrentVoiceCall?.ToggleSpeakerEnabled(); Refresh(); };
+            // With push to talk on, the first tap holds the button (the call sends) and the next releases it.
+            _talk.Click += (sender, args) => { var call = Radium.FriendsService.CurrentVoiceCall; if (call != null) call.IsPushToTalking = !call.IsPushToTalking; Refresh(); };
             FindViewById<Button>(Resource.Id.call_add_friend).Click += (sender, args) => StartActivity(new Intent(this, typeof(GroupAddFriendActivity)));
             FindViewById<Button>(Resource.Id.call_hang_up).Click += (sender, args) =>
             {
@@ -113,6 +118,8 @@ namespace Dalvoza.Android.Activities
             _title.Text = call == null ? GetString(Resource.String.call_connecting) : Contact?.DisplayName ?? GetString(Resource.String.call_title);
             _mute.SetText(call != null && call.IsMicrophoneMuted ? Resource.String.call_unmute : Resource.String.call_mute);
             _speaker.SetText(call != null && call.IsSpeakerEnabled ? Resource.String.call_earpiece : Resource.String.call_speaker);
+            _talk.Visibility = call != null && call.IsPushToTalkEnabled ? ViewStates.Visible : ViewStates.Gone;
+            _talk.SetText(call != null && call.IsPushToTalking ? Resource.String.call_release : Resource.String.call_push_to_talk);
 
             var names = call == null ? new string[0] : call.CallMembers.Values.OrderBy(m => m.ClientID).Select(m => m.DisplayName)
                 .Concat(call.PendingUsers.Values.OrderBy(p => p.UserID).Select(p => string.Format(GetString(Resource.String.call_pending_member), p.DisplayName))).ToArray();

@@ -27,6 +27,7 @@ namespace Dalvoza.Android.Activities
 		public static string PrefsKeyVibrationEnabled = "prefsKeyVibrationEnabled";
 		public static string PrefsKeyLanguage = "prefsKeyLanguage";
 		public static string PrefsKeyMentions = "prefsKeyNotificationMentions";
+		public static string PrefsKeyCallSettings = "prefsKeyCallSettings";
 
 		private NotificationSettings _notificationSettings;
 		private CheckBoxPreference _allFriends;
@@ -76,6 +77,7 @@ namespace Dalvoza.Android.Activities
 			}
 
 			AddPreferencesFromResource(Resource.Xml.Settings);
+			FindPreference(PrefsKeyCallSettings).PreferenceClick += (sender, args) => StartActivity(new Intent(this, typeof(CallSettingsActivity)));
 		}
 
 		protected override void OnResume()
