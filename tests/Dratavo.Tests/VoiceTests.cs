@@ -92,8 +92,17 @@ namespace Dratavo.Tests
 
         static int Peak(byte[] pcm, int from = 0) { int p = 0; for (int i = from; i + 1 < pcm.Length; i += 2) p = Math.Max(p, Math.Abs((int)BitConverter.ToInt16(pcm, i))); return p; }
 
+        /// <summary>The 40 ms frames that start with a ramp up from silence, and those but the last that end with one down to it (AudioUtility's fades).</summary>
+        static (int[] In, int[] Off) Fades(byte[] pcm)
+        {
+            var s = Enumerable.Range(0, (pcm.Length - 44) / 2).Select(i => (int)BitConverter.ToInt16(pcm, 44 + 2 * i)).ToArray();
+            var frames = Enumerable.Range(0, s.Length / 640).ToArray();
+            bool Ramp(int edge, int next) => s[edge] == 0 && s[next] != 0 && Math.Abs(s[next]) <= 40;
+            return (frames.Where(k => Ramp(k * 640, k * 640 + 1)).ToArray(), frames.SkipLast(1).Where(k => Ramp(k * 640 + 639, k * 640 + 638)).ToArray());
+        }
+
         /// <summary>The app (FriendsServiceManager.SetupVoiceCall → AndroidVoice) in a call with a plain voice client:
-        /// the mic.wav tone goes out Opus-encoded, and the peer's Opus tone comes out in the speaker file.</summary>
+        /// the mic.wav tone goes out Opus-encoded, and ends once; the peer's Opus tone, with a pause, comes out in the speaker file faded in only where it restarts.</summary>
         [Fact]
         public void TheAppsCallCarriesToneFromMicToSpeakerBothWays()
         {
@@ -118,21 +127,24 @@ namespace Dratavo.Tests
                 using var peer = VoiceClient.Connect(Constants.SecondaryVoicePorts, Info("CODE2", 2), false, "7.0", out _);
                 var heard = new BlockingCollection<TransmitNotification>();
                 peer.VoiceTranmission += (s, e) => heard.Add(e.Value);
+                var ends = new BlockingCollection<int>();
+                peer.UserEndTransmission += (s, e) => ends.Add(e.Value.ClientID);
 
                 Radium.FriendsService.SetCurrentUser(new CurrentUser(new UserContract { UserID = 1, Username = "alice" }));
                 Assert.True(Radium.FriendsService.SetupVoiceCall(new CallNotification { CallID = "call-2", IpAddress = "127.0.0.1", InviteUrl = server.BaseUrl + "/calls/join/CODE2" }));
                 Assert.Equal(2, server.Voice.Members("call-2").Length);
                 var app = Radium.FriendsService.CurrentVoiceCall.VoiceClient.ClientID;
 
-                // The peer speaks one 40 ms Opus frame every 40 ms, as the app's encoder makes them.
+                // The peer speaks one 40 ms Opus frame every 40 ms, as the app's encoder makes them, pausing once (less than the 1 s that ends a transmission).
                 using (var encoder = OpusEncoder.Create(16000, 1, Application.Voip, true))
                     for (int at = 0; at + 1280 <= tone.Length; at += 1280)
                     {
                         var packet = new byte[4000];
                         var n = encoder.Encode(tone.Skip(at).Take(1280).ToArray(), 1280, packet);
                         peer.Transmit(packet.Take(n).ToArray());
-                        Thread.Sleep(40);
+                        Thread.Sleep(at == 12 * 1280 ? 400 : 40);
                     }
+                peer.EndTransmit();
 
                 // What the peer heard from the app's microphone decodes to the tone.
                 using (var decoder = OpusDecoder.Create(16000, 1, 16, 40d, true))
@@ -144,10 +156,18 @@ namespace Dratavo.Tests
 
                 // What the app played for the peer (speaker-<user id>.wav) holds the tone.
                 var speaker = Path.Combine(data, "speaker-2.wav");
-                var played = 0;
-                for (int i = 0; i < 100 && played < 2000; i++, Thread.Sleep(20))
-                    if (File.Exists(speaker)) using (var f = new FileStream(speaker, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)) { var b = new byte[f.Length]; f.ReadExactly(b); played = Peak(b, 44); }
-                Assert.True(played > 2000, "speaker peak " + played);
+                var (played, length) = (new byte[0], 0L);
+                for (int i = 0; i < 100 && (played.Length < 44 || played.Length > length); i++, Thread.Sleep(100)) // until the whole tone has played
+                    if (File.Exists(speaker)) using (var f = new FileStream(speaker, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)) { length = played.Length; played = new byte[f.Length]; f.ReadExactly(played); }
+                Assert.True(Peak(played, 44) > 2000, "speaker peak " + Peak(played, 44));
+                var (fadedIn, fadedOut) = Fades(played);
+                Assert.Equal(new[] { 13 }, fadedIn.Where(k => k <= 13)); // where it restarts after the pause, not in its first frames
+                Assert.Empty(fadedOut);
+
+                // The microphone fell silent after its tone: its transmission ends once, not on every quiet frame.
+                Assert.Equal(app, Take(ends));
+                Thread.Sleep(500);
+                Assert.Empty(ends);
 
                 Assert.True(Radium.FriendsService.HangUpCurrentVoiceCall());
                 for (int i = 0; i < 100 && server.Voice.Members("call-2").Length > 1; i++) Thread.Sleep(20);

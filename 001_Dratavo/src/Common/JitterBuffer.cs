@@ -647,7 +647,7 @@ namespace Common
 			}
 
 			// If no packets have ben played yet, this is the first packet
-			if (_counter <= 1) {
+			if (_counter < 1) {
 				isFirst = true;
 			}
 
