@@ -87,10 +87,18 @@ namespace Dratavo.Tests
         }
 
         /// <summary>A 440 Hz tone, 16 kHz mono 16-bit.</summary>
-        static byte[] Tone(double seconds) =>
+        internal static byte[] Tone(double seconds) =>
             Enumerable.Range(0, (int)(16000 * seconds)).SelectMany(i => BitConverter.GetBytes((short)(8000 * Math.Sin(2 * Math.PI * 440 * i / 16000)))).ToArray();
 
-        static int Peak(byte[] pcm, int from = 0) { int p = 0; for (int i = from; i + 1 < pcm.Length; i += 2) p = Math.Max(p, Math.Abs((int)BitConverter.ToInt16(pcm, i))); return p; }
+        /// <summary>Puts the PCM in the data folder's mic.wav, which the stand-in microphone plays.</summary>
+        internal static void Mic(string data, byte[] pcm)
+        {
+            using var w = new BinaryWriter(File.Create(Path.Combine(data, "mic.wav")));
+            w.Write("RIFF".ToCharArray()); w.Write(36 + pcm.Length); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
+            w.Write(16000); w.Write(32000); w.Write((short)2); w.Write((short)16); w.Write("data".ToCharArray()); w.Write(pcm.Length); w.Write(pcm);
+        }
+
+        internal static int Peak(byte[] pcm, int from = 0) { int p = 0; for (int i = from; i + 1 < pcm.Length; i += 2) p = Math.Max(p, Math.Abs((int)BitConverter.ToInt16(pcm, i))); return p; }
 
         /// <summary>The 40 ms frames that start with a ramp up from silence, and those but the last that end with one down to it (AudioUtility's fades).</summary>
         static (int[] In, int[] Off) Fades(byte[] pcm)
@@ -115,11 +123,7 @@ namespace Dratavo.Tests
             {
                 Environment.SetEnvironmentVariable("DRATAVO_DATA", data);
                 var tone = Tone(1);
-                using (var w = new BinaryWriter(File.Create(Path.Combine(data, "mic.wav"))))
-                {
-                    w.Write("RIFF".ToCharArray()); w.Write(36 + tone.Length); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
-                    w.Write(16000); w.Write(32000); w.Write((short)2); w.Write((short)16); w.Write("data".ToCharArray()); w.Write(tone.Length); w.Write(tone);
-                }
+                Mic(data, tone);
                 FileManager.WriteKey("radium-configuration", server.ConfigurationJson);
                 ConfigurationManager.Initialize();
                 Constants.SecondaryVoicePorts = new[] { server.Voice.Port };
