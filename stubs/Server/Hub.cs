@@ -340,7 +340,7 @@ namespace Dratavo.StubServer
         static Call CallArg(Req c) => c.S.Calls.Values.FirstOrDefault(x => x.Code == c.Arg("code") || x.ID == c.Arg("code")) ?? throw new HttpError(404);
         static object CallNote(Req c, Call call) => new
         {
-            CallID = call.ID, InviteUrl = Http.Base(c.Ctx) + "/calls/join/" + call.Code, InviteCode = call.Code, ConversationID = call.ConversationID,
+            CallID = call.ID, InviteUrl = "http://invite.example/" + call.Code /* the link form MainActivity opens */, InviteCode = call.Code, ConversationID = call.ConversationID,
             HostName = c.Ctx.Request.Host.Host, IpAddress = c.Ctx.Connection.LocalIpAddress?.ToString(), RegionName = "Local", HostID = call.HostID,
             GameID = (int?)null, AccessToken = call.AccessToken, SenderID = c.Me.ID
         };

@@ -68,7 +68,7 @@ namespace Dratavo.Tests
             using var voice = Voice(call, bob);
             Holds(() => Radium.FriendsService.GetContactByID(g.ID.ToString()) is Group x && x.VoiceSessionCode == (string)call["InviteCode"], "the group's voice code");
 
-            Run("open http://invite.example/" + call["InviteCode"]);
+            Run("open " + call["InviteUrl"]);
             Sees("CallActivity");
             InCall(call, 2);
             Run("tap call_hang_up");
