@@ -161,7 +161,7 @@ namespace Dratavo.StubServer
                 others = list.ToArray();
                 m.Code = null;
             }
-            foreach (var o in others) o.SendContract(new UserLeftNotification { UserID = m.ClientID, Timestamp = DateTime.UtcNow });
+            foreach (var o in others) try { o.SendContract(new UserLeftNotification { UserID = m.ClientID, Timestamp = DateTime.UtcNow }); } catch (NullReferenceException) { } // a member whose channel closed meanwhile
         }
 
         /// <summary>Sends to the sender's session, the sender included only with loopback; UDP goes to members whose handshake came in.</summary>
