@@ -198,16 +198,21 @@ namespace Dratavo.Tests
         }
 
         [Fact]
-        public void MessagesTabShowsAnArrivingMessagesUnreadCountAtOnce()
+        public void MessagesTabShowsAnArrivingMessagesUnreadCountAndOrderAtOnce()
         {
-            User alice = User("alice"), bob = User("bob");
-            St.MakeFriends(alice.ID, bob.ID);
+            User alice = User("alice"), bob = User("bob"), carol = User("carol");
+            foreach (var (friend, ago) in new[] { (bob, 10), (carol, 5) })
+            {
+                St.MakeFriends(alice.ID, friend.ID);
+                St.ConversationOf(State.FriendConversationID(alice.ID, friend.ID)).Messages.Add(new Message { ClientID = Guid.NewGuid(), SenderID = alice.ID, Body = "hi", Timestamp = Ms(ago) });
+            }
             SignIn("alice");
             using var peer = new AppServiceTests.Peer(server, bob.ID);
+            bool OnTop(string name) => phone.Rows("contact_list")?.FirstOrDefault()?.Contains(name) == true;
             Run("tab 0");
-            Holds(() => Row("contact_list", "bob"), "bob's row");
+            Holds(() => OnTop("carol") && Row("contact_list", "bob"), "carol's row over bob's");
             peer.Send(N.MessageRequest, new { ConversationID = State.FriendConversationID(alice.ID, bob.ID), ClientID = Guid.NewGuid(), Message = "psst" });
-            Holds(() => Row("contact_list", "SubText=1"), "unread count");
+            Holds(() => Row("contact_list", "SubText=1") && OnTop("bob"), "unread count and bob's row on top");
         }
 
         [Fact]

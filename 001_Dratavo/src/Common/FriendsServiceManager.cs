@@ -289,7 +289,7 @@ group.Recency=e.Contract.Timestamp.FromEpochMilliconds();if(group.ID==this.Curre
 if(group.IsChannel){var parent=group.RootGroup;if(parent!=null){parent.UnreadCount=parent.CalculateUnreadCount();parent.Recency=group.Recency;}
 }
 OnGroupMessageReceived(message,group);}
-}
+OnContactsUpdated();}
 void HandleFriendsNotificationService_FriendshipRemovedNotificationReceived(object sender,Dratavo.ServiceClients.FriendsNotificationService.FriendshipRemovedNotificationReceivedEventArgs e){if(_Contacts.TryRemove(e.Contract.FriendID.ToString(),out var contact)){this.OnContactsUpdated();}
 }
 void HandleFriendsNotificationService_FriendshipChangeNotificationReceived(object sender,Dratavo.ServiceClients.FriendsNotificationService.FriendshipChangeNotificationReceivedEventArgs e){var friendID=e.Contract.Friendship.OtherUserID.ToString();if(_Contacts.TryGetValue(friendID,out var contact)){((Friend)contact).Update(e.Contract.Friendship);OnContactsUpdated();}

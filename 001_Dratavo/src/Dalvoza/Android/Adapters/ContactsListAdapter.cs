@@ -67,7 +67,7 @@ namespace Dalvoza.Android.Adapters
                 _context.RunOnUiThread(Refresh);
         }
 
-        // An arriving message changes its conversation's unread count and order.
+        // An arriving message changes its conversation's unread count; its order follows on ContactsUpdated.
         void OnMessageReceived(object sender, System.EventArgs args)
         {
             _context.RunOnUiThread(Refresh);
