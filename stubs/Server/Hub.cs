@@ -316,6 +316,7 @@ namespace Dratavo.StubServer
                 var call = CallArg(c); var f = c.UserArg("friendID");
                 if (!s.AreFriends(c.Me.ID, f.ID)) throw new HttpError(403);
                 call.Invited[f.ID] = c.Me.ID;
+                s.Voice?.Invite(call.ID, f);
                 s.Push.ToUser(f.ID, N.CallNotification, CallNote(c, call));
                 return null;
             });
@@ -323,7 +324,7 @@ namespace Dratavo.StubServer
                 On(app, s, "POST", "/calls/calls/{code}/" + action, c =>
                 {
                     var call = CallArg(c);
-                    if (reason == 0) call.Members.Add(c.Me.ID); else call.Invited.Remove(c.Me.ID);
+                    if (reason == 0) call.Members.Add(c.Me.ID); else { call.Invited.Remove(c.Me.ID); s.Voice?.Decline(call.ID, c.Me.ID); }
                     s.Push.ToUser(call.HostID, N.CallResponded, new { CallID = call.ID, UserID = c.Me.ID, Reason = reason });
                     return null;
                 });

@@ -48,6 +48,7 @@ namespace Dratavo.StubServer
         /// <summary>Paths (prefix, case-insensitive) answered with 500, for tests of the callers' error paths.</summary>
         public readonly HashSet<string> Failing = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         public Notifications Push;
+        public VoiceServer Voice;
         int nextUserID = 1000;
 
         public User AddUser(string username, string password, string email)

@@ -1,4 +1,4 @@
-// Stands in for the voice server: sessions of the calls the hub created, joined over TCP, voice relayed over UDP, on the project's own 006/007/009 code.
+// Stands in for the voice server: sessions of the calls the hub created, joined over TCP, voice relayed over UDP, the users the hub invited pending until they join or decline, on the project's own 006/007/009 code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,6 +56,7 @@ namespace Dratavo.StubServer
         readonly object sync = new object();
         readonly Dictionary<string, List<Member>> sessions = new Dictionary<string, List<Member>>();
         readonly Dictionary<int, Member> clients = new Dictionary<int, Member>();
+        readonly Dictionary<string, Dictionary<int, PendingUser>> pending = new Dictionary<string, Dictionary<int, PendingUser>>(); // session -> users the hub invited who have not joined or declined
         readonly Dictionary<int, IContractDispatcher> tcpContracts = new Dictionary<int, IContractDispatcher>(), udpContracts = new Dictionary<int, IContractDispatcher>();
         int lastClientID;
         volatile bool stopped;
@@ -64,6 +65,7 @@ namespace Dratavo.StubServer
         public VoiceServer(State state, int port = 0)
         {
             this.state = state;
+            state.Voice = this;
             for (int attempt = 0; ; attempt++)
             {
                 tcp = new TcpListener(IPAddress.Loopback, port);
@@ -131,7 +133,7 @@ namespace Dratavo.StubServer
         {
             var code = SessionOf(r.SessionID);
             if (code == null) { m.SendContract(new JoinSessionResponse { Status = JoinSessionStatus.SessionNotFound, Timestamp = DateTime.UtcNow }); return; }
-            Member[] others; VoiceSessionMember[] users;
+            Member[] others; VoiceSessionMember[] users; PendingUser[] invited; bool wasPending;
             lock (sync)
             {
                 if (m.Code != null) return;
@@ -144,9 +146,15 @@ namespace Dratavo.StubServer
                 list.Add(m);
                 clients[m.ClientID] = m;
                 users = list.Select(x => x.Info).ToArray();
+                wasPending = pending.TryGetValue(code, out var p) && p.Remove(r.UserID ?? 0);
+                invited = p?.Values.ToArray();
             }
-            m.SendContract(new JoinSessionResponse { Status = JoinSessionStatus.Successful, ClientID = m.ClientID, Users = users, CurrentUserID = r.UserID ?? 0, Timestamp = DateTime.UtcNow });
-            foreach (var o in others) o.SendContract(new UserJoinedNotification { User = m.Info, Timestamp = DateTime.UtcNow });
+            m.SendContract(new JoinSessionResponse { Status = JoinSessionStatus.Successful, ClientID = m.ClientID, Users = users, CurrentUserID = r.UserID ?? 0, PendingUsers = invited, Timestamp = DateTime.UtcNow });
+            foreach (var o in others)
+            {
+                o.SendContract(new UserJoinedNotification { User = m.Info, Timestamp = DateTime.UtcNow });
+                if (wasPending) o.SendContract(new RemovePendingUserNotification { UserID = r.UserID ?? 0 }); // the contract has no reason for a join; the app reads none
+            }
         }
 
         void Leave(Member m)
@@ -162,6 +170,27 @@ namespace Dratavo.StubServer
                 m.Code = null;
             }
             foreach (var o in others) try { o.SendContract(new UserLeftNotification { UserID = m.ClientID, Timestamp = DateTime.UtcNow }); } catch (NullReferenceException) { } // a member whose channel closed meanwhile
+        }
+
+        /// <summary>Tells the members of a call's session that the hub invited a user, pending (and listed to those joining) until they join or decline.</summary>
+        public void Invite(string callID, User u)
+        {
+            var p = new PendingUser { UserID = u.ID, DisplayName = u.Username, AvatarUrl = u.AvatarUrl };
+            lock (sync) { if (!pending.TryGetValue(callID, out var l)) pending[callID] = l = new Dictionary<int, PendingUser>(); l[u.ID] = p; }
+            Tell(callID, new AddPendingUsersNotification { Users = new[] { p } });
+        }
+
+        /// <summary>Tells them an invited user declined.</summary>
+        public void Decline(string callID, int userID)
+        {
+            lock (sync) if (!pending.TryGetValue(callID, out var l) || !l.Remove(userID)) return;
+            Tell(callID, new RemovePendingUserNotification { UserID = userID, Reason = RemovePendingUserReason.Declined });
+        }
+
+        void Tell(string code, IContract contract)
+        {
+            Member[] to; lock (sync) to = sessions.TryGetValue(code, out var list) ? list.ToArray() : new Member[0];
+            foreach (var o in to) try { o.SendContract(contract); } catch (NullReferenceException) { } // a member whose channel closed meanwhile
         }
 
         /// <summary>Sends to the sender's session, the sender included only with loopback; UDP goes to members whose handshake came in.</summary>

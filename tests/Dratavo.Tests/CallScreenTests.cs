@@ -34,6 +34,7 @@ namespace Dratavo.Tests
         void Holds(Func<bool> done, string what) => Assert.True(phone.Until(done), what + ":\n" + phone.Screen());
         User User(string name) => St.FindUser(name) ?? St.AddUser(name, "secret1", name + "@example.org");
         static string S(int id) => Application.Context.GetString(id);
+        bool Row(string list, string text) => phone.Rows(list)?.Any(r => r.Contains(text)) == true;
 
         void SignIn(string name)
         {
@@ -79,15 +80,16 @@ namespace Dratavo.Tests
         }
 
         [Fact]
-        public void FriendAddedToACallHearsBothOthers()
+        public void FriendAddedToACallHearsBothOthersAndSeesWhoIsStillInvited()
         {
-            User alice = User("alice"), bob = User("bob"), carol = User("carol");
-            St.MakeFriends(alice.ID, bob.ID); St.MakeFriends(bob.ID, carol.ID);
+            User alice = User("alice"), bob = User("bob"), carol = User("carol"), dave = User("dave"), erin = User("erin");
+            St.MakeFriends(alice.ID, bob.ID); St.MakeFriends(bob.ID, carol.ID); St.MakeFriends(bob.ID, dave.ID); St.MakeFriends(alice.ID, dave.ID); St.MakeFriends(alice.ID, erin.ID);
             SignIn("alice");
             var call = Rest(bob, "/calls/calls/conversations/" + State.FriendConversationID(bob.ID, carol.ID));
             using var b = Voice(call, bob);
             using var c = Voice(call, carol);
             Rest(bob, "/calls/calls/" + call["CallID"] + "/members/" + alice.ID);
+            Rest(bob, "/calls/calls/" + call["CallID"] + "/members/" + dave.ID);
             Sees("IncomingCallActivity");
             Run("tap call_accept");
             Sees("CallActivity");
@@ -111,6 +113,23 @@ namespace Dratavo.Tests
                 return VoiceTests.Peak(pcm, 44);
             }
             Holds(() => Heard(bob) > 2000 && Heard(carol) > 2000, "bob and carol heard");
+
+            // dave shows as invited, and is left out of the add list, until he declines (gone) or joins (a member)
+            var invited = string.Format(S(R.String.call_pending_member), "dave");
+            Holds(() => Row("list_view", invited), "dave invited");
+            Run("tap call_add_friend");
+            Sees("GroupAddFriendActivity");
+            Holds(() => Row("list_view", "erin") && !Row("list_view", "dave"), "dave left out");
+            Run("back");
+            Rest(dave, "/calls/calls/" + call["InviteCode"] + "/decline");
+            Holds(() => !Row("list_view", "dave"), "dave gone");
+            Run("tap call_add_friend");
+            Holds(() => Row("list_view", "dave"), "dave offered");
+            Run("row list_view " + Array.FindIndex(phone.Rows("list_view"), r => r.Contains("dave")), "menu Done");
+            Sees("CallActivity");
+            Holds(() => Row("list_view", invited), "dave invited again");
+            using var d = Voice(call, dave);
+            Holds(() => Row("list_view", "dave") && !Row("list_view", invited), "dave a member");
         }
 
         [Fact]
