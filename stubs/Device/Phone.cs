@@ -19,7 +19,7 @@ namespace Dratavo.Device
         /// <summary>Exceptions the app's UI thread raised, oldest first.</summary>
         public static readonly List<string> Errors = new List<string>();
         static Phone() => Looper.UnhandledException += (s, e) => { lock (Errors) Errors.Add(e.ToString()); };
-        int toasts = Toast.Shown.Count, snacks = Snackbar.Shown.Count, notes = Errors.Count;
+        int toasts = Toast.Shown.Count, snacks = Snackbar.Shown.Count, externals = ActivityStack.External.Count, notes = Errors.Count;
 
         /// <summary>Uses dataDir for the app's data (DRATAVO_DATA), seeds radium-configuration when given, routes the app's CDN host to the stand-in server at serverUrl when given, creates the app and starts its launcher activity.</summary>
         public static Phone Start(string dataDir, string configurationJson = null, string serverUrl = null)
@@ -83,6 +83,9 @@ namespace Dratavo.Device
         /// <summary>The action views expanded in the current activity's action bar (a search field), which the phone shows above the content.</summary>
         static IEnumerable<View> ActionViews => ActivityStack.Current?.OptionsMenu.VisibleItems.Where(i => i.IsActionViewExpanded).Select(i => i.ActionView) ?? Enumerable.Empty<View>();
 
+        /// <summary>The snackbars showing on the current activity's window.</summary>
+        static IEnumerable<Snackbar> Snacks => Snackbar.Shown.Where(s => s.IsShown && s.View.RootView == ActivityStack.Current?.ContentRoot);
+
         /// <summary>Runs one command line; returns what went wrong, or null.</summary>
         public string Run(string line)
         {
@@ -141,7 +144,7 @@ namespace Dratavo.Device
                 case "button":
                     var b = Top?.Descendants().OfType<Button>().FirstOrDefault(v => v.IsShown && string.Equals(v.Text, arg, StringComparison.OrdinalIgnoreCase));
                     if (b != null) return b.Tap() ? null : "nothing happened";
-                    var bar = Snackbar.Shown.LastOrDefault(s => s.IsShown && string.Equals(s.ActionText, arg, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no button " + arg);
+                    var bar = Snacks.LastOrDefault(s => string.Equals(s.ActionText, arg, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("no button " + arg);
                     bar.PressAction();
                     return null;
                 case "pick": // the picker the app started answers with a file of the data folder
@@ -175,10 +178,13 @@ namespace Dratavo.Device
             if (a != null && news) foreach (var v in ActionViews) Tree(sb, v, "  ");
             if (ContextMenu.Current is ContextMenu cm) sb.AppendLine("-- context menu: " + string.Join(" | ", cm.VisibleItems.Select(i => i.Title)));
             foreach (var d in Dialog.Open) { sb.AppendLine("-- dialog " + d); if (d.ContentView != null) Tree(sb, d.ContentView, "  "); }
-            foreach (var s in Snackbar.Shown.Where(s => s.IsShown)) sb.AppendLine("-- snackbar: " + s);
+            foreach (var s in Snacks) sb.AppendLine("-- snackbar: " + s);
             if (!news) return sb.ToString();
             var t = Toast.Shown.ToList(); foreach (var x in t.Skip(toasts)) sb.AppendLine("-- toast: " + x); toasts = t.Count;
             var sn = Snackbar.Shown; foreach (var x in sn.Skip(snacks).Where(s => !s.IsShown)) sb.AppendLine("-- snackbar: " + x); snacks = sn.Count;
+            List<Android.Content.Intent> ex; lock (ActivityStack.External) ex = ActivityStack.External.ToList(); // what the phone's other apps opened: a browser for a web link
+            foreach (var i in ex.Skip(externals)) sb.AppendLine(i.Action == Android.Content.Intent.ActionView && i.Data?.Scheme?.StartsWith("http") == true ? "-- browser: " + i.Data : "-- intent: " + i.Action + (i.Data != null ? " " + i.Data : ""));
+            externals = ex.Count;
             foreach (var (id, n) in NotificationManager.Device.Shown) sb.AppendLine("-- notification " + id + ": " + n);
             lock (Errors) { foreach (var e in Errors.Skip(notes)) sb.AppendLine("!! " + e.Split('\n')[0]); notes = Errors.Count; }
             return sb.ToString();

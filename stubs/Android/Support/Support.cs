@@ -796,7 +796,7 @@ namespace Android.Support.Design.Widget
 		public class TabReselectedEventArgs : TabSelectedEventArgs { public TabReselectedEventArgs (Tab tab) : base (tab) { } }
 	}
 
-	// A message bar at the bottom of a view's window, with an optional action; the ones showing are listed.
+	// A message bar at the bottom of a view's window, with an optional action; the ones showing are listed. It goes after its duration (short 1500 ms, long 2750 ms, else the ms set) unless indefinite.
 	public class Snackbar : Java.Lang.Object
 	{
 		public const int LengthIndefinite = -2;
@@ -819,7 +819,14 @@ namespace Android.Support.Design.Widget
 		public Snackbar SetText (string text) { Text = text; return this; }
 		public Snackbar SetAction (string text, Action<View> listener) { ActionText = text; action = listener; return this; }
 		public Snackbar SetAction (int resId, Action<View> listener) => SetAction (View.Context.GetString (resId), listener);
-		public void Show () { IsShown = true; lock (shown) shown.Add (this); }
+		public void Show ()
+		{
+			IsShown = true;
+			lock (shown)
+				shown.Add (this);
+			if (Duration != LengthIndefinite)
+				Looper.MainLooper.Enqueue (Dismiss, Duration == LengthShort ? 1500 : Duration == LengthLong ? 2750 : Duration);
+		}
 		public void Dismiss () => IsShown = false;
 		// A tap on the action: runs it and dismisses the bar.
 		public void PressAction ()
