@@ -107,6 +107,8 @@ namespace Dratavo.Tests
             Assert.True(phone.Until(() => phone.Text("helper_placeholder") == "No friends yet"), phone.Screen());
             lock (st.Lock) { st.MakeFriends(alice.ID, carol.ID); st.Push.ToUser(alice.ID, Notifications.FriendshipChange, new { Friendship = st.Friendship(alice.ID, carol.ID) }); }
             Assert.True(phone.Until(() => phone.Rows("list_view")?.Any(r => r.Contains("carol")) == true), phone.Screen());
+            Run("tab 0");
+            Assert.True(phone.Until(() => phone.Rows("contact_list")?.Any(r => r.Contains("carol")) == true), phone.Screen());
             Run("tab 1");
             Assert.True(phone.Until(() => phone.Text("HelperPlaceholder") == "No groups yet"), phone.Screen());
             Run("menu Create group", "type TextEditGroupName Squad", "row GroupFriendsListView 0", "menu Done", "back", "tab 1");

@@ -109,6 +109,7 @@ namespace Dalvoza.Android.Fragments
             {
                 switch (args.State)
                 {
+                    case States.ContactsUpdated: // a first friend or group confirmed while on screen
                     case States.GetContactsCompleted:
                         if (_loadingIndicator.Visibility == ViewStates.Visible)
                         {
