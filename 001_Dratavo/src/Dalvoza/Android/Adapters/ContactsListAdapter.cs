@@ -39,15 +39,11 @@ namespace Dalvoza.Android.Adapters
         {
             Refresh();
             Radium.StateUpdated += OnRadiumStateUpdated;
-            Radium.FriendsService.InstantMessageReceived += OnMessageReceived;
-            Radium.FriendsService.GroupMessageReceived += OnMessageReceived;
         }
 
         public void Pause()
         {
             Radium.StateUpdated -= OnRadiumStateUpdated;
-            Radium.FriendsService.InstantMessageReceived -= OnMessageReceived;
-            Radium.FriendsService.GroupMessageReceived -= OnMessageReceived;
         }
 
         public void Filter(string filter)
@@ -65,12 +61,6 @@ namespace Dalvoza.Android.Adapters
         {
             if (args.State == Radium.States.ContactsUpdated || args.State == Radium.States.GetContactsCompleted)
                 _context.RunOnUiThread(Refresh);
-        }
-
-        // An arriving message changes its conversation's unread count; its order follows on ContactsUpdated.
-        void OnMessageReceived(object sender, System.EventArgs args)
-        {
-            _context.RunOnUiThread(Refresh);
         }
 
         public Contact GetContact(int position)
