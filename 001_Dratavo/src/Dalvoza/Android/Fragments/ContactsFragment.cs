@@ -33,11 +33,21 @@ namespace Dalvoza.Android.Fragments
             }
         }
 
+        // The list's own adapter, inside the wrapper a list with header views has.
+        IListAdapter ContactsAdapter => ContextMenuListView.Adapter is HeaderViewListAdapter wrapper ? wrapper.WrappedAdapter : ContextMenuListView.Adapter;
+
         Contact ContactAt(int listPosition)
         {
-            var adapter = ContextMenuListView.Adapter is HeaderViewListAdapter wrapper ? wrapper.WrappedAdapter : ContextMenuListView.Adapter;
             var position = listPosition - ContextMenuListView.HeaderViewsCount;
-            return position < 0 ? null : (adapter as IContactsAdapter)?.GetContact(position);
+            return position < 0 ? null : (ContactsAdapter as IContactsAdapter)?.GetContact(position);
+        }
+
+        /// <summary>The tab's placeholder ("No friends yet"…) when its list has no contacts, else the list.</summary>
+        protected void ShowPlaceholderOrList(View list, View placeholder)
+        {
+            var empty = !(ContactsAdapter is IContactsAdapter) || ContactsAdapter.Count == 0;
+            list.Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
+            placeholder.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
         }
 
         public override void OnCreateContextMenu(IContextMenu menu, View v, IContextMenuContextMenuInfo menuInfo)

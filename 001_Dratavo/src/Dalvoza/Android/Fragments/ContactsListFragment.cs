@@ -272,16 +272,7 @@ namespace Dalvoza.Android.Fragments
 
         void CheckShowHelper()
         {
-            if (!(ContextMenuListView.Adapter is Adapters.ContactsListAdapter adapter) || adapter.Count == 0)
-            {
-                _swipeRefreshLayout.Visibility = ViewStates.Gone;
-                _helperPlaceholder.Visibility = ViewStates.Visible;
-            }
-            else
-            {
-                _helperPlaceholder.Visibility = ViewStates.Gone;
-                _swipeRefreshLayout.Visibility = ViewStates.Visible;
-            }
+            ShowPlaceholderOrList(_swipeRefreshLayout, _helperPlaceholder);
         }
     }
 }

@@ -100,7 +100,7 @@ namespace Dalvoza.Android.Fragments
 			// friends confirmed while another screen was on top
 			if(Common.Radium.FriendsService.ContactsHaveLoaded)
 			{
-				ShowPlaceholderOrList();
+				ShowPlaceholderOrList(_swipeRefreshLayout, _helperPlaceholder);
 			}
 			Common.Radium.StateUpdated += OnRadiumStateUpdated;
 		}
@@ -163,28 +163,13 @@ namespace Dalvoza.Android.Fragments
 						_loadingIndicator.Visibility = ViewStates.Gone;
 					}
 
-					ShowPlaceholderOrList();
+					ShowPlaceholderOrList(_swipeRefreshLayout, _helperPlaceholder);
 				}
 				else if(e.State == Common.Radium.States.FriendSuggestionsUpdated)
 				{
 					SetUpTopItems();
 				}
 			});
-		}
-
-		// start up placeholder
-		private void ShowPlaceholderOrList()
-		{
-			if(Adapter == null || Adapter.Count == 0)
-			{
-				_swipeRefreshLayout.Visibility = ViewStates.Gone;
-				_helperPlaceholder.Visibility = ViewStates.Visible;
-			}
-			else
-			{
-				_helperPlaceholder.Visibility = ViewStates.Gone;
-				_swipeRefreshLayout.Visibility = ViewStates.Visible;
-			}
 		}
 
 		private void OnRefresh(object sender, EventArgs args)

@@ -84,7 +84,7 @@ namespace Dalvoza.Android.Fragments
 
             // groups made or joined while another screen was on top
             if (Radium.FriendsService.ContactsHaveLoaded)
-                ShowPlaceholderOrList();
+                ShowPlaceholderOrList(_swipeRefreshLayout, _helperPlaceholder);
             Radium.StateUpdated += OnRadiumStateUpdated;
         }
 
@@ -153,26 +153,10 @@ namespace Dalvoza.Android.Fragments
                             _loadingIndicator.Visibility = ViewStates.Gone;
                         }
 
-                        ShowPlaceholderOrList();
+                        ShowPlaceholderOrList(_swipeRefreshLayout, _helperPlaceholder);
                         break;
                 }
             });
-        }
-
-        // "No groups yet" when there are none, else the list.
-        void ShowPlaceholderOrList()
-        {
-            GroupsListAdapter adapter = ContextMenuListView.Adapter as GroupsListAdapter;
-            if (adapter == null || adapter.Count == 0)
-            {
-                _swipeRefreshLayout.Visibility = ViewStates.Gone;
-                _helperPlaceholder.Visibility = ViewStates.Visible;
-            }
-            else
-            {
-                _helperPlaceholder.Visibility = ViewStates.Gone;
-                _swipeRefreshLayout.Visibility = ViewStates.Visible;
-            }
         }
     }
 }
