@@ -169,7 +169,7 @@ namespace Dratavo.StubServer
                 others = list.ToArray();
                 m.Code = null;
             }
-            foreach (var o in others) try { o.SendContract(new UserLeftNotification { UserID = m.ClientID, Timestamp = DateTime.UtcNow }); } catch (NullReferenceException) { } // a member whose channel closed meanwhile
+            Tell(others, new UserLeftNotification { UserID = m.ClientID, Timestamp = DateTime.UtcNow });
         }
 
         /// <summary>Tells the members of a call's session that the hub invited a user, pending (and listed to those joining) until they join or decline.</summary>
@@ -177,19 +177,20 @@ namespace Dratavo.StubServer
         {
             var p = new PendingUser { UserID = u.ID, DisplayName = u.Username, AvatarUrl = u.AvatarUrl };
             lock (sync) { if (!pending.TryGetValue(callID, out var l)) pending[callID] = l = new Dictionary<int, PendingUser>(); l[u.ID] = p; }
-            Tell(callID, new AddPendingUsersNotification { Users = new[] { p } });
+            Tell(MembersOf(callID), new AddPendingUsersNotification { Users = new[] { p } });
         }
 
         /// <summary>Tells them an invited user declined.</summary>
         public void Decline(string callID, int userID)
         {
             lock (sync) if (!pending.TryGetValue(callID, out var l) || !l.Remove(userID)) return;
-            Tell(callID, new RemovePendingUserNotification { UserID = userID, Reason = RemovePendingUserReason.Declined });
+            Tell(MembersOf(callID), new RemovePendingUserNotification { UserID = userID, Reason = RemovePendingUserReason.Declined });
         }
 
-        void Tell(string code, IContract contract)
+        Member[] MembersOf(string code) { lock (sync) return sessions.TryGetValue(code, out var list) ? list.ToArray() : new Member[0]; }
+
+        static void Tell(IEnumerable<Member> to, IContract contract)
         {
-            Member[] to; lock (sync) to = sessions.TryGetValue(code, out var list) ? list.ToArray() : new Member[0];
             foreach (var o in to) try { o.SendContract(contract); } catch (NullReferenceException) { } // a member whose channel closed meanwhile
         }
 
@@ -202,7 +203,7 @@ namespace Dratavo.StubServer
         }
 
         /// <summary>The members of a session, for tests and the console.</summary>
-        public VoiceSessionMember[] Members(string code) { lock (sync) return sessions.TryGetValue(code, out var l) ? l.Select(x => x.Info).ToArray() : new VoiceSessionMember[0]; }
+        public VoiceSessionMember[] Members(string code) => MembersOf(code).Select(x => x.Info).ToArray();
 
         public void Dispose()
         {
