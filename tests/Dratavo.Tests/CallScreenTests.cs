@@ -25,23 +25,12 @@ namespace Dratavo.Tests
     [Collection("ContractSerializer")]
     public sealed class CallScreenTests : ScreenSession, IDisposable
     {
-        State St => server.State;
         readonly int[] ports = Constants.SecondaryVoicePorts;
 
         public CallScreenTests() => Constants.SecondaryVoicePorts = new[] { server.Voice.Port };
         public new void Dispose() { Radium.FriendsService.HangUpCurrentVoiceCall(); base.Dispose(); Constants.SecondaryVoicePorts = ports; }
 
-        void Holds(Func<bool> done, string what) => Assert.True(phone.Until(done), what + ":\n" + phone.Screen());
-        User User(string name) => St.FindUser(name) ?? St.AddUser(name, "secret1", name + "@example.org");
         static string S(int id) => Application.Context.GetString(id);
-        bool Row(string list, string text) => phone.Rows(list)?.Any(r => r.Contains(text)) == true;
-
-        void SignIn(string name)
-        {
-            User(name);
-            Run("type txt_username " + name, "type txt_password secret1", "tap btn_signin");
-            Sees("MainActivity");
-        }
 
         /// <summary>A hub REST call made by another user.</summary>
         JToken Rest(User u, string path, object body = null)

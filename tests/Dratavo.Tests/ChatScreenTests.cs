@@ -21,19 +21,7 @@ namespace Dratavo.Tests
     [Collection("ContractSerializer")]
     public sealed class ChatScreenTests : ScreenSession
     {
-        State St => server.State;
-
-        void Holds(Func<bool> done, string what) => Assert.True(phone.Until(done), what + ":\n" + phone.Screen());
-        bool Row(string list, string text) => phone.Rows(list)?.Any(r => r.Contains(text)) == true;
-        User User(string name) => St.FindUser(name) ?? St.AddUser(name, "secret1", name + "@example.org");
         static long Ms(double minutesAgo) => DateTimeOffset.UtcNow.AddMinutes(-minutesAgo).ToUnixTimeMilliseconds();
-
-        void SignIn(string name)
-        {
-            User(name);
-            Run("type txt_username " + name, "type txt_password secret1", "tap btn_signin");
-            Sees("MainActivity");
-        }
 
         // Opens the chat on the given row of the messages tab.
         void OpenChat(string rowText)

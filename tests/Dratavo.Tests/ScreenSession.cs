@@ -4,6 +4,7 @@ using System.Linq;
 using Android.App;
 using Common;
 using Dratavo.Device;
+using Dratavo.StubServer;
 using Xunit;
 
 namespace Dratavo.Tests
@@ -29,6 +30,20 @@ namespace Dratavo.Tests
 
         protected void Run(params string[] commands) { foreach (var c in commands) { var e = phone.Run(c); Assert.True(e == null, c + ": " + e + " on\n" + phone.Screen()); } }
         protected string Alert => Phone.Ui(() => (Dialog.Open.LastOrDefault() as AlertDialog)?.Message);
+        protected State St => server.State;
+        protected User User(string name) => St.FindUser(name) ?? St.AddUser(name, "secret1", name + "@example.org");
+        protected void Holds(Func<bool> done, string what) => Assert.True(phone.Until(done), what + ":\n" + phone.Screen());
+        protected bool Row(string list, string text) => phone.Rows(list)?.Any(r => r.Contains(text)) == true;
+
+        /// <summary>Signs in as name (made when new) on the login screen.</summary>
+        protected User SignIn(string name)
+        {
+            var u = User(name);
+            Run("type txt_username " + name, "type txt_password secret1", "tap btn_signin");
+            Sees("MainActivity");
+            return u;
+        }
+
         protected void Sees(string activity) => Assert.True(phone.Until(() => ActivityStack.Current?.GetType().Name == activity), "not " + activity + ":\n" + phone.Screen());
     }
 }

@@ -15,14 +15,6 @@ namespace Dratavo.Tests
     {
         bool Enabled(string id) => Phone.Ui(() => Phone.Find(id).Enabled);
 
-        User SignIn(string name)
-        {
-            var u = server.State.FindUser(name) ?? server.State.AddUser(name, "secret1", name + "@example.org");
-            Run("type txt_username " + name, "type txt_password secret1", "tap btn_signin");
-            Sees("MainActivity");
-            return u;
-        }
-
         [Fact]
         public void SignedOutStartShowsLogin()
         {
