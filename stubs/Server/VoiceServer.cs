@@ -1,4 +1,4 @@
-// Stands in for the voice server: sessions of the calls the hub created, joined over TCP, voice relayed over UDP, the users the hub invited pending until they join or decline, on the project's own 006/007/009 code.
+// Stands in for the voice server: sessions of the calls the hub created, joined over TCP, voice relayed over UDP, the users the hub invited pending until they join or decline or the call ends, on the project's own 006/007/009 code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -159,7 +159,7 @@ namespace Dratavo.StubServer
 
         void Leave(Member m)
         {
-            Member[] others;
+            Member[] others; string code = m.Code;
             lock (sync)
             {
                 if (m.Code == null || !sessions.TryGetValue(m.Code, out var list)) return;
@@ -170,6 +170,18 @@ namespace Dratavo.StubServer
                 m.Code = null;
             }
             Tell(others, new UserLeftNotification { UserID = m.ClientID, Timestamp = DateTime.UtcNow });
+            if (others.Length == 0) Lapse(code);
+        }
+
+        /// <summary>A call whose last member left is over: its invitations lapse, at the hub and here (locks in the hub's order).</summary>
+        void Lapse(string code)
+        {
+            lock (state.Lock) lock (sync)
+            {
+                if (sessions.ContainsKey(code)) return; // joined again meanwhile
+                pending.Remove(code);
+                if (state.Calls.TryGetValue(code, out var call)) call.Invited.Clear();
+            }
         }
 
         /// <summary>Tells the members of a call's session that the hub invited a user, pending (and listed to those joining) until they join or decline.</summary>
