@@ -33,6 +33,7 @@ namespace Common
         private int _audioTrackBufferSize;
         private bool _playing;
         private bool _muted;
+        private readonly object _trackLock = new object();
 
         #endregion
         #region Constructors
@@ -83,15 +84,18 @@ namespace Common
             {
                 // Before the task creates the track, or after it releases it, a set is ignored and
                 // _volume keeps its old value.
-                if (_track != null)
+                lock (_trackLock)
                 {
-                    _track.SetStereoVolume(value, value);
-                    _volume = value;
-                    // Any positive volume ends a mute, so SetVolumeLevel can unmute without
-                    // ToggleMute; setting 0 does not mark the player as muted.
-                    if(value > 0f)
+                    if (_track != null)
                     {
-                        _muted = false;
+                        _track.SetStereoVolume(value, value);
+                        _volume = value;
+                        // Any positive volume ends a mute, so SetVolumeLevel can unmute without
+                        // ToggleMute; setting 0 does not mark the player as muted.
+                        if(value > 0f)
+                        {
+                            _muted = false;
+                        }
                     }
                 }
             }
@@ -170,9 +174,15 @@ namespace Common
                     {
                         // The track is stopped, released and nulled here whether the loop ends
                         // normally or by exception; nulling it makes later Volume sets no-ops.
-                        _track.Stop();
-                        _track.Release();
-                        _track = null;
+                        lock (_trackLock)
+                        {
+                            if (_track.State == AudioTrackState.Initialized)
+                            {
+                                _track.Stop();
+                            }
+                            _track.Release();
+                            _track = null;
+                        }
                     }
                 });
         }

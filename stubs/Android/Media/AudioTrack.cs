@@ -12,6 +12,7 @@ namespace Android.Media
 		float leftVolume = 1f, rightVolume = 1f;
 
 		public PlayState PlayState { get; private set; } = PlayState.Stopped;
+		public AudioTrackState State { get; private set; } = AudioTrackState.Initialized;
 
 		public AudioTrack (Stream streamType, int sampleRateInHz, ChannelOut channelConfig, Encoding audioFormat, int bufferSizeInBytes, AudioTrackMode mode, int sessionId)
 		{
@@ -67,6 +68,7 @@ namespace Android.Media
 		public void Release ()
 		{
 			Stop ();
+			State = AudioTrackState.Uninitialized;
 			lock (this) {
 				file?.Dispose ();
 				file = null;
@@ -91,6 +93,7 @@ namespace Android.Media
 	public enum ChannelOut { Mono = 4 }
 	public enum Stream { VoiceCall = 0 }
 	public enum AudioTrackMode { Stream = 1 }
+	public enum AudioTrackState { Uninitialized = 0, Initialized = 1 }
 	public enum PlayState { Stopped = 1, Playing = 3 }
 	public enum TrackStatus { Success = 0, ErrorInvalidOperation = -3 }
 }
