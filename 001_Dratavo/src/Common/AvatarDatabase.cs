@@ -89,8 +89,9 @@ namespace Common
 				using( new SimpleTimer( "AvatarDatabase->GetAllAvatars()" ) ) {
 					using( HttpClient httpClient = new HttpClient() ) {
 						var responseString = httpClient.GetStringAsync( ConfigurationManager.CurrentConfiguration.AvatarDatabaseUrl ).Result;
+						var avatars = JsonConvert.DeserializeObject<AvatarGroups[]>( responseString );
 						DatabaseHelper.WriteNewCache( responseString, DBStorageKey, CacheStorageKey );
-						return JsonConvert.DeserializeObject<AvatarGroups[]>( responseString );
+						return avatars;
 					}
 				}
 			} catch( Exception ex ) {
@@ -126,8 +127,9 @@ namespace Common
 				using( new SimpleTimer( "AvatarDatabase->GetAvatarWhitelist()" ) ) {
 					using( HttpClient httpClient = new HttpClient() ) {
 						var responseString = httpClient.GetStringAsync( ConfigurationManager.CurrentConfiguration.AvatarWhitelistUrl ).Result;
+						var whitelist = JsonConvert.DeserializeObject<List<string>>( responseString );
 						DatabaseHelper.WriteNewCache( responseString, WhitelistStorageKey, WhitelistCacheStorageKey );
-						return JsonConvert.DeserializeObject<List<string>>( responseString );
+						return whitelist;
 					}
 				}
 			} catch( Exception ex ) {
