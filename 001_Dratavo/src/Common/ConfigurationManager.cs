@@ -156,6 +156,7 @@ namespace Common
 
 		private static object ShouldCheckForNewConfigurationLock = new object();
 		private static bool ShouldCheckForNewConfiguration;
+		private static int ConfigurationCheckGeneration;
 		public static Configuration CurrentConfiguration;
 		public static event EventHandler ConfigurationUpdated;
 		public static event EventHandler<TranslationUpdatedEventArgs> TranslationUpdated;
@@ -275,7 +276,8 @@ namespace Common
 				{
 					ShouldCheckForNewConfiguration = true;
 
-					Task.Factory.StartNew(NewConfigurationCheck);
+					var generation = ++ConfigurationCheckGeneration;
+					Task.Factory.StartNew(() => NewConfigurationCheck(generation));
 				}
 			}
 		}
@@ -291,12 +293,12 @@ namespace Common
 			}
 		}
 
-		private static void NewConfigurationCheck()
+		private static void NewConfigurationCheck(int generation)
 		{
 			//We experienced an issue where asking for current date if connection information was unavailable would sometimes hang like 30-60 seconds
 			int cycles = 100;
 
-			while (ShouldCheckForNewConfiguration)
+			while (ContinueConfigurationCheck(generation))
 			{
 				if (cycles == 100)
 				{
@@ -364,6 +366,14 @@ namespace Common
 				cycles++;
 
 				Thread.Sleep(3000); //3000 just makes the cycles cleaner (100*3000 is on every 5 minutes)
+			}
+		}
+
+		private static bool ContinueConfigurationCheck(int generation)
+		{
+			lock (ShouldCheckForNewConfigurationLock)
+			{
+				return ShouldCheckForNewConfiguration && generation == ConfigurationCheckGeneration;
 			}
 		}
 
