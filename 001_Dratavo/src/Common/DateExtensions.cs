@@ -26,7 +26,7 @@ namespace Common
 		public static string ToFriendlyDate( this DateTime time )
 		{
 			var day = time.ToLocalTimeEx().Date == DateTime.Now.Date ? AndroidLocalizationHelper.GetStringResourceByName( "dateToday" ).ToUpperInvariant() :
-				DateTime.Now.Subtract( time ).TotalDays > 7 ? time.ToLocalTimeEx().ToString( "d", Language.CurrentCulture ) : Language.CurrentCulture.DateTimeFormat.GetDayName( time.ToLocalTimeEx().DayOfWeek );
+				DateTime.Now.Subtract( time.ToLocalTimeEx() ).TotalDays > 7 ? time.ToLocalTimeEx().ToString( "d", Language.CurrentCulture ) : Language.CurrentCulture.DateTimeFormat.GetDayName( time.ToLocalTimeEx().DayOfWeek );
 			return day;
 		}
 
