@@ -167,11 +167,11 @@ namespace Common
                         EmojiOnePayload emojiObj;
                         if (emojis.TryGetValue(key, out emojiObj))
                         {
-                            Matches.Add(emojiObj.shortname, emojiObj.unicode);
+                            Matches[emojiObj.shortname] = emojiObj.unicode;
                             sb += "(" + Regex.Escape(emojiObj.shortname) + ")|";
-                            foreach (var ascii in emojiObj.aliases_ascii)
+                            foreach (var ascii in emojiObj.aliases_ascii ?? new List<string>())
                             {
-                                Matches.Add(ascii, emojiObj.unicode);
+                                Matches[ascii] = emojiObj.unicode;
                                 sb += "(" + Regex.Escape(ascii) + ")|";
                             }
                         }
@@ -212,7 +212,7 @@ namespace Common
                         {
                             string dratavoReplaceKey;
                             replaceEmojiDict.TryGetValue(key, out dratavoReplaceKey);
-                            Matches.Add(dratavoReplaceKey, value);
+                            Matches[dratavoReplaceKey] = value;
                             sb += "(" + Regex.Escape(dratavoReplaceKey) + ")|";
                         }
                     }
@@ -233,8 +233,9 @@ namespace Common
                     _emoticonRegex = new Regex(sb, RegexOptions.IgnoreCase);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Dratavo.Logging.Logger.Warn("EmoticonManager->BuildEmoticonRegex() raised an exception.", e);
                 _emoticonRegex = null;
             }
         }
