@@ -162,6 +162,11 @@ namespace Dratavo.Tests
             Assert.True(Radium.FriendsService.GetGroupByID(g.ID, out var group));
             Assert.Equal("Raiders", group.Title);
             Assert.Equal(dave.ID, Radium.FriendsService.GetFriendByID(dave.ID).UserID);
+            // a friendship ended on the server while the app was away is gone at the next fetch
+            lock (s.Lock) { s.Links.Remove((me.ID, erin.ID)); s.Links.Remove((erin.ID, me.ID)); }
+            Assert.True(Radium.FriendsService.GetContacts());
+            Until(() => Radium.FriendsService.ContactsByAlpha.Count == 2);
+            Assert.Null(Radium.FriendsService.GetFriendByID(erin.ID));
         }
 
         [Fact]

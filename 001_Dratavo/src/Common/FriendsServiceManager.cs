@@ -111,6 +111,7 @@ return success;}
 }
 private void UpdateFriends(FriendshipContract[] friendships){var validate=new HashSet<string>();var dirty=false;foreach(var friendship in friendships){var friendID=friendship.OtherUserID.ToString();validate.Add(friendID);Contact contact;if(_Contacts.TryGetValue(friendID,out contact)){((Friend)contact).Update(friendship);contact.InitialMessagesLoaded=false;}else{dirty|=_Contacts.TryAdd(friendID,new Friend(friendship));}
 }
+foreach(var staleID in _Contacts.Where(c=>c.Value is Friend&&!validate.Contains(c.Key)).Select(c=>c.Key).ToList()){dirty|=_Contacts.TryRemove(staleID,out var staleContact);}
 if(dirty)OnContactsUpdated();}
 public bool GetMyFriendSuggestions(){var success=false;ServiceResponse<FriendSuggestionContract[]>suggestions;if(_friendsService.GetMyFriendSuggestions(out suggestions)){foreach(var suggestion in suggestions.Response){if(_FriendSuggestions.ContainsKey(suggestion.FriendID)){FriendSuggestion deletedSuggestion;this._FriendSuggestions.TryRemove(suggestion.FriendID,out deletedSuggestion);}
 success|=this._FriendSuggestions.TryAdd(suggestion.FriendID,new FriendSuggestion(suggestion));}
@@ -275,7 +276,7 @@ else if(e.Contract.ChangeType==GroupChangeType.GroupReorganized){if(_Contacts.Tr
 void ProcessChannelChangeNotification(Group rootGroup,GroupChangeNotification contract){if(rootGroup==null||contract==null){return;}
 var change=contract.ChangeType;try{switch(change){case GroupChangeType.CreateGroup:MobileLogger.Info("FriendsServiceManager->ProcessChannelChangeNotification() create channel.");UpdateGroups(new Dratavo.ServiceClients.Contracts.GroupNotification[] {contract.Group});break;case GroupChangeType.RemoveGroup:MobileLogger.Info("FriendsServiceManager->ProcessChannelChangeNotification() remove channel.");rootGroup.RemoveChanenlID(contract.Group.GroupID);_Contacts.TryRemove(contract.Group.GroupID.ToString(),out var removedChannel);this.RefreshContacts();this.OnContactsUpdated();((Group)removedChannel).OnCurrentUserLostAccess();break;case GroupChangeType.PermissionsChanged:
 case GroupChangeType.RoleNamesChanged:
-case GroupChangeType.ChangeInfo:var channel=GetContactByID(contract.Group.GroupID.ToString())as Group;var currentUserHasAccess=channel!=null&&channel.GetUserAccessStatus(this.CurrentUser.UserID);channel.Update(contract.Group);if(currentUserHasAccess&&!channel.GetUserAccessStatus(this.CurrentUser.UserID)){MobileLogger.Info("FriendsServiceManager->ProcessChannelChangeNotification() user lost access.");channel.OnCurrentUserLostAccess();}
+case GroupChangeType.ChangeInfo:var channel=GetContactByID(contract.Group.GroupID.ToString())as Group;if(channel==null){UpdateGroups(new Dratavo.ServiceClients.Contracts.GroupNotification[] {contract.Group});break;}var currentUserHasAccess=channel!=null&&channel.GetUserAccessStatus(this.CurrentUser.UserID);channel.Update(contract.Group);if(currentUserHasAccess&&!channel.GetUserAccessStatus(this.CurrentUser.UserID)){MobileLogger.Info("FriendsServiceManager->ProcessChannelChangeNotification() user lost access.");channel.OnCurrentUserLostAccess();}
 break;default:break;}
 }catch(Exception ex){MobileLogger.Error("FriendsServiceManager->ProcessChannelChangeNotification() failed with an exception.",ex);}
 }
