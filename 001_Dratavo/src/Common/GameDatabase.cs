@@ -81,7 +81,21 @@ namespace Common
 
                             using (var client = new HttpClient()) {
                                 client.Timeout = new TimeSpan(0, 0, 7);
-                                string remoteTimestampString = client.GetStringAsync(ConfigurationManager.CurrentConfiguration.GameDatabaseV2AgeUrl).Result;
+                                string remoteTimestampString;
+                                try
+                                {
+                                    remoteTimestampString = client.GetStringAsync(ConfigurationManager.CurrentConfiguration.GameDatabaseV2AgeUrl).Result;
+                                }
+                                catch (Exception ex)
+                                {
+                                    Logger.Error("Unable to check game database age, using stored cache", ex);
+                                    if (Instance.LoadFromJson(storedCache))
+                                    {
+                                        _hasInitialized = true;
+                                        return;
+                                    }
+                                    throw;
+                                }
                                 long remoteTimestamp = 0;
                                 long.TryParse(remoteTimestampString, out remoteTimestamp);
 
