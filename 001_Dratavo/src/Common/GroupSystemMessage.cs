@@ -167,9 +167,10 @@ namespace Common
 			}
 
 			// Need to add either a space, a comma, a comma and an "and", or an "and" depending on position and whether there are more
-			foreach(string name in memberDisplayNames)
+			for(int i = 0; i < memberDisplayNames.Count; i++)
 			{
-				if (name == memberDisplayNames[memberDisplayNames.Count - 1])
+				string name = memberDisplayNames[i];
+				if (i == memberDisplayNames.Count - 1)
 				{
 					if(memberDisplayNames.Count > 1)
 						middleString += AndroidLocalizationHelper.GetStringResourceByName("and") + " ";
