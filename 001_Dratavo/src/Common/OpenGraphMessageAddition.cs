@@ -19,7 +19,7 @@ namespace Common
         [JsonProperty]
         public GraphObject GraphObject { get; set; }
 
-        private static readonly Regex LinkRegex = new Regex("((http:|https:[/][/]|www.)([a-z]|[A-Z]|[0-9]|[/.]|[~?=&%-_])*)", RegexOptions.IgnoreCase);
+        private static readonly Regex LinkRegex = new Regex("((http:|https:[/][/]|www.)([a-z]|[A-Z]|[0-9]|[/.]|[~?=&%_:;+@*-])*)", RegexOptions.IgnoreCase);
 
         public static void CreateAdditions(string message, SortedList<int, InstantMessageAddition> sortedAdditions, Action completion = null)
         {
