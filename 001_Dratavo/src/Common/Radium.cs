@@ -361,8 +361,9 @@ namespace Common
             get {
                 string value = FileManager.ReadKey ("radium-lastnewversionprompt");
                 if (string.IsNullOrEmpty (value)) {
-                    FileManager.WriteKey ("radium-lastnewversionprompt", (DateTime.UtcNow - TimeSpan.FromDays (8)).ToString ());
-                    return DateTime.UtcNow;
+                    DateTime initialPrompt = DateTime.UtcNow - TimeSpan.FromDays (8);
+                    FileManager.WriteKey ("radium-lastnewversionprompt", initialPrompt.ToString ());
+                    return initialPrompt;
                 } else {
                     try {
                         return DateTime.Parse (value);
@@ -636,11 +637,10 @@ namespace Common
             if (IsLoggingUnhandledExceptions) return;
             IsLoggingUnhandledExceptions = true;
 
-            AppDomain.CurrentDomain.UnhandledException += (sender, e) => Task.Factory.StartNew (() => {
-                Thread.CurrentThread.IsBackground = false;
+            AppDomain.CurrentDomain.UnhandledException += (sender, e) => {
                 Dratavo.Logging.Logger.Error ("Uncaught Exception", e.ExceptionObject);
                 AppCrashedUnexpectedly = true;
-            });
+            };
         }
 
         public static bool AppCrashedUnexpectedly {
