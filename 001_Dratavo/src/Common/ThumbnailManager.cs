@@ -18,6 +18,8 @@ namespace Common
 
 		private static Action pendingAction;
 
+		private static readonly object SyncRoot = new object();
+
 		private static Dictionary<string, GraphObject> Thumbnails = new Dictionary<string, GraphObject>();
 
 		public static void Initialize()
@@ -55,7 +57,14 @@ namespace Common
 				Dictionary<string, GraphObject> dictionary = JsonConvert.DeserializeObject<Dictionary<string, GraphObject>>(text);
 				if (dictionary != null)
 				{
-					ThumbnailManager.Thumbnails = dictionary;
+					lock (ThumbnailManager.SyncRoot)
+					{
+						foreach (KeyValuePair<string, GraphObject> pair in ThumbnailManager.Thumbnails)
+						{
+							dictionary[pair.Key] = pair.Value;
+						}
+						ThumbnailManager.Thumbnails = dictionary;
+					}
 				}
 			}
 			catch (Exception exception)
@@ -67,17 +76,23 @@ namespace Common
 		public static GraphObject GetThumbnail(string url)
 		{
 			GraphObject collection;
-			ThumbnailManager.Thumbnails.TryGetValue(url, out collection);
+			lock (ThumbnailManager.SyncRoot)
+			{
+				ThumbnailManager.Thumbnails.TryGetValue(url, out collection);
+			}
 			return collection;
 		}
 
 		public static void SetThumbnail(string url, GraphObject o)
 		{
-			if (!ThumbnailManager.Thumbnails.ContainsKey(url))
+			lock (ThumbnailManager.SyncRoot)
 			{
-				ThumbnailManager.Thumbnails.Add(url, o);
-				SerializeThumbnailsToDisk();
-				return;
+				if (!ThumbnailManager.Thumbnails.ContainsKey(url))
+				{
+					ThumbnailManager.Thumbnails.Add(url, o);
+					SerializeThumbnailsToDisk();
+					return;
+				}
 			}
 		}
 
