@@ -31,9 +31,9 @@ namespace Common
          }
          set
          {
-            // A Local value is relabelled the same way, not converted, so a local 10:00 is stored
-            // as 10:00 UTC.
-            _timestamp = value.Kind == DateTimeKind.Utc ? value : DateTime.SpecifyKind( value, DateTimeKind.Utc );
+            // A Local value is converted to UTC; an Unspecified value is relabelled the same way,
+            // not converted.
+            _timestamp = value.Kind == DateTimeKind.Local ? value.ToUniversalTime() : ( value.Kind == DateTimeKind.Utc ? value : DateTime.SpecifyKind( value, DateTimeKind.Utc ) );
          }
       }
 
