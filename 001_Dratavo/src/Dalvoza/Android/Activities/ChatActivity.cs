@@ -142,6 +142,7 @@ namespace Dalvoza.Android.Activities
 				// The spinner is square, half the theme's action bar height: 113 px is cast to
 				// 113, then halved to 56 px by integer division.
 				var actionBarHeight = (int)typedArray.GetDimension (0, 0) / 2;
+				typedArray.Recycle ();
 
 				ToolbarProgressBar = new ProgressBar (this);
 				ToolbarProgressBar.LayoutParameters = new LinearLayout.LayoutParams (actionBarHeight, actionBarHeight, 1f) { 
