@@ -58,7 +58,10 @@ namespace Dalvoza.Android.Activities
 				fragment = ProfileFragment.NewInstance( userId );
 			}
 
-			SupportFragmentManager.BeginTransaction().Add( Resource.Id.FragmentContainer, fragment ).Commit();
+			if( bundle == null )
+			{
+				SupportFragmentManager.BeginTransaction().Add( Resource.Id.FragmentContainer, fragment ).Commit();
+			}
 		}
 
 		public void OnDismiss( IDialogInterface dialog )
