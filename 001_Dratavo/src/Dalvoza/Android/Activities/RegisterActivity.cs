@@ -23,6 +23,9 @@ namespace Dalvoza.Android.Activities
 			SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 			SupportActionBar.SetHomeButtonEnabled(true);
 
+			if (bundle != null)
+				return;
+
 			var registerFragment = RegisterFragment.NewInstance();
 			var transaction = SupportFragmentManager.BeginTransaction();
 			transaction.Add(Resource.Id.registerFragment, registerFragment);
