@@ -45,7 +45,7 @@ namespace Dalvoza.Android.Adapters
         {
             Task.Factory.StartNew(() =>
             {
-                _friends = (Radium.FriendsService.CurrentUser.Friends ?? new List<Friend>())
+                var friends = (Radium.FriendsService.CurrentUser.Friends ?? new List<Friend>())
                     .Where((f) => _searchFilter == string.Empty || f.DisplayName.ToLower().IndexOf(_searchFilter.ToLower()) >= 0)
                     .OrderByDescending((f) => f.IsFavorite)
                     .GroupBy((friend) => friend.IsFavorite ? " " : StringsUtils.GetSortedSectionCharacter(friend))
@@ -56,6 +56,7 @@ namespace Dalvoza.Android.Adapters
                 {
                     _context.RunOnUiThread(() =>
                     {
+                        _friends = friends;
                         NotifyDataSetChanged();
                     });
                 }
@@ -212,7 +213,8 @@ namespace Dalvoza.Android.Adapters
                 Friend prevFriend = _friends[position - 1];
 
                 if ((friend.IsFavorite && prevFriend.IsFavorite) ||
-                    StringsUtils.GetSortedSectionCharacter(friend).Equals(StringsUtils.GetSortedSectionCharacter(prevFriend)))
+                    (!friend.IsFavorite && !prevFriend.IsFavorite &&
+                    StringsUtils.GetSortedSectionCharacter(friend).Equals(StringsUtils.GetSortedSectionCharacter(prevFriend))))
                 {
                     hasHeader = false;
                 }
