@@ -47,6 +47,10 @@ namespace Dalvoza.Android.Adapters
             var results = Radium.FriendsService.FindFriends(query).ToList();
                 _context.RunOnUiThread(() =>
                 {
+                    if (query != _query)
+                    {
+                        return;
+                    }
                     _results = results;
                     NotifyDataSetChanged();
                 });
