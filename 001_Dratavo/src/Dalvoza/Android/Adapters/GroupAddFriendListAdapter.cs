@@ -6,6 +6,7 @@ using Dratavo.Voice.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Dalvoza.Android.Adapters
@@ -20,6 +21,8 @@ namespace Dalvoza.Android.Adapters
 		private List<int> _selectedFriends;
 
 		private string _searchFilter;
+
+		private int _refreshVersion;
 
 		public GroupAddFriendListAdapter(Activity context, Group group)
 			: base()
@@ -43,6 +46,7 @@ namespace Dalvoza.Android.Adapters
 
 		private void RefreshData()
 		{
+			var version = Interlocked.Increment(ref _refreshVersion);
 			Task.Factory.StartNew(() =>
 			{
 				List<Friend> friends;
@@ -87,10 +91,13 @@ namespace Dalvoza.Android.Adapters
 						.ToList();
 				}
 
-				_friends = friends;
-
 				_context?.RunOnUiThread(() =>
 				{
+					if (version != Volatile.Read(ref _refreshVersion))
+					{
+						return;
+					}
+					_friends = friends;
 					this.NotifyDataSetChanged();
 				});
 			});
