@@ -86,6 +86,12 @@ namespace Dalvoza.Android.Adapters
 					mutualFriendsTextView.Visibility = ViewStates.Gone;
 				}
 			}
+			else
+			{
+				friendTextView.Text = string.Empty;
+				imageView.SetImageResource(Resource.Drawable.ic_avatar_20dp_placeholder);
+				mutualFriendsTextView.Visibility = ViewStates.Gone;
+			}
 
 			return view;
 		}
