@@ -32,7 +32,7 @@ namespace Dalvoza.Android
 					default:
 						var gameNameBuilder = new StringBuilder();
 
-						for (var i = 0; i < 3; ++i)
+						for (var i = 0; i < 2; ++i)
 						{
 							gameNameBuilder.Append(commonGames [i].Name).Append(", ");
 						}
