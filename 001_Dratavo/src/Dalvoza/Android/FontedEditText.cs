@@ -17,7 +17,7 @@ namespace Dalvoza.Android
         {
         }
 
-        public FontedEditText(Context context, IAttributeSet attrs) : this(context, attrs, 0)
+        public FontedEditText(Context context, IAttributeSet attrs) : base(context, attrs)
         {
             CustomFontHelper.SetCustomFont(this, context, attrs);
         }
