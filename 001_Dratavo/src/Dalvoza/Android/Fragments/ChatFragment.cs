@@ -135,16 +135,6 @@ namespace Dalvoza.Android.Fragments
 
             _mentionListView = view.FindViewById<ListView>(Resource.Id.mentionList);
 
-            // Only support mentions in group chats for now
-            if (_contact is Common.Group)
-            {
-                _mentionListView.ItemClick += OnClickMentionListItem;
-
-                var adapter = new MentionsListAdapter(base.Activity, _contact as Group, _mentionListView);
-                _mentionListView.Adapter = adapter;
-                _mentionListView.Visibility = global::Android.Views.ViewStates.Gone;
-            }
-
 
             _loadingIndicator = view.FindViewById<LinearLayout>(Resource.Id.loadingIndicator);
 
@@ -192,7 +182,7 @@ namespace Dalvoza.Android.Fragments
             {
                 inflater.Inflate(Resource.Menu.GroupProfileMenu, menu);
             }
-            else
+            else if (_contact == null)
             {
                 // Wait for the contact to resolve, then build the menu
                 Task.Factory.StartNew(() => {
@@ -621,6 +611,16 @@ namespace Dalvoza.Android.Fragments
         void SetupChatForContact()
         {
             SubscribeToContact();
+
+            // Only support mentions in group chats for now
+            if (_contact is Common.Group && _mentionListView != null && _mentionListView.Adapter == null)
+            {
+                _mentionListView.ItemClick += OnClickMentionListItem;
+
+                var adapter = new MentionsListAdapter(base.Activity, _contact as Group, _mentionListView);
+                _mentionListView.Adapter = adapter;
+                _mentionListView.Visibility = global::Android.Views.ViewStates.Gone;
+            }
 
             // Load group details
             if (_contact is Group)
@@ -1285,7 +1285,7 @@ namespace Dalvoza.Android.Fragments
                 {
                     Bitmap bitmap = null;
 
-                    var isCamera = data == null
+                    var isCamera = data == null || data.Data == null
                                     ? true
                                     : data.Action != null && data.Action.Equals(MediaStore.ActionImageCapture);
 
