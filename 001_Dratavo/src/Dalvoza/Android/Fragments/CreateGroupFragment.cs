@@ -103,10 +103,16 @@ namespace Dalvoza.Android.Fragments
                         GroupNotification notification;
                         string groupNameTextField = _groupName.Text;
                         bool success = Radium.FriendsService.CreateGroup(groupNameTextField, out notification, members);
-                        if (Activity != null)
+                        var activity = Activity;
+                        if (activity != null)
                         {
-                            Activity.RunOnUiThread(() =>
+                            activity.RunOnUiThread(() =>
                             {
+                                if (!IsAdded || Activity == null)
+                                {
+                                    return;
+                                }
+
                                 if (success)
                                 {
                                     Intent intent = new Intent(Activity, typeof(ChatActivity));
