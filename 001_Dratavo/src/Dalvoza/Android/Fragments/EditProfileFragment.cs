@@ -99,7 +99,12 @@ namespace Dalvoza.Android.Fragments
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
                 AvatarDatabase.Initialize();
-                Activity.RunOnUiThread(() =>
+                var activity = Activity;
+                if (activity == null)
+                {
+                    return;
+                }
+                activity.RunOnUiThread(() =>
                 {
 
                     _swipeRefreshLayout.Refreshing = false;
