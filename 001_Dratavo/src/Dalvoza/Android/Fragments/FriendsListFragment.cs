@@ -179,11 +179,17 @@ namespace Dalvoza.Android.Fragments
 				// Invoke contact list get
 				bool success = Common.Radium.FriendsService.GetContacts();
 
-				Activity.RunOnUiThread(() =>
+				var activity = Activity;
+				if(activity == null)
 				{
-					if(!success)
+					return;
+				}
+
+				activity.RunOnUiThread(() =>
+				{
+					if(!success && IsAdded)
 					{
-						AndroidUtils.Alert(Activity, Resource.String.cant_connect_to_internet_title, Resource.String.cant_connect_to_internet_message);
+						AndroidUtils.Alert(activity, Resource.String.cant_connect_to_internet_title, Resource.String.cant_connect_to_internet_message);
 					}
 
 					_swipeRefreshLayout.Refreshing = false;
