@@ -69,6 +69,12 @@ namespace Dalvoza.Android.Fragments
             Activity.RunOnUiThread(UpdateList);
         }
 
+        public override void OnDestroy()
+        {
+            VoiceService.CallJoinFailed -= OnCallJoinFailed;
+            base.OnDestroy();
+        }
+
         public override void OnPause()
         {
             base.OnPause();
@@ -105,11 +111,12 @@ namespace Dalvoza.Android.Fragments
 
         private void UpdateList()
         {
+            var status = _titles.Length > 0 ? _titles[0] : string.Empty;
             if (ConfigurationManager.CurrentConfiguration.IsAndroidBetaProgramActive)
             {
                 _titles = new[]
                 {
-                    string.Empty,
+                    status,
                     GetString(Resource.String.JoinCallTitle),
                     GetString(Resource.String.SendFeedback),
                     GetString(Resource.String.SettingsTitle),
@@ -122,7 +129,7 @@ namespace Dalvoza.Android.Fragments
             {
                 _titles = new[]
                 {
-                    string.Empty,
+                    status,
                     GetString(Resource.String.JoinCallTitle),
                     GetString(Resource.String.SendFeedback),
                     GetString(Resource.String.SettingsTitle),
