@@ -103,16 +103,17 @@ namespace Dalvoza.Android.Fragments
 		
 		public void OnRefresh()
 		{
+			var activity = Activity;
 			System.Threading.Tasks.Task.Factory.StartNew( 
 				() =>
 					{
 						bool success = Radium.FriendsService.GetContacts();
 
-						Activity.RunOnUiThread( () =>
+						activity.RunOnUiThread( () =>
 						                        {
-							                        if( !success )
+							                        if( !success && IsAdded )
 							                        {
-								                        AndroidUtils.Alert( Activity, Resource.String.profile_contacts_title
+								                        AndroidUtils.Alert( activity, Resource.String.profile_contacts_title
 								                        ,  Resource.String.profile_contacts_failed_to_load, null );
 							                        }
 
