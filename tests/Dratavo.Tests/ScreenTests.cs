@@ -54,6 +54,10 @@ namespace Dratavo.Tests
             Shows("errorPassword", Dalvoza.Android.Resource.String.RegisterInvalidPasswordLength);
             Run("type password secret1", "type confirmPassword secret1", "type username b", "tap register");
             Shows("errorUsername", Dalvoza.Android.Resource.String.RegisterInvalidUsernameLength);
+            // leaving the name field while the passwords differ keeps Register off
+            Run("type confirmPassword secret2", "type username bobby", "type password secret1");
+            Assert.False(Enabled("register"));
+            Run("type confirmPassword secret1");
             Run("type username bobby", "type password secret1", "tap register");
             Assert.True(phone.Until(() => Dialog.Open.Any()), phone.Screen());
             Run("button OK");

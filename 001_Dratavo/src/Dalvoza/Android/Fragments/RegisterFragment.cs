@@ -133,7 +133,7 @@ namespace Dalvoza.Android.Fragments
 					}
 				});
 
-				_register.Enabled = !FieldsEmpty ();
+				_register.Enabled = IsValidEmail () && !FieldsEmpty () && _password.Text.Equals (_confirmPassword.Text);
 			}
 		}
 
