@@ -124,7 +124,7 @@ namespace Dalvoza.Android.Fragments
                         {
                             if (!success)
                             {
-                                AndroidUtils.Alert(Activity, Resource.String.error_title, Resource.String.error_title);
+                                AndroidUtils.Alert(Activity, Resource.String.error_title, Resource.String.friendship_error);
                             }
                             else
                             {
@@ -146,7 +146,7 @@ namespace Dalvoza.Android.Fragments
                         {
                             if (!success)
                             {
-                                AndroidUtils.Alert(Activity, Resource.String.error_title, Resource.String.error_title);
+                                AndroidUtils.Alert(Activity, Resource.String.error_title, Resource.String.friendship_error);
                             }
                             else
                             {
