@@ -276,7 +276,7 @@ namespace Dalvoza.Android
 				acceptIntent.PutExtra("accessToken", accessToken);
 			}
 
-			var accept = PendingIntent.GetBroadcast(context.ApplicationContext, notificationID, acceptIntent, 0);
+			var accept = PendingIntent.GetBroadcast(context.ApplicationContext, notificationID, acceptIntent, PendingIntentFlags.UpdateCurrent);
 
 			builder.AddAction(Resource.Drawable.ic_call_white_24dp, context.GetString(Resource.String.incoming_call_accept), accept);
 		}
