@@ -227,6 +227,14 @@ namespace Dratavo.Tests
             request.Headers.Add("AuthenticationToken", "token-carol");
             Assert.True(new HttpClient().Send(request).IsSuccessStatusCode);
             Holds(() => Shown("carol: carol sent you a friend request") && Shown("bob: you up?"), "friend request");
+            // a friend request and a message pushed together both become notifications
+            User dave = User("dave");
+            lock (St.Lock) St.Tokens["token-dave"] = dave.ID;
+            request = new HttpRequestMessage(HttpMethod.Post, server.BaseUrl + "/friendships/friendships/" + alice.ID);
+            request.Headers.Add("AuthenticationToken", "token-dave");
+            Assert.True(new HttpClient().Send(request).IsSuccessStatusCode);
+            peer.Send(N.MessageRequest, new { ConversationID = State.FriendConversationID(alice.ID, bob.ID), ClientID = Guid.NewGuid(), Message = "hello?" });
+            Holds(() => Shown("dave: dave sent you a friend request"), "a friend request followed at once by a message");
 
             Run("notification 1234");
             Sees("ChatActivity");

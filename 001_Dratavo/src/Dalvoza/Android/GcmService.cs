@@ -11,7 +11,8 @@ namespace Dalvoza.Android
 	[Service]
 	public class GcmService : GcmServiceBase
 	{
-		private System.Threading.Timer messageTimer;
+		private readonly List<System.Threading.Timer> pendingTimers = new List<System.Threading.Timer>();
+		private static readonly object notificationLock = new object();
 
 		public GcmService()
 			: base(BaseApp.GcmSenderIDs)
@@ -56,48 +57,57 @@ namespace Dalvoza.Android
 				}
 
 				// We add a small delay here to allow Radium to update since notifications typically get received before Radium connects
-				if (messageTimer != null)
-					messageTimer.Dispose();
-				messageTimer = new System.Threading.Timer((o) =>
+				System.Threading.Timer timer = null;
+				timer = new System.Threading.Timer((o) =>
 				{
-					int type;
-					if (!int.TryParse(intent.Extras.GetString("type"), out type))
+					lock (pendingTimers)
+						pendingTimers.Remove(timer);
+					timer.Dispose();
+
+					lock (notificationLock)
 					{
-						Common.MobileLogger.Warn("GcmService->OnMessage(): Malformed notification payload", intent.Extras);
+						int type;
+						if (!int.TryParse(intent.Extras.GetString("type"), out type))
+						{
+							Common.MobileLogger.Warn("GcmService->OnMessage(): Malformed notification payload", intent.Extras);
+						}
+
+						var pushType = type;
+						List<Notification> notifications;
+						var success = GcmNotificationHelper.GetNotifications(out notifications);
+
+						switch ((PushNotificationType)pushType)
+						{
+							case PushNotificationType.InstantMessage:
+								Common.MobileLogger.Info("GcmService => Received instant message");
+								GcmNotificationHelper.LaunchInstantMessageNotification(context, intent.Extras, (success) ? notifications : null);
+								break;
+
+							case PushNotificationType.GroupMessage:
+								Common.MobileLogger.Info("GcmService => Received group message");
+								GcmNotificationHelper.LaunchGroupMessageNotification(context, intent.Extras, (success) ? notifications : null);
+								break;
+
+							case PushNotificationType.FriendRequest:
+								Common.MobileLogger.Info("GcmService => Received friend request");
+								GcmNotificationHelper.LaunchFriendRequestNotification(context, intent.Extras);
+								break;
+
+							case PushNotificationType.FriendConfirmation:
+								Common.MobileLogger.Info("GcmService => Received friend confirmation");
+								GcmNotificationHelper.LaunchFriendConfirmationNotification(context, intent.Extras);
+								break;
+
+							case PushNotificationType.IncomingCall:
+								Common.MobileLogger.Info("GcmService => Received incoming call");
+								// not supported
+								break;
+						}
 					}
-
-					var pushType = type;
-					List<Notification> notifications;
-					var success = GcmNotificationHelper.GetNotifications(out notifications);
-
-					switch ((PushNotificationType)pushType)
-					{
-						case PushNotificationType.InstantMessage:
-							Common.MobileLogger.Info("GcmService => Received instant message");
-							GcmNotificationHelper.LaunchInstantMessageNotification(context, intent.Extras, (success) ? notifications : null);
-							break;
-
-						case PushNotificationType.GroupMessage:
-							Common.MobileLogger.Info("GcmService => Received group message");
-							GcmNotificationHelper.LaunchGroupMessageNotification(context, intent.Extras, (success) ? notifications : null);
-							break;
-
-						case PushNotificationType.FriendRequest:
-							Common.MobileLogger.Info("GcmService => Received friend request");
-							GcmNotificationHelper.LaunchFriendRequestNotification(context, intent.Extras);
-							break;
-
-						case PushNotificationType.FriendConfirmation:
-							Common.MobileLogger.Info("GcmService => Received friend confirmation");
-							GcmNotificationHelper.LaunchFriendConfirmationNotification(context, intent.Extras);
-							break;
-
-						case PushNotificationType.IncomingCall:
-							Common.MobileLogger.Info("GcmService => Received incoming call");
-							// not supported
-							break;
-					}
-				}, null, 150, System.Threading.Timeout.Infinite);
+				}, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+				lock (pendingTimers)
+					pendingTimers.Add(timer);
+				timer.Change(150, System.Threading.Timeout.Infinite);
 			}
 		}
 
