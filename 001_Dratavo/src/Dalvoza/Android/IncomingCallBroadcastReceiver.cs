@@ -71,7 +71,7 @@ namespace Dalvoza.Android
 			context.StartService(serviceIntent);
 
 			//start voice activity
-			context.StartActivity(new Intent(context, typeof(CallActivity)));
+			context.StartActivity(new Intent(context, typeof(CallActivity)).AddFlags(ActivityFlags.NewTask));
 		}
 	}
 }
