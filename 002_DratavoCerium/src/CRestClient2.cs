@@ -85,6 +85,7 @@ namespace Dratavo.Cerium
                 using (var httpClient = GetHttpClient())
                 {
                     response = httpClient.PostAsync(url, new StringContent(text, Encoding.UTF8, Configuration.ContentType)).Result;
+                    response.EnsureSuccessStatusCode();
                 }
             }
 
