@@ -40,9 +40,10 @@ namespace Dratavo.OpenGraph
             Task.Factory.StartNew(() => {
                 try
                 {
-                    using (var client = new WebClient())
+                    using (var client = new TimeoutWebClient())
                     {
                         var timeToUse = (timeout.HasValue) ? timeout.Value : OpenGraphDeserializer.Timeout;
+                        client.Timeout = timeToUse;
                         var streamSizeToUse = (streamSize.HasValue) ? streamSize.Value : OpenGraphDeserializer.StreamSizeLimit;
                         var streamBufferToUse = (streamBuffer.HasValue) ? streamBuffer.Value : OpenGraphDeserializer.StreamBufferLength;
                         var obj = new GraphObject(url);
@@ -67,7 +68,8 @@ namespace Dratavo.OpenGraph
                             while (allData.Count <= streamSizeToUse && shouldContinueDeserializing(obj))
                             {
                                 var buffer = new byte[streamBufferToUse];
-                                stream.Read(buffer, 0, buffer.Length);
+                                var read = stream.Read(buffer, 0, buffer.Length);
+                                Array.Resize(ref buffer, read);
                                 allData.AddRange(buffer);
                                 var html = Encoding.Default.GetString(allData.ToArray());
                                 SetOpenGraphImageFromHTML(html, obj);
@@ -124,7 +126,7 @@ namespace Dratavo.OpenGraph
                         continue;
                     }
 
-                    var title = match.Groups[3].ToString();
+                    var title = (!string.IsNullOrEmpty(match.Groups[3].ToString())) ? match.Groups[3].ToString() : match.Groups[5].ToString();
                     obj.Title = title;
 
                     break;
@@ -145,7 +147,7 @@ namespace Dratavo.OpenGraph
                         continue;
                     }
 
-                    var type = match.Groups[3].ToString();
+                    var type = (!string.IsNullOrEmpty(match.Groups[3].ToString())) ? match.Groups[3].ToString() : match.Groups[5].ToString();
                     obj.Type = type;
 
                     break;
@@ -163,6 +165,24 @@ namespace Dratavo.OpenGraph
                 }
             }
             return true;
+        }
+
+        private class TimeoutWebClient : WebClient
+        {
+            public int Timeout;
+
+            protected override WebRequest GetWebRequest(Uri address)
+            {
+                var request = base.GetWebRequest(address);
+                if (request != null)
+                {
+                    request.Timeout = Timeout;
+                    var http = request as HttpWebRequest;
+                    if (http != null)
+                        http.ReadWriteTimeout = Timeout;
+                }
+                return request;
+            }
         }
 
         private static bool LinkIsImageAlready(string url)
