@@ -19,7 +19,7 @@ namespace Dratavo.OpenGraph
         {
             try {
                 Uri uri = new UriBuilder(url).Uri;
-                var host = uri.Host.Replace("www.", "").Replace("http://", "");
+                var host = (uri.Host.StartsWith("www.", StringComparison.Ordinal) ? uri.Host.Substring(4) : uri.Host).Replace("http://", "");
 
                 return WhitelistLinks.Contains(host);
             } catch {
