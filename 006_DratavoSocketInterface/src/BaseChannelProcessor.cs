@@ -29,6 +29,7 @@ namespace Dratavo.SocketInterface
         protected volatile bool _isAlive = true;
         private readonly object _disposeLock = new object();
         protected volatile bool _isSending;
+        private Timer _sendTimer;
         private readonly ChannelType _type;
         private readonly int _bufferOffset;
 
@@ -102,6 +103,12 @@ namespace Dratavo.SocketInterface
                     _eventArgs = null;
                 }
 
+                var sendTimer = Interlocked.Exchange(ref _sendTimer, null);
+                if (sendTimer != null)
+                {
+                    sendTimer.Dispose();
+                }
+
                 _socketInterface = null;
                 _messageQueue = null;
             }
@@ -116,12 +123,13 @@ namespace Dratavo.SocketInterface
 
         public void SendMessage(Message message)
         {
-            if (_messageQueue.Count > _maxQueueSize)
+            var messageQueue = _messageQueue;
+            if (messageQueue == null || messageQueue.Count > _maxQueueSize)
             {
                 return;
             }
 
-            _messageQueue.Enqueue(message);
+            messageQueue.Enqueue(message);
             StartSend(_eventArgs);
         }
 
@@ -182,6 +190,11 @@ namespace Dratavo.SocketInterface
                     try
                     {
                         willRaiseEvent = _type == ChannelType.Tcp ? !_socket.SendAsync(e) : !_socket.SendToAsync(e);
+                        if (!willRaiseEvent)
+                        {
+                            _sendTimer = sendTimeout;
+                            sendTimeout = null;
+                        }
                     }
                     catch (ObjectDisposedException)
                     {
@@ -189,7 +202,10 @@ namespace Dratavo.SocketInterface
                     }
                     finally
                     {
-                        sendTimeout.Dispose();
+                        if (sendTimeout != null)
+                        {
+                            sendTimeout.Dispose();
+                        }
                     }
                 }
 
@@ -220,14 +236,23 @@ namespace Dratavo.SocketInterface
         {
             Trace("ProcessSend");
 
+            BaseSocketInterface socketInterface;
+
             lock (_syncRoot)
             {
-                if (!_isAlive || _socketInterface == null) return;
+                var sendTimer = Interlocked.Exchange(ref _sendTimer, null);
+                if (sendTimer != null)
+                {
+                    sendTimer.Dispose();
+                }
+
+                socketInterface = _socketInterface;
+                if (!_isAlive || socketInterface == null) return;
             }
 
             if (e.SocketError != SocketError.Success) 
             {
-                _socketInterface.RaiseDisconnect(e.SocketError);
+                socketInterface.RaiseDisconnect(e.SocketError);
                 _isSending = false;
                 return;
             }
