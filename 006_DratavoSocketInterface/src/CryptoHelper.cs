@@ -7,14 +7,14 @@ namespace Dratavo.SocketInterface
     public static class CryptoHelper
     {
         /// <summary>
-        /// Encrypts the message. The current initialization vector is written
-        /// in front of the encrypted data, and the last encrypted block becomes
-        /// the initialization vector for the next encryption.
+        /// Encrypts the message. A fresh random initialization vector is
+        /// generated and written in front of the encrypted data.
         /// </summary>
         /// <param name="algo">The algorithm containing the key to encrypt with</param>
         /// <param name="message">The message to encrypt</param>
         public static byte[] Encrypt(this SymmetricAlgorithm algo, byte[] message)
         {
+            algo.GenerateIV();
             byte[] iv = algo.IV;
             int bufferSize = ((message.Length + (iv.Length * 2)) / iv.Length) * iv.Length;
 
@@ -37,12 +37,6 @@ namespace Dratavo.SocketInterface
                         {
                             Array.Resize(ref encrypted, (int)cipherStream.Length); //Now we should have the correct array size
                         }
-  
-                        // Copy the last encrypted block into the IV
-                        Array.Copy(encrypted, encrypted.Length - iv.Length, iv, 0, iv.Length);
-
-                        //assign the initialization vector to be used next time
-                        algo.IV = iv;
 
                         return encrypted;
                     }

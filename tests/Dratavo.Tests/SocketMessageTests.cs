@@ -40,7 +40,7 @@ namespace Dratavo.Tests
             var sealedMessage = new SecretNote { Text = "hello" }.ToMessage(1, key);
             Assert.DoesNotContain("hello", System.Text.Encoding.ASCII.GetString(sealedMessage.GetBody()));
             Assert.Equal("hello", SecretNote.FromMessage(sealedMessage, peer).Text);
-            // The next message chains its IV from the last block, and the reader takes it from the message.
+            // The next message gets a fresh IV, and the reader takes it from the message.
             Assert.Equal("again", SecretNote.FromMessage(new SecretNote { Text = "again" }.ToMessage(1, key), peer).Text);
         }
 
