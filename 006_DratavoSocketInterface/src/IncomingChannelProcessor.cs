@@ -54,6 +54,8 @@ namespace Dratavo.SocketInterface
                             Logger.Warn(ex, "The message header failed to parse during 'ProcessReceive' operation on the socket interface. The socket will be disconnected.", new 
                             { _socketInterface.IsAuthenticated, _isInitiatingCall });
                         }
+
+                        _socketInterface.RaiseDisconnect(SocketDisconnectReason.ProcessingError);
                     }
 
                     return;
