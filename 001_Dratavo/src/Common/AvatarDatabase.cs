@@ -54,6 +54,8 @@ namespace Common
 								PopulateAvatarDataStructures();
 							} else {
 								Instance.AllAvatars = GetAllAvatars().ToList();
+								if( Instance.AllAvatars.Count == 0 && !string.IsNullOrEmpty( cachedContent ) )
+									Instance.AllAvatars = JsonConvert.DeserializeObject<AvatarGroups[]>( cachedContent ).ToList();
 								PopulateAvatarDataStructures();
 							}
 						} catch( Exception ex ) {
