@@ -89,8 +89,11 @@ namespace Dalvoza.Android.Activities
 			{
 				//Don't worry with this exception
 			}
-			transaction.Add(Resource.Id.chatLayout, chatFragment);
-			transaction.Commit();
+			if (bundle == null)
+			{
+				transaction.Add(Resource.Id.chatLayout, chatFragment);
+				transaction.Commit();
+			}
 
 			Reconnect = FindViewById(Resource.Id.reconnect);
 			ReconnectAnimation = FindViewById<ProgressBar>(Resource.Id.reconnectProgressBar);

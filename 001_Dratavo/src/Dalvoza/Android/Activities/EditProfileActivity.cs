@@ -20,9 +20,12 @@ namespace Dalvoza.Android.Activities
             var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
             SetSupportActionBar(toolbar);
 
-            var transaction = SupportFragmentManager.BeginTransaction();
-            transaction.Add(Resource.Id.activity_content, new EditProfileFragment());
-            transaction.Commit();
+            if (bundle == null)
+            {
+                var transaction = SupportFragmentManager.BeginTransaction();
+                transaction.Add(Resource.Id.activity_content, new EditProfileFragment());
+                transaction.Commit();
+            }
         }
     }
 }

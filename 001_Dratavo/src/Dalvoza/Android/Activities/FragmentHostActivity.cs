@@ -15,9 +15,12 @@ namespace Dalvoza.Android.Activities
             base.OnCreate(bundle);
             SetContentViewWithToolbar(Resource.Layout.Toolbar);
 
-            var transaction = SupportFragmentManager.BeginTransaction();
-            transaction.Add(Resource.Id.activity_content, CreateFragment());
-            transaction.Commit();
+            if (bundle == null)
+            {
+                var transaction = SupportFragmentManager.BeginTransaction();
+                transaction.Add(Resource.Id.activity_content, CreateFragment());
+                transaction.Commit();
+            }
         }
     }
 }

@@ -22,10 +22,13 @@ namespace Dalvoza.Android.Activities
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             SupportActionBar.SetHomeButtonEnabled(true);
 
-            var friends = new FriendSuggestionsListFragment();
-            var transaction = SupportFragmentManager.BeginTransaction();
-            transaction.Add(Resource.Id.activity_content, friends);
-            transaction.Commit();
+            if (bundle == null)
+            {
+                var friends = new FriendSuggestionsListFragment();
+                var transaction = SupportFragmentManager.BeginTransaction();
+                transaction.Add(Resource.Id.activity_content, friends);
+                transaction.Commit();
+            }
         }
     }
 }
