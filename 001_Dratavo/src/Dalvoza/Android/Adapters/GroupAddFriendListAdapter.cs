@@ -190,7 +190,7 @@ namespace Dalvoza.Android.Adapters
 					hasHeader = false;
 				}
 				// If their section titles are the same, don't show a new header
-				else if (StringsUtils.GetSortedSectionCharacter(currentUser).Equals(StringsUtils.GetSortedSectionCharacter(previousUser)))
+				else if (!currentUser.IsFavorite && !previousUser.IsFavorite && StringsUtils.GetSortedSectionCharacter(currentUser).Equals(StringsUtils.GetSortedSectionCharacter(previousUser)))
 				{
 					hasHeader = false;
 				}
