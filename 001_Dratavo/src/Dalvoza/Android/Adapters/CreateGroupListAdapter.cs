@@ -12,6 +12,7 @@ using FFImageLoading.Views;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 using Common;
@@ -32,6 +33,8 @@ namespace Dalvoza.Android.Adapters
 
         private string _searchFilter;
 
+        private int _refreshVersion;
+
 		public CreateGroupListAdapter(Activity context)
         {
 			_context = context;
@@ -43,6 +46,7 @@ namespace Dalvoza.Android.Adapters
 
         private void RefreshData()
         {
+            var version = Interlocked.Increment(ref _refreshVersion);
             Task.Factory.StartNew(() =>
             {
                 var friends = (Radium.FriendsService.CurrentUser.Friends ?? new List<Friend>())
@@ -56,6 +60,10 @@ namespace Dalvoza.Android.Adapters
                 {
                     _context.RunOnUiThread(() =>
                     {
+                        if (version != Volatile.Read(ref _refreshVersion))
+                        {
+                            return;
+                        }
                         _friends = friends;
                         NotifyDataSetChanged();
                     });
