@@ -50,6 +50,7 @@ namespace Common
                     httpClient.Timeout = TimeSpan.FromSeconds(30);
 
                     var response = httpClient.GetAsync(BaseApiUrl + url).Result;
+                    response.EnsureSuccessStatusCode();
                     string json = response.Content.ReadAsStringAsync().Result;
                     var deserializeObject = JsonConvert.DeserializeObject<ImgurResponse<T>>(json);
                     return deserializeObject.Data;
