@@ -186,7 +186,7 @@ namespace Dalvoza.Android.Fragments
                 bool success = FriendsService.GetContacts();
                 Activity?.RunOnUiThread(() =>
                 {
-                    if (!success)
+                    if (!success && IsAdded)
                     {
                         AndroidUtils.Alert(Activity, Resource.String.MnuRefresh, Resource.String.refresh_failed);
                     }

@@ -110,7 +110,7 @@ namespace Dalvoza.Android.Fragments
                 {
                     this.Activity.RunOnUiThread(() =>
                     {
-                        if (!success)
+                        if (!success && IsAdded)
                         {
                             AndroidUtils.Alert(this.Activity, Resource.String.ErrorAlertTitle, Resource.String.ConnectionError);
                         }

@@ -100,11 +100,11 @@ namespace Dalvoza.Android.Fragments
                     {
                         Activity.RunOnUiThread(() =>
                         {
-                            if (!success)
+                            if (!success && IsAdded)
                             {
                                 AndroidUtils.Alert(Activity, Resource.String.error_title, Resource.String.friendship_error);
                             }
-                            else
+                            else if (success && IsAdded)
                             {
                                 Dismiss();
                             }
@@ -122,11 +122,11 @@ namespace Dalvoza.Android.Fragments
                     {
                         Activity.RunOnUiThread(() =>
                         {
-                            if (!success)
+                            if (!success && IsAdded)
                             {
                                 AndroidUtils.Alert(Activity, Resource.String.error_title, Resource.String.friendship_error);
                             }
-                            else
+                            else if (success && IsAdded)
                             {
                                 Dismiss();
                             }
@@ -144,11 +144,11 @@ namespace Dalvoza.Android.Fragments
                     {
                         Activity.RunOnUiThread(() =>
                         {
-                            if (!success)
+                            if (!success && IsAdded)
                             {
                                 AndroidUtils.Alert(Activity, Resource.String.error_title, Resource.String.friendship_error);
                             }
-                            else
+                            else if (success && IsAdded)
                             {
                                 Dismiss();
                             }
