@@ -424,7 +424,10 @@ namespace Common
             _isRecording = false;
             // Record may still be inside Read when the recorder is stopped and released; its loop
             // then ends because _isRecording is already false.
-            _audioRecord.Stop();
+            if (_audioRecord.State == State.Initialized)
+            {
+                _audioRecord.Stop();
+            }
             _audioRecord.Release();
 
             // If we enabled the use of system level audio optimization, disable it now.
