@@ -36,10 +36,8 @@ namespace Dratavo.Cerium
 
             httpClientHandler.UseProxy = !Configuration.DisableProxyDetection;
 
-            HttpClient httpClient;
-            var httpClientTemp = new HttpClient(httpClientHandler);
-            httpClientTemp.Timeout = TimeSpan.FromSeconds(Configuration.TimeoutSeconds);
-            httpClient = httpClientTemp;
+            var httpClient = new HttpClient(httpClientHandler);
+            httpClient.Timeout = TimeSpan.FromSeconds(Configuration.TimeoutSeconds);
             if (Configuration.UserAgent != null)
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", Configuration.UserAgent);
 
