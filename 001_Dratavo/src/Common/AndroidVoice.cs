@@ -300,9 +300,9 @@ namespace Common
         private void Record()
         {
             Android.OS.Process.SetThreadPriority(Android.OS.ThreadPriority.UrgentAudio);
-            // Holds FramesPerSecond bytes, that is FramesPerSecond / 2 16-bit samples, filled by
+            // Holds BytesPerFrame bytes, that is BytesPerFrame / 2 16-bit samples, filled by
             // one Read; the same array is reused on every pass.
-            byte[] micBuffer = new byte[FramesPerSecond];
+            byte[] micBuffer = new byte[BytesPerFrame];
             // The Opus output goes to this 4000-byte scratch array, which is reused on every
             // frame; only the encoded bytes are copied out before sending.
             var encodedVoicePacket = new byte[4000];
@@ -310,13 +310,13 @@ namespace Common
             {
                 // A negative result (an error code) or a short read fails the size check below,
                 // and that frame is skipped.
-                var readResult = _audioRecord.Read(micBuffer, 0, FramesPerSecond);
+                var readResult = _audioRecord.Read(micBuffer, 0, BytesPerFrame);
 
                 // There's a chance that if we stop the recording &
                 // release the instance that the read function will
-                // still be active so we need to check (readResult >= FramesPerSecond), 
-                // not (readResult == FramesPerSecond).
-                if (readResult >= FramesPerSecond)
+                // still be active so we need to check (readResult >= BytesPerFrame), 
+                // not (readResult == BytesPerFrame).
+                if (readResult >= BytesPerFrame)
                 {
                     // Aliases micBuffer rather than copying it, so the data is valid only until
                     // the next Read.
@@ -343,13 +343,13 @@ namespace Common
                         continue;
                     }
 
-                    // Only a read of exactly FramesPerSecond bytes is encoded. Larger results let
+                    // Only a read of exactly BytesPerFrame bytes is encoded. Larger results let
                     // through by the check above are logged and dropped here; this check comes
                     // after the mute and push-to-talk checks, so frames dropped by those leave no
                     // log entry.
-                    if (readResult != FramesPerSecond)
+                    if (readResult != BytesPerFrame)
                     {
-                        MobileLogger.Warn("Incorrect amount of data returned from microphone buffer. " + readResult + " instead of " + FramesPerSecond);
+                        MobileLogger.Warn("Incorrect amount of data returned from microphone buffer. " + readResult + " instead of " + BytesPerFrame);
                         continue;
                     }
 

@@ -14,7 +14,7 @@ namespace Common
         /// <summary>
         /// Bytes in one recorded and encoded frame: 40 ms of 16 kHz mono 16-bit PCM.
         /// </summary>
-        public const int FramesPerSecond = 1280;
+        public const int BytesPerFrame = 1280;
 
         protected MobileVoice(VoiceClient voiceClient, VoiceSessionMember[] voiceSessionMembers, PendingUser[] pendingUsers, VoiceConnectionInfo voiceConnectionInfo)
         {
