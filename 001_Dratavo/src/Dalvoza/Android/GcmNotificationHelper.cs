@@ -13,7 +13,6 @@ using Android.Text.Style;
 using Android.Util;
 using Dratavo.ServiceClients.Contracts;
 using Java.Lang;
-using DateTime = Java.Util.Date;
 
 namespace Dalvoza.Android
 {
@@ -212,12 +211,12 @@ namespace Dalvoza.Android
 
 			if (notification.Type == Notification.NotificationType.Push)
 			{
-				AndroidUtils.Debug("Push notification: " + notification.Message + "\nSent: " + new DateTime(notification.Timestamp), false, AndroidUtils.LogType.Info);
+				AndroidUtils.Debug("Push notification: " + notification.Message + "\nSent: " + new Java.Util.Date(notification.Timestamp), false, AndroidUtils.LogType.Info);
 				AndroidUtils.Debug("Received push notification", true, AndroidUtils.LogType.Info);
 			}
 			else
 			{
-				AndroidUtils.Debug("Local notification: " + notification.Message + "\nSent: " + new DateTime(notification.Timestamp), false, AndroidUtils.LogType.Info);
+				AndroidUtils.Debug("Local notification: " + notification.Message + "\nSent: " + new Java.Util.Date(notification.Timestamp), false, AndroidUtils.LogType.Info);
 				AndroidUtils.Debug("Received local notification", true, AndroidUtils.LogType.Info);
 			}
 		}
