@@ -519,9 +519,9 @@ namespace Common
                         return false;
                     }
 
-                    ServiceResponse response2 = Services.Instance.Calls.Accept (voiceInviteCode);
+                    ServiceResponse response = Services.Instance.Calls.Accept (voiceInviteCode);
 
-                    if(response2.Success) {
+                    if(response.Success) {
                         if(group != null) {
                             return FriendsService.CallGroup (groupId, false, false, null);
                         } else if(friend != null) {
