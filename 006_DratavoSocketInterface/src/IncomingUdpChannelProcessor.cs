@@ -43,7 +43,7 @@ namespace Dratavo.SocketInterface
                 receiveStarted = true;
 
                 //A UDP message must be at least the size of the header
-                if (data.Length < 13)
+                if (data.Length < MessageHeader.HeaderSize)
                 {
                     return;
                 }

@@ -64,7 +64,7 @@ namespace Dratavo.SocketInterface
 
             var body = new byte[Header.BodySize];
 
-            Buffer.BlockCopy(_buffer, 13, body, 0, Header.BodySize);
+            Buffer.BlockCopy(_buffer, MessageHeader.HeaderSize, body, 0, Header.BodySize);
 
             return body;
         }
@@ -106,8 +106,8 @@ namespace Dratavo.SocketInterface
         {
             _buffer = new byte[Header.TotalSize];
             //We get bytes relative to 0, rather than at an index
-            Buffer.BlockCopy(Header.GetBytes(), 0, _buffer, 0, 13);
-            Buffer.BlockCopy(data, 0, _buffer, 13, data.Length);
+            Buffer.BlockCopy(Header.GetBytes(), 0, _buffer, 0, MessageHeader.HeaderSize);
+            Buffer.BlockCopy(data, 0, _buffer, MessageHeader.HeaderSize, data.Length);
 
             //For outgoing messages, body will be ready
             _bodyIsInitialized = true;

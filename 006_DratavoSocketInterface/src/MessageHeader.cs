@@ -27,12 +27,12 @@ namespace Dratavo.SocketInterface
 			Buffer.BlockCopy(BitConverter.GetBytes(MessageType), 0, _buffer, 8, 4);
 			Buffer.BlockCopy(BitConverter.GetBytes(IsSerialized), 0, _buffer, 12, 1);
 
-			_bytesRead = 13;
+			_bytesRead = HeaderSize;
 		}
 
 		public bool IsComplete
 		{
-			get { return (_bytesRead == 13); }
+			get { return (_bytesRead == HeaderSize); }
 		}
 
 		public int ClientID { get; set; }
