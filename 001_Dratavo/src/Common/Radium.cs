@@ -93,7 +93,7 @@ namespace Common
                 UserReportingServiceRestClient.Initialize (configuration.UserReportingServiceUrl);
             };
 
-            UpdateTimeouts (TimeSpan.FromSeconds (20));
+            UpdateTimeouts (TimeSpan.FromSeconds (DefaultTimeoutSeconds));
         }
 
         public class StateUpdatedEventArgs : EventArgs

@@ -16,7 +16,7 @@ namespace Dalvoza.Android
             }
 
             int notificationId = extras.GetInt(BaseApp.KeyNotifications);
-            if (notificationId == 1234)
+            if (notificationId == GcmNotificationHelper.MessageNotificationID)
             {
                 Common.FileManager.WriteKey(BaseApp.KeyNotifications, null);
             }
