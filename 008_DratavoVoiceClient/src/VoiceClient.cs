@@ -689,7 +689,7 @@ namespace Dratavo.Voice.Client
         private uint GetNextSequenceNumber()
         {
            var t = _currentSequenceNumber = _currentSequenceNumber + 1;
-           if (_currentSequenceNumber > uint.Parse("4294966295")) t = _currentSequenceNumber = 1;
+           if (_currentSequenceNumber > 4294966295u) t = _currentSequenceNumber = 1;
            return t;
         }
 
