@@ -13,8 +13,7 @@ namespace Dalvoza.Android.Fragments
         {
             get
             {
-                var activityAB = (global::Android.Support.V7.App.AppCompatActivity)Activity;
-                return activityAB;
+                return (global::Android.Support.V7.App.AppCompatActivity)Activity;
             }
         }
     }

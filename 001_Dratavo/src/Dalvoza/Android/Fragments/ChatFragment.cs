@@ -117,7 +117,7 @@ namespace Dalvoza.Android.Fragments
 
             var view = inflater.Inflate(Resource.Layout.Chat, container, false);
 
-            ((BaseActivity)ActivityAB).ParentLayout = view.FindViewById(Resource.Id.mainLayout);
+            ((BaseActivity)Activity).ParentLayout = view.FindViewById(Resource.Id.mainLayout);
 
             _swipeRefreshLayout = view.FindViewById<SwipeRefreshLayout>(Resource.Id.swipe_refresh_layout);
             _swipeRefreshLayout.SetOnRefreshListener(this);
@@ -1328,7 +1328,7 @@ namespace Dalvoza.Android.Fragments
             settingsDialog.Window.RequestFeature(WindowFeatures.NoTitle);
             DisplayMetrics metrics = Activity.Resources.DisplayMetrics;
 
-            View upload_image_dialog = ((Activity)Activity).LayoutInflater.Inflate(Resource.Layout.UploadImageDialog, null);
+            View upload_image_dialog = Activity.LayoutInflater.Inflate(Resource.Layout.UploadImageDialog, null);
             ImageView imageView = upload_image_dialog.FindViewById<ImageView>(Resource.Id.FullResolutionImage);
             ViewGroup.LayoutParams imageViewParams = imageView.LayoutParameters;
             imageViewParams.Width = metrics.WidthPixels - 2 * AndroidUtils.GetPixelsFromDP(24);
