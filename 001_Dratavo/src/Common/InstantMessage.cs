@@ -199,8 +199,7 @@ namespace Common
         return "";
 
       // figure out what to send based on the userID
-      var value = "@" + member.UserID + ":" + (member.Username ?? "User-" + (member.UserID));
-      return value;
+      return "@" + member.UserID + ":" + (member.Username ?? "User-" + (member.UserID));
     }
 
     /// <summary>
@@ -240,8 +239,7 @@ namespace Common
 
     bool TokenIsUrl(string token)
     {
-      var match = UrlRegex.IsMatch(token);
-      return match;
+      return UrlRegex.IsMatch(token);
     }
 
     public static bool TokenIsEmoticon(string token)
@@ -340,8 +338,7 @@ namespace Common
     //     A description of why the message is being reported.
     public bool ReportSender(UserAbuseReportReason reason, string description)
     {
-      var success = Radium.ReportUser(SenderID, reason, description); 
-      return success;
+      return Radium.ReportUser(SenderID, reason, description);
     }
 
     public void ProcessMessage()

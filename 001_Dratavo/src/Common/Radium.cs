@@ -187,9 +187,7 @@ namespace Common
         public static string ClientVersion {
             get {
                 PackageInfo v = Android.App.Application.Context.PackageManager.GetPackageInfo (Android.App.Application.Context.PackageName, 0);
-                string t = v.VersionName + "." + v.VersionCode;
-
-                return t;
+                return v.VersionName + "." + v.VersionCode;
             }
         }
 
@@ -661,8 +659,7 @@ namespace Common
                     value = true.ToString ();
                 }
 
-                bool result = value == true.ToString();
-                return result;
+                return value == true.ToString();
             }
             set { FileManager.WriteKey ("Radium.ShouldShowCrashedUnexpectedlyAlert", value.ToString ()); }
         }

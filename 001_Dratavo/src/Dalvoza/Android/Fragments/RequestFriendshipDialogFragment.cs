@@ -73,8 +73,7 @@ namespace Dalvoza.Android.Fragments
             TitleIcon.Fit(Resource.Mipmap.profile_add_friend_icon);
             Message.SetHint(Resource.String.describe_yourself);
 
-            var root = ContentView;
-            return root;
+            return ContentView;
         }
 
         public override void OnDismiss(IDialogInterface dialog)
