@@ -150,7 +150,7 @@ namespace Common
                     if (_emoticonRegex != null)
                         return;
 
-                    var sb = "";
+                    var pattern = "";
                     Matches.Clear();
 
                     AssetManager assets = Android.App.Application.Context.Assets;
@@ -168,11 +168,11 @@ namespace Common
                         if (emojis.TryGetValue(key, out emojiObj))
                         {
                             Matches[emojiObj.shortname] = emojiObj.unicode;
-                            sb += "(" + Regex.Escape(emojiObj.shortname) + ")|";
+                            pattern += "(" + Regex.Escape(emojiObj.shortname) + ")|";
                             foreach (var ascii in emojiObj.aliases_ascii ?? new List<string>())
                             {
                                 Matches[ascii] = emojiObj.unicode;
-                                sb += "(" + Regex.Escape(ascii) + ")|";
+                                pattern += "(" + Regex.Escape(ascii) + ")|";
                             }
                         }
                     }
@@ -213,24 +213,24 @@ namespace Common
                             string dratavoReplaceKey;
                             replaceEmojiDict.TryGetValue(key, out dratavoReplaceKey);
                             Matches[dratavoReplaceKey] = value;
-                            sb += "(" + Regex.Escape(dratavoReplaceKey) + ")|";
+                            pattern += "(" + Regex.Escape(dratavoReplaceKey) + ")|";
                         }
                     }
 
-                    sb += "(" + Regex.Escape(":dratavo:") + ")|";
-                    sb += "(" + Regex.Escape("(dratavo)") + ")|";
+                    pattern += "(" + Regex.Escape(":dratavo:") + ")|";
+                    pattern += "(" + Regex.Escape("(dratavo)") + ")|";
                     Matches.Add(":dratavo:", "curseflame");
                     Matches.Add("(dratavo)", "curseflame");
 
-                    sb += "(" + Regex.Escape(":cv:") + ")|";
-                    sb += "(" + Regex.Escape("(cv)") + ")|";
+                    pattern += "(" + Regex.Escape(":cv:") + ")|";
+                    pattern += "(" + Regex.Escape("(cv)") + ")|";
                     Matches.Add(":cv:", "cursevoice");
                     Matches.Add("(cv)", "cursevoice");
 
-                    if (sb[sb.Length - 1] == '|')
-                        sb = sb.Substring(0, sb.Length - 1);
+                    if (pattern[pattern.Length - 1] == '|')
+                        pattern = pattern.Substring(0, pattern.Length - 1);
 
-                    _emoticonRegex = new Regex(sb, RegexOptions.IgnoreCase);
+                    _emoticonRegex = new Regex(pattern, RegexOptions.IgnoreCase);
                 }
             }
             catch (Exception e)

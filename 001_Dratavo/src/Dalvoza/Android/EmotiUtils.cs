@@ -25,28 +25,28 @@ namespace Dalvoza.Android
 
 		public static SpannableString Emotify(Activity context, string message, float fontSize)
 		{
-			using (var timer = new SimpleTimer("Emotify"))
+			using (new SimpleTimer("Emotify"))
 			{
-				var dic = EmoticonDatabase.Instance.Matches;
+				var matches = EmoticonDatabase.Instance.Matches;
 				var emoticonRegex = EmoticonDatabase.Instance.EmoticonRegex;
 				var matchCollection = emoticonRegex?.Matches(message);
 
 				if( matchCollection == null ||
 				    matchCollection.Count <= 0 ||
-				    dic == null ||
-				    dic.Count <= 0 ||
+				    matches == null ||
+				    matches.Count <= 0 ||
 				    matchCollection.Cast<Match>().Where(m => !string.IsNullOrEmpty(m.Value)).FirstOrDefault() == null)
 				{
 					return new SpannableString(message);
 				}
 
-				var dittionary = new Dictionary<string, string>();
+				var emoticonPaths = new Dictionary<string, string>();
 				foreach (Match match in matchCollection)
 				{
 					for (var i = 1; i < match.Groups.Count; i++)
 					{
 						var matchText = match.Groups[i].Value;
-						if (dittionary.ContainsKey(matchText))
+						if (emoticonPaths.ContainsKey(matchText))
 						{
 							continue;
 						}
@@ -56,7 +56,7 @@ namespace Dalvoza.Android
 
 						if (!string.IsNullOrEmpty(emotiIcon))
 						{
-							dittionary.Add(matchText, "EmojiOne/" + emotiIcon + ".png");
+							emoticonPaths.Add(matchText, "EmojiOne/" + emotiIcon + ".png");
 						}
 					}
 				}
@@ -64,10 +64,10 @@ namespace Dalvoza.Android
 				var spannableString = new SpannableString(message);
 
 				var tokenText = message;
-				foreach (var emoticon in dittionary.Keys)
+				foreach (var emoticon in emoticonPaths.Keys)
 				{
 					string replacement;
-					dittionary.TryGetValue(emoticon, out replacement);
+					emoticonPaths.TryGetValue(emoticon, out replacement);
 					if (!string.IsNullOrEmpty(replacement))
 					{
 						if(tokenText == emoticon)
