@@ -25,7 +25,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     tmp4 = source.ReadString();
                     if(tmp4 != null)
                     {
-                        obj.@GroupTitle = tmp4;
+                        obj.GroupTitle = tmp4;
                     }
                     break;
                 case 2:
@@ -39,7 +39,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     tmp4 = source.ReadString();
                     if(tmp4 != null)
                     {
-                        obj.@GroupAvatar = tmp4;
+                        obj.GroupAvatar = tmp4;
                     }
                     break;
                 case 3:
@@ -50,7 +50,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp6, source);
                         obj = tmp6;
                     }
-                    obj.@GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 4:
                     
@@ -60,7 +60,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp8, source);
                         obj = tmp8;
                     }
-                    obj.@ParentGroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.ParentGroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 5:
                     
@@ -70,7 +70,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp10, source);
                         obj = tmp10;
                     }
-                    obj.@RootGroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.RootGroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 6:
                     
@@ -83,7 +83,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     tmp4 = source.ReadString();
                     if(tmp4 != null)
                     {
-                        obj.@VoiceSessionCode = tmp4;
+                        obj.VoiceSessionCode = tmp4;
                     }
                     break;
                 case 7:
@@ -97,7 +97,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     tmp4 = source.ReadString();
                     if(tmp4 != null)
                     {
-                        obj.@MessageOfTheDay = tmp4;
+                        obj.MessageOfTheDay = tmp4;
                     }
                     break;
                 case 8:
@@ -119,7 +119,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         case 1000: tmp7 = global::Dratavo.Friends.Enums.GroupRole.Banned; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupRole), tmp14); break;
                     }
-                    obj.@GroupAccessLevel = tmp7;
+                    obj.GroupAccessLevel = tmp7;
                     break;
                 case 9:
                     
@@ -137,7 +137,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         case 2: tmp9 = global::Dratavo.Friends.Enums.GroupType.Secret; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupType), tmp17); break;
                     }
-                    obj.@GroupType = tmp9;
+                    obj.GroupType = tmp9;
                     break;
                 case 10:
                     
@@ -147,7 +147,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp18, source);
                         obj = tmp18;
                     }
-                    obj.@DisplayOrder = source.ReadInt32();
+                    obj.DisplayOrder = source.ReadInt32();
                     break;
                 case 11:
                     
@@ -157,7 +157,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp19, source);
                         obj = tmp19;
                     }
-                    obj.@MetaDataOnly = source.ReadBoolean();
+                    obj.MetaDataOnly = source.ReadBoolean();
                     break;
                 case 12:
                     
@@ -167,7 +167,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp20, source);
                         obj = tmp20;
                     }
-                    global::System.Collections.Generic.Dictionary<global::Dratavo.Friends.Enums.GroupPermissions, int> tmp21 = obj.@GroupPermissions;
+                    global::System.Collections.Generic.Dictionary<global::Dratavo.Friends.Enums.GroupPermissions, int> tmp21 = obj.GroupPermissions;
                     global::System.Collections.Generic.Dictionary<global::Dratavo.Friends.Enums.GroupPermissions, int> tmp22 = tmp21;
                     if(tmp21 == null)
                     {
@@ -189,7 +189,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     tmp22 = object.ReferenceEquals(tmp22, tmp21) ? null : tmp21;
                     if(tmp22 != null)
                     {
-                        obj.@GroupPermissions = tmp22;
+                        obj.GroupPermissions = tmp22;
                     }
                     break;
                 case 13:
@@ -200,7 +200,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp30, source);
                         obj = tmp30;
                     }
-                    global::System.Collections.Generic.Dictionary<global::Dratavo.Friends.Enums.GroupRole, string> tmp31 = obj.@GroupRoleNames;
+                    global::System.Collections.Generic.Dictionary<global::Dratavo.Friends.Enums.GroupRole, string> tmp31 = obj.GroupRoleNames;
                     global::System.Collections.Generic.Dictionary<global::Dratavo.Friends.Enums.GroupRole, string> tmp32 = tmp31;
                     if(tmp31 == null)
                     {
@@ -220,7 +220,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     tmp32 = object.ReferenceEquals(tmp32, tmp31) ? null : tmp31;
                     if(tmp32 != null)
                     {
-                        obj.@GroupRoleNames = tmp32;
+                        obj.GroupRoleNames = tmp32;
                     }
                     break;
                 case 14:
@@ -231,7 +231,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp38, source);
                         obj = tmp38;
                     }
-                    obj.@AllowTemporaryChildGroups = source.ReadBoolean();
+                    obj.AllowTemporaryChildGroups = source.ReadBoolean();
                     break;
                 case 15:
                     
@@ -241,7 +241,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp39, source);
                         obj = tmp39;
                     }
-                    obj.@ForcePushToTalk = source.ReadBoolean();
+                    obj.ForcePushToTalk = source.ReadBoolean();
                     break;
                 case 16:
                     
@@ -258,7 +258,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         case 1: tmp16 = global::Dratavo.Friends.Enums.GroupStatus.Locked; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.GroupStatus), tmp41); break;
                     }
-                    obj.@Status = tmp16;
+                    obj.Status = tmp16;
                     break;
                 case 17:
                     
@@ -268,7 +268,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp42, source);
                         obj = tmp42;
                     }
-                    obj.@IsDefaultChannel = source.ReadBoolean();
+                    obj.IsDefaultChannel = source.ReadBoolean();
                     break;
                 default:
                     
@@ -293,9 +293,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel
     }
     private static void Write(global::Dratavo.Friends.NotificationContracts.GroupPreferenceNotification obj, global::ProtoBuf.ProtoWriter dest)
     {
-        if((object)obj.@GetType() != (object)typeof(global::Dratavo.Friends.NotificationContracts.GroupPreferenceNotification)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupPreferenceNotification), obj.@GetType());
+        if(obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.GroupPreferenceNotification)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupPreferenceNotification), obj.GetType());
 
-        global::System.Guid tmp2 = obj.@GroupID;
+        global::System.Guid tmp2 = obj.GroupID;
         if(tmp2 != (global::System.Guid.Empty))
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
@@ -304,7 +304,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        global::Dratavo.Friends.Enums.NotificationPreference tmp3 = obj.@Preference;
+        global::Dratavo.Friends.Enums.NotificationPreference tmp3 = obj.Preference;
         if(tmp3 != global::Dratavo.Friends.Enums.NotificationPreference.All)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
@@ -327,7 +327,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        bool tmp4 = obj.@IsFavorite;
+        bool tmp4 = obj.IsFavorite;
         if(tmp4)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
@@ -336,7 +336,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        global::System.DateTime tmp5 = obj.@Timestamp;
+        global::System.DateTime tmp5 = obj.Timestamp;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, dest);
         global::ProtoBuf.BclHelpers.WriteDateTime(tmp5, dest);
     }
@@ -356,7 +356,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                         obj = tmp2;
                     }
-                    obj.@GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 2:
                     
@@ -374,7 +374,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         case 2: tmp5 = global::Dratavo.Friends.Enums.NotificationPreference.None; break;
                         default: source.ThrowEnumException(typeof(global::Dratavo.Friends.Enums.NotificationPreference), tmp6); break;
                     }
-                    obj.@Preference = tmp5;
+                    obj.Preference = tmp5;
                     break;
                 case 3:
                     
@@ -384,7 +384,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp7, source);
                         obj = tmp7;
                     }
-                    obj.@IsFavorite = source.ReadBoolean();
+                    obj.IsFavorite = source.ReadBoolean();
                     break;
                 case 4:
                     
@@ -394,7 +394,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp8, source);
                         obj = tmp8;
                     }
-                    obj.@Timestamp = global::ProtoBuf.BclHelpers.ReadDateTime(source);
+                    obj.Timestamp = global::ProtoBuf.BclHelpers.ReadDateTime(source);
                     break;
                 default:
                     
@@ -419,9 +419,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel
     }
     private static void Write(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineNotification obj, global::ProtoBuf.ProtoWriter dest)
     {
-        if((object)obj.@GetType() != (object)typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineNotification)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineNotification), obj.@GetType());
+        if(obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineNotification)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineNotification), obj.GetType());
 
-        global::System.Guid tmp2 = obj.@GroupID;
+        global::System.Guid tmp2 = obj.GroupID;
         if(tmp2 != (global::System.Guid.Empty))
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
@@ -430,7 +430,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        int tmp3 = obj.@SenderID;
+        int tmp3 = obj.SenderID;
         if(tmp3 != default(int))
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
@@ -439,7 +439,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        string tmp4 = obj.@InviteUrl;
+        string tmp4 = obj.InviteUrl;
         if(tmp4 != null)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
@@ -448,7 +448,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        global::System.DateTime tmp5 = obj.@TimeStamp;
+        global::System.DateTime tmp5 = obj.TimeStamp;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, dest);
         global::ProtoBuf.BclHelpers.WriteDateTime(tmp5, dest);
     }
@@ -467,7 +467,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                         obj = tmp2;
                     }
-                    obj.@GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 2:
                     
@@ -477,7 +477,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp3, source);
                         obj = tmp3;
                     }
-                    obj.@SenderID = source.ReadInt32();
+                    obj.SenderID = source.ReadInt32();
                     break;
                 case 3:
                     
@@ -490,7 +490,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     string tmp5 = source.ReadString();
                     if(tmp5 != null)
                     {
-                        obj.@InviteUrl = tmp5;
+                        obj.InviteUrl = tmp5;
                     }
                     break;
                 case 4:
@@ -501,7 +501,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp6, source);
                         obj = tmp6;
                     }
-                    obj.@TimeStamp = global::ProtoBuf.BclHelpers.ReadDateTime(source);
+                    obj.TimeStamp = global::ProtoBuf.BclHelpers.ReadDateTime(source);
                     break;
                 default:
                     
@@ -526,9 +526,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel
     }
     private static void Write(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineRequest obj, global::ProtoBuf.ProtoWriter dest)
     {
-        if((object)obj.@GetType() != (object)typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineRequest)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineRequest), obj.@GetType());
+        if(obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineRequest)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceDeclineRequest), obj.GetType());
 
-        global::System.Guid tmp2 = obj.@GroupID;
+        global::System.Guid tmp2 = obj.GroupID;
         if(tmp2 != (global::System.Guid.Empty))
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
@@ -537,7 +537,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        string tmp3 = obj.@InviteUrl;
+        string tmp3 = obj.InviteUrl;
         if(tmp3 != null)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
@@ -562,7 +562,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                         obj = tmp2;
                     }
-                    obj.@GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 2:
                     
@@ -575,7 +575,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     string tmp4 = source.ReadString();
                     if(tmp4 != null)
                     {
-                        obj.@InviteUrl = tmp4;
+                        obj.InviteUrl = tmp4;
                     }
                     break;
                 default:
@@ -601,9 +601,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel
     }
     private static void Write(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationNotification obj, global::ProtoBuf.ProtoWriter dest)
     {
-        if((object)obj.@GetType() != (object)typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationNotification)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationNotification), obj.@GetType());
+        if(obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationNotification)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationNotification), obj.GetType());
 
-        global::System.Guid tmp2 = obj.@GroupID;
+        global::System.Guid tmp2 = obj.GroupID;
         if(tmp2 != (global::System.Guid.Empty))
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
@@ -612,7 +612,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        int tmp3 = obj.@RequestorID;
+        int tmp3 = obj.RequestorID;
         if(tmp3 != default(int))
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
@@ -621,7 +621,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        string tmp4 = obj.@InviteUrl;
+        string tmp4 = obj.InviteUrl;
         if(tmp4 != null)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
@@ -630,7 +630,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        global::System.DateTime tmp5 = obj.@TimeStamp;
+        global::System.DateTime tmp5 = obj.TimeStamp;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, dest);
         global::ProtoBuf.BclHelpers.WriteDateTime(tmp5, dest);
     }
@@ -649,7 +649,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                         obj = tmp2;
                     }
-                    obj.@GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 2:
                     
@@ -659,7 +659,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp3, source);
                         obj = tmp3;
                     }
-                    obj.@RequestorID = source.ReadInt32();
+                    obj.RequestorID = source.ReadInt32();
                     break;
                 case 3:
                     
@@ -672,7 +672,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     string tmp5 = source.ReadString();
                     if(tmp5 != null)
                     {
-                        obj.@InviteUrl = tmp5;
+                        obj.InviteUrl = tmp5;
                     }
                     break;
                 case 4:
@@ -683,7 +683,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp6, source);
                         obj = tmp6;
                     }
-                    obj.@TimeStamp = global::ProtoBuf.BclHelpers.ReadDateTime(source);
+                    obj.TimeStamp = global::ProtoBuf.BclHelpers.ReadDateTime(source);
                     break;
                 default:
                     
@@ -708,9 +708,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel
     }
     private static void Write(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationRequest obj, global::ProtoBuf.ProtoWriter dest)
     {
-        if((object)obj.@GetType() != (object)typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationRequest)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationRequest), obj.@GetType());
+        if(obj.GetType() != typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationRequest)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationRequest), obj.GetType());
 
-        global::System.Guid tmp2 = obj.@GroupID;
+        global::System.Guid tmp2 = obj.GroupID;
         if(tmp2 != (global::System.Guid.Empty))
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
@@ -719,7 +719,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
         else
         {
         }
-        string tmp3 = obj.@InviteUrl;
+        string tmp3 = obj.InviteUrl;
         if(tmp3 != null)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
@@ -744,7 +744,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                         global::ProtoBuf.ProtoReader.NoteObject(tmp2, source);
                         obj = tmp2;
                     }
-                    obj.@GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
+                    obj.GroupID = global::ProtoBuf.BclHelpers.ReadGuid(source);
                     break;
                 case 2:
                     
@@ -757,7 +757,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
                     string tmp4 = source.ReadString();
                     if(tmp4 != null)
                     {
-                        obj.@InviteUrl = tmp4;
+                        obj.InviteUrl = tmp4;
                     }
                     break;
                 default:

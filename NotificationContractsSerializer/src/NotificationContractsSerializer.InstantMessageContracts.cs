@@ -9,7 +9,7 @@ using Dratavo.Friends.NotificationContracts;
     {
         private static void Write(global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse), obj.GetType());
+            if (obj.GetType() != typeof (global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse), obj.GetType());
             global::Dratavo.Friends.NotificationContracts.DeliveryStatus status = default(global::Dratavo.Friends.NotificationContracts.DeliveryStatus);
             if ((status = obj.Status) != global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser)
             {
@@ -36,7 +36,7 @@ using Dratavo.Friends.NotificationContracts;
                         break;
 
                     default:
-                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) status);
+                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, status);
                         break;
                 }
             }
@@ -61,7 +61,7 @@ using Dratavo.Friends.NotificationContracts;
             while ((fieldNumber = reader.ReadFieldHeader()) > 0) switch (fieldNumber)
                     {
                         case 1:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
                             int rawStatus = default(int);
                             switch (rawStatus = reader.ReadInt32())
                             {
@@ -92,30 +92,30 @@ using Dratavo.Friends.NotificationContracts;
                             obj.Status = status;
                             break;
                         case 2:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
                             System.Guid groupId = default(System.Guid);
                             groupId = ProtoBuf.BclHelpers.ReadGuid(reader);
                             obj.GroupID = groupId;
                             break;
                         case 3:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
                             System.String inviteUrl = default(System.String);
                             inviteUrl = reader.ReadString();
                             if (inviteUrl != null) obj.InviteUrl = inviteUrl;
                             break;
 
                         default:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
                             reader.SkipField();
                             break;
                     }
-            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
+            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.GroupVoiceInvitationResponse(), reader);
             return obj;
         }
 
         private static void Write(global::Dratavo.Friends.NotificationContracts.HealthCheckRequest obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.HealthCheckRequest)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.HealthCheckRequest), obj.GetType());
+            if (obj.GetType() != typeof (global::Dratavo.Friends.NotificationContracts.HealthCheckRequest)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.HealthCheckRequest), obj.GetType());
             System.String apiKey = default(System.String);
             if ((apiKey = obj.ApiKey) != null)
             {
@@ -136,30 +136,30 @@ using Dratavo.Friends.NotificationContracts;
             while ((fieldNumber = reader.ReadFieldHeader()) > 0) switch (fieldNumber)
                     {
                         case 1:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
                             System.String apiKey = default(System.String);
                             apiKey = reader.ReadString();
                             if (apiKey != null) obj.ApiKey = apiKey;
                             break;
                         case 2:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
                             System.String machineName = default(System.String);
                             machineName = reader.ReadString();
                             if (machineName != null) obj.MachineName = machineName;
                             break;
 
                         default:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
                             reader.SkipField();
                             break;
                     }
-            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
+            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.HealthCheckRequest(), reader);
             return obj;
         }
 
         private static void Write(global::Dratavo.Friends.NotificationContracts.InstantMessageNotification obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageNotification)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageNotification), obj.GetType());
+            if (obj.GetType() != typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageNotification)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageNotification), obj.GetType());
             System.Int32 senderId = default(System.Int32);
             if ((senderId = obj.SenderID) != default(global::System.Int32))
             {
@@ -202,54 +202,54 @@ using Dratavo.Friends.NotificationContracts;
             while ((fieldNumber = reader.ReadFieldHeader()) > 0) switch (fieldNumber)
                     {
                         case 1:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
                             System.Int32 senderId = default(System.Int32);
                             senderId = reader.ReadInt32();
                             obj.SenderID = senderId;
                             break;
                         case 2:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
                             System.String message = default(System.String);
                             message = reader.ReadString();
                             if (message != null) obj.Message = message;
                             break;
                         case 3:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
                             System.Int32 recipientId = default(System.Int32);
                             recipientId = reader.ReadInt32();
                             obj.RecipientID = recipientId;
                             break;
                         case 4:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
                             System.DateTime timestamp = default(System.DateTime);
                             timestamp = ProtoBuf.BclHelpers.ReadDateTime(reader);
                             obj.Timestamp = timestamp;
                             break;
                         case 5:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
                             System.Guid clientId = default(System.Guid);
                             clientId = ProtoBuf.BclHelpers.ReadGuid(reader);
                             obj.ClientID = clientId;
                             break;
                         case 6:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
                             System.Guid serverId = default(System.Guid);
                             serverId = ProtoBuf.BclHelpers.ReadGuid(reader);
                             obj.ServerID = serverId;
                             break;
 
                         default:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
                             reader.SkipField();
                             break;
                     }
-            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
+            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageNotification(), reader);
             return obj;
         }
 
         private static void Write(global::Dratavo.Friends.NotificationContracts.InstantMessageRequest obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageRequest)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageRequest), obj.GetType());
+            if (obj.GetType() != typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageRequest)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageRequest), obj.GetType());
             System.Int32 friendId = default(System.Int32);
             if ((friendId = obj.FriendID) != default(global::System.Int32))
             {
@@ -276,36 +276,36 @@ using Dratavo.Friends.NotificationContracts;
             while ((fieldNumber = reader.ReadFieldHeader()) > 0) switch (fieldNumber)
                     {
                         case 1:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
                             System.Int32 friendId = default(System.Int32);
                             friendId = reader.ReadInt32();
                             obj.FriendID = friendId;
                             break;
                         case 2:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
                             System.String message = default(System.String);
                             message = reader.ReadString();
                             if (message != null) obj.Message = message;
                             break;
                         case 3:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
                             System.Guid clientId = default(System.Guid);
                             clientId = ProtoBuf.BclHelpers.ReadGuid(reader);
                             obj.ClientID = clientId;
                             break;
 
                         default:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
                             reader.SkipField();
                             break;
                     }
-            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
+            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageRequest(), reader);
             return obj;
         }
 
         private static void Write(global::Dratavo.Friends.NotificationContracts.InstantMessageResponse obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageResponse)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageResponse), obj.GetType());
+            if (obj.GetType() != typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageResponse)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.InstantMessageResponse), obj.GetType());
             global::Dratavo.Friends.NotificationContracts.DeliveryStatus status = default(global::Dratavo.Friends.NotificationContracts.DeliveryStatus);
             if ((status = obj.Status) != global::Dratavo.Friends.NotificationContracts.DeliveryStatus.UnknownUser)
             {
@@ -332,7 +332,7 @@ using Dratavo.Friends.NotificationContracts;
                         break;
 
                     default:
-                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) status);
+                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, status);
                         break;
                 }
             }
@@ -357,7 +357,7 @@ using Dratavo.Friends.NotificationContracts;
             while ((fieldNumber = reader.ReadFieldHeader()) > 0) switch (fieldNumber)
                     {
                         case 1:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
                             int rawStatus = default(int);
                             switch (rawStatus = reader.ReadInt32())
                             {
@@ -388,30 +388,30 @@ using Dratavo.Friends.NotificationContracts;
                             obj.Status = status;
                             break;
                         case 2:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
                             System.Int32 recipientId = default(System.Int32);
                             recipientId = reader.ReadInt32();
                             obj.RecipientID = recipientId;
                             break;
                         case 3:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
                             System.Guid clientId = default(System.Guid);
                             clientId = ProtoBuf.BclHelpers.ReadGuid(reader);
                             obj.ClientID = clientId;
                             break;
 
                         default:
-                            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
+                            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
                             reader.SkipField();
                             break;
                     }
-            if ((object) obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
+            if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.InstantMessageResponse(), reader);
             return obj;
         }
 
         private static void Write(global::Dratavo.Friends.NotificationContracts.JoinRequest obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object) obj.GetType() != (object) typeof (global::Dratavo.Friends.NotificationContracts.JoinRequest)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.JoinRequest), obj.GetType());
+            if (obj.GetType() != typeof (global::Dratavo.Friends.NotificationContracts.JoinRequest)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (global::Dratavo.Friends.NotificationContracts.JoinRequest), obj.GetType());
             System.Int32 userId = default(System.Int32);
             if ((userId = obj.UserID) != default(global::System.Int32))
             {
@@ -456,7 +456,7 @@ using Dratavo.Friends.NotificationContracts;
                         break;
 
                     default:
-                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) connectionStatus);
+                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, connectionStatus);
                         break;
                 }
             }
@@ -510,7 +510,7 @@ using Dratavo.Friends.NotificationContracts;
                         break;
 
                     default:
-                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) cipherAlgorithm);
+                        ProtoBuf.ProtoWriter.ThrowEnumException(writer, cipherAlgorithm);
                         break;
                 }
             }

@@ -68,7 +68,7 @@ switch (num) {
 case 1: {
 if (obj == null) ProtoReader.NoteObject(obj = new global::Dratavo.Friends.NotificationContracts.UserChangeNotification(), source);
 global::Dratavo.Friends.NotificationContracts.UserContract objValue = obj.User;
-SubItemToken __loc_token = ProtoReader.StartSubItem(source); global::Dratavo.Friends.NotificationContracts.UserContract __loc_result_User = Read(objValue, source); ProtoReader.EndSubItem(__loc_token, source); var tmp0 = __loc_result_User; if (((object)tmp0) != null)
+SubItemToken __loc_token = ProtoReader.StartSubItem(source); global::Dratavo.Friends.NotificationContracts.UserContract __loc_result_User = Read(objValue, source); ProtoReader.EndSubItem(__loc_token, source); var tmp0 = __loc_result_User; if (tmp0 != null)
 {
 obj.User = tmp0;
 }

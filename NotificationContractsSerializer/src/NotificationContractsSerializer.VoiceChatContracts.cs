@@ -18,7 +18,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			switch(num)
 			{
 			case 1:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageNotification(), source);
@@ -28,7 +28,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				instance.SenderID = num2;
 				break;
 			case 2:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageNotification(), source);
@@ -41,7 +41,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				}
 				break;
 			case 3:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageNotification(), source);
@@ -52,7 +52,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			default:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageNotification(), source);
@@ -63,7 +63,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			}
 		}
-		if ((object)instance == null)
+		if (instance == null)
 		{
 			object obj;
 			ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageNotification(), source);
@@ -73,9 +73,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 	}
 	private static void Write(Dratavo.Voice.Contracts.ChatMessageRequest instance, global::ProtoBuf.ProtoWriter dest)
 	{
-		if ((object)((object)instance).GetType() != (object)typeof(Dratavo.Voice.Contracts.ChatMessageRequest))
+		if (instance.GetType() != typeof(Dratavo.Voice.Contracts.ChatMessageRequest))
 		{
-			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.ChatMessageRequest), ((object)instance).GetType());
+			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.ChatMessageRequest), instance.GetType());
 		}
 		string body = instance.Body;
 		if (body != null)
@@ -92,7 +92,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			switch(num)
 			{
 			case 1:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageRequest(), source);
@@ -106,7 +106,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			default:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageRequest(), source);
@@ -117,7 +117,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			}
 		}
-		if ((object)instance == null)
+		if (instance == null)
 		{
 			object obj;
 			ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageRequest(), source);
@@ -127,9 +127,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 	}
 	private static void Write(Dratavo.Voice.Contracts.ChatMessageResponse instance, global::ProtoBuf.ProtoWriter dest)
 	{
-		if ((object)((object)instance).GetType() != (object)typeof(Dratavo.Voice.Contracts.ChatMessageResponse))
+		if (instance.GetType() != typeof(Dratavo.Voice.Contracts.ChatMessageResponse))
 		{
-			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.ChatMessageResponse), ((object)instance).GetType());
+			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.ChatMessageResponse), instance.GetType());
 		}
 		Dratavo.Voice.Contracts.ChatMessageStatus status = instance.Status;
 		if (status != 0)
@@ -144,7 +144,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 					{
 						if (chatMessageStatus != Dratavo.Voice.Contracts.ChatMessageStatus.Error)
 						{
-							global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, (object)chatMessageStatus);
+							global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, chatMessageStatus);
 						}
 						else
 						{
@@ -179,7 +179,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			switch(num)
 			{
 			case 1:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageResponse(), source);
@@ -207,7 +207,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				instance.Status = status;
 				break;
 			case 2:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageResponse(), source);
@@ -218,7 +218,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			default:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageResponse(), source);
@@ -229,7 +229,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			}
 		}
-		if ((object)instance == null)
+		if (instance == null)
 		{
 			object obj;
 			ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.ChatMessageResponse(), source);
@@ -239,9 +239,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 	}
 	private static void Write(Dratavo.Voice.Contracts.CodecInfo instance, global::ProtoBuf.ProtoWriter dest)
 	{
-		if ((object)((object)instance).GetType() != (object)typeof(Dratavo.Voice.Contracts.CodecInfo))
+		if (instance.GetType() != typeof(Dratavo.Voice.Contracts.CodecInfo))
 		{
-			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.CodecInfo), ((object)instance).GetType());
+			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.CodecInfo), instance.GetType());
 		}
 		string name = instance.Name;
 		if (name != null)
@@ -264,7 +264,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			switch(num)
 			{
 			case 1:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.CodecInfo(), source);
@@ -277,7 +277,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				}
 				break;
 			case 2:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.CodecInfo(), source);
@@ -288,7 +288,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			default:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.CodecInfo(), source);
@@ -299,7 +299,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			}
 		}
-		if ((object)instance == null)
+		if (instance == null)
 		{
 			object obj;
 			ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.CodecInfo(), source);
@@ -309,9 +309,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 	}
 	private static void Write(Dratavo.Voice.Contracts.FailoverNotification instance, global::ProtoBuf.ProtoWriter dest)
 	{
-		if ((object)((object)instance).GetType() != (object)typeof(Dratavo.Voice.Contracts.FailoverNotification))
+		if (instance.GetType() != typeof(Dratavo.Voice.Contracts.FailoverNotification))
 		{
-			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.FailoverNotification), ((object)instance).GetType());
+			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.FailoverNotification), instance.GetType());
 		}
 		string hostName = instance.HostName;
 		if (hostName != null)
@@ -347,7 +347,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			switch(num)
 			{
 			case 1:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.FailoverNotification(), source);
@@ -360,7 +360,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				}
 				break;
 			case 2:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.FailoverNotification(), source);
@@ -373,7 +373,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				}
 				break;
 			case 3:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.FailoverNotification(), source);
@@ -383,7 +383,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				instance.Port = port;
 				break;
 			case 4:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.FailoverNotification(), source);
@@ -394,7 +394,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			default:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.FailoverNotification(), source);
@@ -405,7 +405,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			}
 		}
-		if ((object)instance == null)
+		if (instance == null)
 		{
 			object obj;
 			ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.FailoverNotification(), source);
@@ -415,9 +415,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 	}
 	private static void Write(Dratavo.Voice.Contracts.GetUsersRequest instance, global::ProtoBuf.ProtoWriter dest)
 	{
-		if ((object)((object)instance).GetType() != (object)typeof(Dratavo.Voice.Contracts.GetUsersRequest))
+		if (instance.GetType() != typeof(Dratavo.Voice.Contracts.GetUsersRequest))
 		{
-			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.GetUsersRequest), ((object)instance).GetType());
+			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.GetUsersRequest), instance.GetType());
 		}
 		bool signal = instance.Signal;
 		if (signal)
@@ -434,7 +434,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			switch(num)
 			{
 			case 1:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersRequest(), source);
@@ -445,7 +445,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			default:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersRequest(), source);
@@ -456,7 +456,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			}
 		}
-		if ((object)instance == null)
+		if (instance == null)
 		{
 			object obj;
 			ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersRequest(), source);
@@ -466,9 +466,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 	}
 	private static void Write(Dratavo.Voice.Contracts.GetUsersResponse instance, global::ProtoBuf.ProtoWriter dest)
 	{
-		if ((object)((object)instance).GetType() != (object)typeof(Dratavo.Voice.Contracts.GetUsersResponse))
+		if (instance.GetType() != typeof(Dratavo.Voice.Contracts.GetUsersResponse))
 		{
-			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.GetUsersResponse), ((object)instance).GetType());
+			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.GetUsersResponse), instance.GetType());
 		}
 		Dratavo.Voice.Contracts.VoiceSessionMember[] users = instance.Users;
 		SubItemToken token;
@@ -477,12 +477,12 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			Dratavo.Voice.Contracts.VoiceSessionMember[] array = users;
 			foreach (Dratavo.Voice.Contracts.VoiceSessionMember voiceSessionMember in array)
 			{
-				if ((object)voiceSessionMember == null)
+				if (voiceSessionMember == null)
 				{
 					continue;
 				}
 				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, dest);
-				token = ProtoWriter.StartSubItem((object)voiceSessionMember, dest);
+				token = ProtoWriter.StartSubItem(voiceSessionMember, dest);
 				Write(voiceSessionMember, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
@@ -502,7 +502,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 						{
 							if (voiceInstanceType != Dratavo.Voice.Enums.VoiceInstanceType.MultiFriend)
 							{
-								global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, (object)voiceInstanceType);
+								global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, voiceInstanceType);
 							}
 							else
 							{
@@ -535,12 +535,12 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			Dratavo.Voice.Contracts.PendingUser[] array2 = pendingUsers;
 			foreach (Dratavo.Voice.Contracts.PendingUser pendingUser in array2)
 			{
-				if ((object)pendingUser == null)
+				if (pendingUser == null)
 				{
 					continue;
 				}
 				global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
-				token = ProtoWriter.StartSubItem((object)pendingUser, dest);
+				token = ProtoWriter.StartSubItem(pendingUser, dest);
 				Write(pendingUser, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
@@ -559,7 +559,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			{
 			case 1:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersResponse(), source);
@@ -604,7 +604,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			case 2:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersResponse(), source);
@@ -637,7 +637,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			case 3:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersResponse(), source);
@@ -681,7 +681,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			}
 			case 4:
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersResponse(), source);
@@ -692,7 +692,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 				break;
 			default:
 			{
-				if ((object)instance == null)
+				if (instance == null)
 				{
 					object obj;
 					ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersResponse(), source);
@@ -703,7 +703,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 			}
 			}
 		}
-		if ((object)instance == null)
+		if (instance == null)
 		{
 			object obj;
 			ProtoReader.NoteObject(obj = new Dratavo.Voice.Contracts.GetUsersResponse(), source);
@@ -713,9 +713,9 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 	}
 	private static void Write(Dratavo.Voice.Contracts.JoinSessionRequest instance, global::ProtoBuf.ProtoWriter dest)
 	{
-		if ((object)((object)instance).GetType() != (object)typeof(Dratavo.Voice.Contracts.JoinSessionRequest))
+		if (instance.GetType() != typeof(Dratavo.Voice.Contracts.JoinSessionRequest))
 		{
-			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.JoinSessionRequest), ((object)instance).GetType());
+			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Voice.Contracts.JoinSessionRequest), instance.GetType());
 		}
 		string sessionID = instance.SessionID;
 		if (sessionID != null)
@@ -783,7 +783,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel {
 		if (codecInfo != null)
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.String, dest);
-			SubItemToken token = ProtoWriter.StartSubItem((object)codecInfo, dest);
+			SubItemToken token = ProtoWriter.StartSubItem(codecInfo, dest);
 			Write(codecInfo, dest);
 			ProtoWriter.EndSubItem(token, dest);
 		}

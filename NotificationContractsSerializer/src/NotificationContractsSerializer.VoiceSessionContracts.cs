@@ -79,7 +79,7 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 
             private static void Write(global::Dratavo.Voice.Contracts.JoinSessionResponse obj, global::ProtoBuf.ProtoWriter writer)
             {
-                if ((object)obj.GetType() != typeof(global::Dratavo.Voice.Contracts.JoinSessionResponse))
+                if (obj.GetType() != typeof(global::Dratavo.Voice.Contracts.JoinSessionResponse))
                 {
                     global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Voice.Contracts.JoinSessionResponse), obj.GetType());
                 }
@@ -325,7 +325,7 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 
         private static void Write(global::Dratavo.Voice.Contracts.LeaveSessionRequest obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object)obj.GetType() != typeof(global::Dratavo.Voice.Contracts.LeaveSessionRequest))
+            if (obj.GetType() != typeof(global::Dratavo.Voice.Contracts.LeaveSessionRequest))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Voice.Contracts.LeaveSessionRequest), obj.GetType());
             }
@@ -359,7 +359,7 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 
 		private static void Write(global::Dratavo.Voice.Contracts.PendingUser obj, global::ProtoBuf.ProtoWriter writer)
 		{
-			if((object)obj.GetType() != typeof(global::Dratavo.Voice.Contracts.PendingUser))
+			if(obj.GetType() != typeof(global::Dratavo.Voice.Contracts.PendingUser))
 			{
 				global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Voice.Contracts.PendingUser), obj.GetType());
 			}
@@ -415,7 +415,7 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 
         private static void Write(global::Dratavo.Voice.Contracts.RemovePendingUserNotification obj, global::ProtoBuf.ProtoWriter writer)
         {
-            if ((object)obj.GetType() != typeof(global::Dratavo.Voice.Contracts.RemovePendingUserNotification))
+            if (obj.GetType() != typeof(global::Dratavo.Voice.Contracts.RemovePendingUserNotification))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Voice.Contracts.RemovePendingUserNotification), obj.GetType());
             }
@@ -494,7 +494,7 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 
 		private static void Write(global::Dratavo.Voice.Contracts.TransmitEndNotification obj, global::ProtoBuf.ProtoWriter writer)
 		{
-			if((object)obj.GetType() != typeof(global::Dratavo.Voice.Contracts.TransmitEndNotification))
+			if(obj.GetType() != typeof(global::Dratavo.Voice.Contracts.TransmitEndNotification))
 			{
 				global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Voice.Contracts.TransmitEndNotification), obj.GetType());
 			}
@@ -528,7 +528,7 @@ public sealed partial class NotificationContractsSerializer : global::ProtoBuf.M
 
 		private static void Write(global::Dratavo.Voice.Contracts.TransmitEndRequest obj, global::ProtoBuf.ProtoWriter writer)
 		{
-			if((object)obj.GetType() != typeof(global::Dratavo.Voice.Contracts.TransmitEndRequest))
+			if(obj.GetType() != typeof(global::Dratavo.Voice.Contracts.TransmitEndRequest))
 			{
 				global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Dratavo.Voice.Contracts.TransmitEndRequest), obj.GetType());
 			}

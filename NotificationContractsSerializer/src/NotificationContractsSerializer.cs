@@ -48,7 +48,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 
     private static void Write(ConversationReadNotification obj, ProtoWriter writer)
     {
-        Type actualType = ((object)obj).GetType();
+        Type actualType = obj.GetType();
         if (actualType != typeof(Dratavo.Friends.NotificationContracts.ConversationReadNotification))
         {
             TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Friends.NotificationContracts.ConversationReadNotification), actualType);
@@ -128,7 +128,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 
     private static void Write(ConversationReadRequest obj, ProtoWriter writer)
     {
-        Type actualType = ((object)obj).GetType();
+        Type actualType = obj.GetType();
         if (actualType != typeof(Dratavo.Friends.NotificationContracts.ConversationReadRequest))
         {
             TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Friends.NotificationContracts.ConversationReadRequest), actualType);
@@ -208,7 +208,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 
     private static void Write(FriendshipChangeNotification obj, ProtoWriter writer)
     {
-        Type actualType = ((object)obj).GetType();
+        Type actualType = obj.GetType();
         if (actualType != typeof(Dratavo.Friends.NotificationContracts.FriendshipChangeNotification))
         {
             TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Friends.NotificationContracts.FriendshipChangeNotification), actualType);
@@ -265,7 +265,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 
     private static void Write(FriendshipContract obj, ProtoWriter writer)
     {
-        Type actualType = ((object)obj).GetType();
+        Type actualType = obj.GetType();
         if (actualType != typeof(Dratavo.Friends.NotificationContracts.FriendshipContract))
         {
             TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Friends.NotificationContracts.FriendshipContract), actualType);
@@ -660,7 +660,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 
     private static void Write(FriendshipRemovedNotification obj, ProtoWriter writer)
     {
-        Type actualType = ((object)obj).GetType();
+        Type actualType = obj.GetType();
         if (actualType != typeof(Dratavo.Friends.NotificationContracts.FriendshipRemovedNotification))
         {
             TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Friends.NotificationContracts.FriendshipRemovedNotification), actualType);
@@ -709,7 +709,7 @@ public sealed partial class NotificationContractsSerializer : TypeModel
 
     private static void Write(FriendshipStatusNotification obj, ProtoWriter writer)
     {
-        Type actualType = ((object)obj).GetType();
+        Type actualType = obj.GetType();
         if (actualType != typeof(Dratavo.Friends.NotificationContracts.FriendshipStatusNotification))
         {
             TypeModel.ThrowUnexpectedSubtype(typeof(Dratavo.Friends.NotificationContracts.FriendshipStatusNotification), actualType);
