@@ -11,7 +11,6 @@ namespace Dalvoza.Android
 	[Service]
 	public class GcmService : GcmServiceBase
 	{
-		private readonly List<System.Threading.Timer> pendingTimers = new List<System.Threading.Timer>();
 		private static readonly object notificationLock = new object();
 
 		public GcmService()
@@ -57,13 +56,8 @@ namespace Dalvoza.Android
 				}
 
 				// We add a small delay here to allow Radium to update since notifications typically get received before Radium connects
-				System.Threading.Timer timer = null;
-				timer = new System.Threading.Timer((o) =>
+				System.Threading.Tasks.Task.Delay(150).ContinueWith((t) =>
 				{
-					lock (pendingTimers)
-						pendingTimers.Remove(timer);
-					timer.Dispose();
-
 					lock (notificationLock)
 					{
 						int type;
@@ -104,10 +98,7 @@ namespace Dalvoza.Android
 								break;
 						}
 					}
-				}, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
-				lock (pendingTimers)
-					pendingTimers.Add(timer);
-				timer.Change(150, System.Threading.Timeout.Infinite);
+				});
 			}
 		}
 
