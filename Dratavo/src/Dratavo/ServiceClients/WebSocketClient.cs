@@ -78,7 +78,17 @@ namespace Dratavo.ServiceClients
 		{
 			tokenSource?.Cancel();
 			tokenSource = new CancellationTokenSource();
-			await socket.ConnectAsync(new Uri(url), tokenSource.Token);
+			try
+			{
+				await socket.ConnectAsync(new Uri(url), tokenSource.Token);
+			}
+			catch (Exception)
+			{
+				// A server that can't be reached or refuses the handshake is reported like a lost
+				// connection.
+				OnDisconnected(DisconnectReason.Unknown);
+				return;
+			}
 			// The loop starts before SocketConnected is raised, so it is already running when
 			// handlers are called.
 			StartListening();
@@ -92,9 +102,17 @@ namespace Dratavo.ServiceClients
 
 		async void Disconnect(DisconnectReason reason, WebSocketCloseStatus? closeStatus)
 		{
+			try
+			{
+				// Closes before cancelling, since cancelling a pending receive aborts the socket.
+				await socket.CloseAsync(closeStatus ?? WebSocketCloseStatus.NormalClosure, string.Empty, tokenSource.Token);
+			}
+			catch (Exception)
+			{
+				// A socket that has already failed has nothing left to close.
+			}
 			tokenSource?.Cancel();
 			tokenSource = new CancellationTokenSource();
-			await socket.CloseAsync(closeStatus ?? WebSocketCloseStatus.NormalClosure, string.Empty, tokenSource.Token);
 			OnDisconnected(reason);
 		}
 
@@ -115,8 +133,12 @@ namespace Dratavo.ServiceClients
 						if (result.MessageType == WebSocketMessageType.Close)
 						{
 							// Answers the server's close with a close of our own, passing on the
-							// server's status.
-							Disconnect(DisconnectReason.ServerInitiated, result.CloseStatus);
+							// server's status; the answer to our own close ends the loop quietly.
+							if (socket.State == WebSocketState.CloseReceived)
+							{
+								Disconnect(DisconnectReason.ServerInitiated, result.CloseStatus);
+							}
+							return;
 						}
 						else
 						{
