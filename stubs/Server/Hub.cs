@@ -88,6 +88,7 @@ namespace Dratavo.StubServer
                 var u = c.Me; var b = c.Body;
                 u.Name = (string)b["Name"] ?? u.Name; u.City = (string)b["City"] ?? u.City; u.State = (string)b["State"] ?? u.State;
                 u.CountryCode = (string)b["CountryCode"] ?? u.CountryCode; u.AboutMe = (string)b["AboutMe"] ?? u.AboutMe;
+                u.AvatarUrl = (string)b["AvatarUrl"] ?? u.AvatarUrl;
                 s.Push.ToUser(u.ID, N.UserChange, new { User = s.UserContract(u) });
                 return null;
             });

@@ -124,6 +124,9 @@ namespace Dratavo.Tests
             Assert.Equal(avatars.Select(a => "<" + a + ">"), phone.Rows("notification_set_avatar_grid"));
             Run("row notification_set_avatar_grid 1");
             Assert.Equal(avatars[1], Phone.Ui(() => ((Android.Widget.ImageView)Phone.Find("avatar")).ImageSource));
+            Run("menu edit_menu_submit");
+            Until(() => alice.AvatarUrl == avatars[1]);
+            Assert.True(phone.Until(() => Phone.Ui(() => ((Android.Widget.ImageView)Phone.Find("Avatar")).ImageSource) == avatars[1]), phone.Screen()); // the own profile shows it
         }
 
         [Fact]

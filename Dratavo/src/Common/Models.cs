@@ -76,6 +76,7 @@ namespace Common
 			User.State = profile.State;
 			User.CountryCode = profile.CountryCode;
 			User.AboutMe = profile.AboutMe;
+			User.AvatarUrl = profile.AvatarUrl;
 			Update (User);
 		}
 

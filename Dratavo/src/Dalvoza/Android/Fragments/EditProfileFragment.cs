@@ -206,7 +206,8 @@ namespace Dalvoza.Android.Fragments
                         City = _city.Text,
                         CountryCode = _countryCode,
                         Name = _realName.Text,
-                        State = _state.Text
+                        State = _state.Text,
+                        AvatarUrl = _avatarUrl
                     };
                     System.Threading.Tasks.Task.Factory.StartNew(() =>
                     {

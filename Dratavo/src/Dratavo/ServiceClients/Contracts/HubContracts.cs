@@ -18,6 +18,7 @@ namespace Dratavo.ServiceClients.Contracts
         public string State { get; set; }
         public string CountryCode { get; set; }
         public string AboutMe { get; set; }
+        public string AvatarUrl { get; set; }
     }
 
     public class ChangeStatusRequest
