@@ -52,6 +52,12 @@ namespace Dratavo.SocketInterface
                 var indexAdjustment = message.AddHeaderData(data, 0);
                 indexAdjustment += message.AddIncomingData(data, indexAdjustment);
 
+                //A datagram shorter than the size its header gives is dropped
+                if (!message.IsReceiveComplete)
+                {
+                    return;
+                }
+
                 tempInterface.RaiseMessageReceived(message);
 
                 Trace("ProcessReceive");

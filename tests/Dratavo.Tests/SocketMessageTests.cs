@@ -101,6 +101,34 @@ namespace Dratavo.Tests
         }
 
         [Fact]
+        public void ADatagramShorterThanItsHeaderSaysIsDropped()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var received = new BlockingCollection<byte[]>();
+            using (var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port)))
+            using (var client = new ClientSocketInterface(IPAddress.Loopback, port, ClientSocketOptions.None))
+            {
+                client.MessageReceived += (s, e) => received.Add(e.Message.GetBody());
+                Assert.True(client.Connect(2000));
+                client.IncomingDataChannelProcessor.Start();
+                client.SendPacket(new TestContract { Message = new byte[] { 1 } });
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                udp.Receive(ref from);
+
+                var message = new TestContract { Message = new byte[] { 1, 2, 3, 4 } }.ToMessage();
+                var whole = Bytes(message);
+                udp.Send(whole, whole.Length - 2, from);
+                udp.Send(whole, whole.Length, from);
+                Assert.True(received.TryTake(out var first, 5000));
+                Assert.False(received.TryTake(out _, 500));
+                Assert.Equal(message.GetBody(), first);
+            }
+            listener.Stop();
+        }
+
+        [Fact]
         public void ClosingTheServerSideDisconnectsTheClient()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
