@@ -279,10 +279,12 @@ namespace Common
                 var currentTimerTick = Stopwatch.StartNew();
                 for (int x = 0; x < _jitterBuffers.Length; x++)
                 {
-                    // Null entries are free slots and are skipped.
-                    if (_jitterBuffers[x] != null)
+                    // Null entries are free slots and are skipped. The slot is read once, since
+                    // RemoveUser may free it meanwhile.
+                    var jitterBuffer = _jitterBuffers[x];
+                    if (jitterBuffer != null)
                     {
-                        _jitterBuffers[x].OnTimerTick();
+                        jitterBuffer.OnTimerTick();
                     }
                 }
 
@@ -379,12 +381,12 @@ namespace Common
                         // scratch array and returns its byte count.
                         var encodedLength = _opusEncoder.Encode(voiceData, readResult, encodedVoicePacket);
 
-                        // VoiceClient receives an array sized to the packet that is not shared
-                        // with the next frame's encode.
-                        var exactVoicePacket = new byte[encodedLength];
-                        Buffer.BlockCopy(encodedVoicePacket, 0, exactVoicePacket, 0, encodedLength);
                         if (encodedLength > 0)
                         {
+                            // VoiceClient receives an array sized to the packet that is not shared
+                            // with the next frame's encode.
+                            var exactVoicePacket = new byte[encodedLength];
+                            Buffer.BlockCopy(encodedVoicePacket, 0, exactVoicePacket, 0, encodedLength);
                             IsTransmitting = true;
                             VoiceClient.Transmit(exactVoicePacket);
                             // Marks the last loud frame; the hangover below counts from this time.
