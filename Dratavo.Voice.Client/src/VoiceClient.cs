@@ -670,7 +670,8 @@ namespace Dratavo.Voice.Client
                 }
             }
 
-            return _joinResponse ?? new JoinSessionResponse { Status = JoinSessionStatus.Timeout };
+            // Only an exception gets here, and a join that failed midway has not connected.
+            return new JoinSessionResponse { Status = JoinSessionStatus.Timeout };
         }
 
         /// <summary>
